@@ -1,0 +1,31 @@
+namespace EllaLio.Core.Data.Analyzer
+{
+    public enum Upload
+    {
+        NONE,
+        CONFIGURATION,
+        ALARMS1,
+        ALARMS2,
+        HEADERS1,
+        HEADERS2,
+        OPERATORS1,
+        OPERATORS2,
+        INFOSERVICE1,
+        INFOSERVICE2,
+        MAINTENANCE,
+        USER_FUELS,
+        START_DELETE,
+        RECORD_DELETE,
+        SAMPLE_DELETE,
+        RECORD_DELETE_SAMPLES,
+        START_NEW_RECORD,
+        RECORD_ADD,
+        START_EDIT_RECORD,
+        RECORD_EDIT,
+        GET_CALCULATION,
+        START_RESTORE,
+        RECORD_DELETE_RESTORING,
+        COMPLETED,
+        SAMPLE_ADD
+    }
+}

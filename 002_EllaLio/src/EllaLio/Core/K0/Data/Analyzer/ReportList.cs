@@ -1,0 +1,58 @@
+namespace EllaLio.Core.K0.Data.Analyzer
+{
+    #region Enum
+    public enum REPORT_LIST_ENUM
+    {
+        REPORT_LIST_Empty = 0,
+        REPORT_LIST_GasO2,
+        REPORT_LIST_GasCO2,
+        REPORT_LIST_Lambda,
+        REPORT_LIST_ExcAir,
+        REPORT_LIST_Tflue,
+        REPORT_LIST_Tair,
+        REPORT_LIST_dT,
+        REPORT_LIST_Qs,
+        REPORT_LIST_Es,
+        REPORT_LIST_Ec,
+        REPORT_LIST_Et,
+        REPORT_LIST_Qs_HHV,
+        REPORT_LIST_Qt_HHV,
+        REPORT_LIST_Es_HHV,
+        REPORT_LIST_Ec_HHV,
+        REPORT_LIST_Et_HHV,
+        REPORT_LIST_Gas2,
+        REPORT_LIST_Gas3,
+        REPORT_LIST_Gas4,
+        REPORT_LIST_NOx,
+        REPORT_LIST_Gas2RefO2,
+        REPORT_LIST_Gas3RefO2,
+        REPORT_LIST_Gas4RefO2,
+        REPORT_LIST_NOxRefO2,
+        REPORT_LIST_Draft,
+        REPORT_LIST_Smoke,
+        REPORT_LIST_COmax,
+        REPORT_LIST_Tflow,
+        REPORT_LIST_Pgas,
+        REPORT_LIST_Pitot,
+        REPORT_LIST_ThermalPower,
+        REPORT_LIST_I_ion,
+        REPORT_LIST_PI,
+        REPORT_LIST_COAUTO,
+        REPORT_LIST_COAUTORefO2,
+        REPORT_LIST_P,
+        REPORT_LIST_NOx_ppm,
+        REPORT_LIST_NOxRefO2_ppm,
+        REPORT_LIST_CO_EXT,
+        REPORT_LIST_Gas2_ppm,
+        REPORT_LIST_Gas3_ppm,
+        REPORT_LIST_Gas4_ppm,
+        REPORT_LIST_Gas2RefO2_ppm,
+        REPORT_LIST_Gas3RefO2_ppm,
+        REPORT_LIST_Gas4RefO2_ppm,
+        REPORT_LIST_Ventilation,
+
+        REPORT_LIST_MAX,
+        REPORT_LIST_DUMMY = 255
+    }
+    #endregion Enum
+}

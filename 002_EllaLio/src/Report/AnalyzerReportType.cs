@@ -1,0 +1,35 @@
+namespace EllaLio.Core.Report {
+
+    #region *** Analyzer Report Type ***
+    /// <summary>
+    /// Enumerazione dei tipi di report: ADE; CSV; PDF; XML
+    /// </summary>
+    public enum AnalyzerReportType {
+        ADE, 
+        CSV,
+        PDF,
+        XML
+    }
+
+    public enum CSV_REPORT_TYPE_FORMAT {
+        ANALYZER,
+        PC
+    }
+    #endregion
+
+    #region * AnalyzerReportFileCreationType
+    public enum AnalyzerReportFileCreationType {
+        SEPARATE_FILES,
+        ONE_FILE
+    }
+    #endregion
+
+    #region * FileReport
+    public enum FileReport {
+        START,
+        CREATING,
+        CREATING_UNDEFINED,
+        COMPLETED
+    }
+    #endregion
+}

@@ -1,0 +1,6 @@
+namespace MITEVEX.Utility.Core;
+
+public interface ILog
+{
+	void Write(object message);
+}

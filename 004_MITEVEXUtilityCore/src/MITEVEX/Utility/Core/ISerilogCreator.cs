@@ -1,0 +1,9 @@
+namespace MITEVEX.Utility.Core;
+using Serilog;
+
+public interface ISerilogCreator
+{
+	long FileSizeLimit { get; }
+	int FileCountLimit { get; }
+	ILogger Create();
+}

@@ -1,0 +1,11 @@
+namespace MITEVEX.ACL
+{
+	public interface ILicensedPanel
+	{
+		void SetOperator();
+
+		void SetRetailer();
+
+		void SetManufacturer();
+	}
+}

@@ -1,0 +1,9 @@
+namespace MITEVEX.ACL
+{
+	public interface ISystemInfo
+	{
+		string GetSystemId();
+
+		string GetMemoryUsage();
+	}
+}

@@ -1,0 +1,9 @@
+namespace MITEVEX.ACL
+{
+	public enum LicenseType
+	{
+		Operator,
+		Retailer,
+		Manufacturer
+	}
+}

@@ -1,0 +1,8 @@
+namespace MITEVEX.VCom
+{
+  /// <summary> Defines an IVComFactory interface.
+  public interface IVComFactory
+  {
+    IVCom GetVCom(e_VComLayer layer);
+  }
+}

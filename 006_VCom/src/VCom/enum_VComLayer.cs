@@ -1,0 +1,8 @@
+namespace MITEVEX.VCom
+{
+  public enum e_VComLayer : byte
+  {
+    Usb = (byte)1,
+    Ble = (byte)2
+  }
+}

@@ -1,0 +1,12 @@
+namespace MITEVEX.VCom
+{
+  public enum e_VComStatus
+  {
+    PowerOff = 0,
+    Idle = 1,
+    Scanning = 2,
+    Connecting = 3,
+    Connected = 4,
+    Error = 5
+  }
+}
