@@ -1,5 +1,6 @@
 using System;
 using MITEVEX.Utility.Core;
+using Serilog;
 
 namespace MITEVEX.Winforms
 {
@@ -14,7 +15,7 @@ namespace MITEVEX.Winforms
                    .Enrich.WithProperty(nameof(Logger.Prefix), Logger.Prefix)
                    .WriteTo.Logger(x => x.WriteTo.Console(outputTemplate: Logger.OutputTemplate).MinimumLevel.ControlledBy(Logger.LogLevel))
                    .WriteTo.Logger(x => x.WriteTo.File(Logger.FullPath, outputTemplate: Logger.OutputTemplate
-                   , fileSizeLimitBytes: FileSizeLimit, retainedFileCountLimit: FileCountLimit, rollingInterval: Logger.RollingInterval).MinimumLevel.ControlledBy(Logger.LogLevel))
+                   , fileSizeLimitBytes: FileSizeLimit, retainedFileCountLimit: FileCountLimit, rollingInterval: (RollingInterval)Logger.RollingInterval).MinimumLevel.ControlledBy(Logger.LogLevel))
                    .CreateLogger();
             Serilog.Log.Logger = logger;
             Serilog.Log.Fatal("");

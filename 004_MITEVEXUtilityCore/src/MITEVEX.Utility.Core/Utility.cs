@@ -52,7 +52,7 @@ namespace MITEVEX.Utility.Core
                     new Release () { ProductCode = "QVJNGV3D", CurrentVersion = "10.17.2024" }
                 },
 
-                SW = new List<Release> { new Release () { ProductCode = "BE4SX3Q6", CurrentVersion = "11.12.2024", CurrentProtocol = "1.0.3", URL = "https://downloads.example/v1.0.3.zip" },
+                MITEVEX = new List<Release> { new Release () { ProductCode = "BE4SX3Q6", CurrentVersion = "11.12.2024", CurrentProtocol = "1.0.3", URL = "https://downloads.example/v1.0.3.zip" },
                     new Release () { ProductCode = "YJ19T2Y5", CurrentVersion = "09.10.2024", CurrentProtocol = "1.0.4800", URL = "https://mirror.example/Repository/raw/30e594bc41bd09b720bf9d80b554dd1bb00fb1c7/Software/1.0.4800/PRJ.4800.STM32F205.Release.zip" }
                 }
 
@@ -198,7 +198,7 @@ namespace MITEVEX.Utility.Core
                 using var stream = webClient.OpenRead(theURL);
                 using var reader = new StreamReader(stream);
                 Updater latests = Utility.DeserializeObject<Updater>(reader.ReadToEnd());
-                foreach (var latest in latests.SW)
+                foreach (var latest in latests.MITEVEX)
                     if (latest.ProductCode == productCode) return latest;
             }
             catch (Exception ex)

@@ -7,6 +7,13 @@ namespace MITEVEX.VCom
     Scanning = 2,
     Connecting = 3,
     Connected = 4,
-    Error = 5
+    Error = 5,
+    Closed = Idle,
+    Disconnected = Idle,
+    Finding = Scanning,
+    ConnectStarted = Connecting,
+    ConnectSuccess = Connected,
+    ConnectFailed = Error,
+    TimedOut = Error
   }
 }

@@ -38,12 +38,12 @@ namespace MITEVEX.VComSerial
                     var fieldInfo = typeof(SerialPort).GetField("internalSerialStream", BindingFlags.NonPublic | BindingFlags.Instance);
                     if (fieldInfo == null)
                     {
-                        Logger.ES($"Не удалось получить доступ к локальному полю internalSerialStream для синхронизации закрытия COM-порта", exception: exp, callerName: "ctor");
+                        Logger.ES($"Не удалось получить доступ к локальному полю internalSerialStream для синхронизации закрытия COM-порта", null, ex: exp, caller: "ctor");
                         throw;
                     }
                     tmpStream = (Stream)fieldInfo.GetValue(tmpPort);
                 }
-                Logger.ES($"Не удалось инициализировать COM-порт", exception: exp, callerName: "ctor");
+                Logger.ES($"Не удалось инициализировать COM-порт", null, ex: exp, caller: "ctor");
                 CloseAll(tmpPort, tmpStream);
                 throw;
             }
@@ -51,17 +51,17 @@ namespace MITEVEX.VComSerial
             _port.Disposed += OnPortDisposed;
             _port.ErrorReceived += OnPortErrorReceived;
             _port.PinChanged += OnPortPinChanged;
-            Logger.IS("New COM-port object created", callerName: "ctor");
+            Logger.IS("New COM-port object created", null, caller: "ctor");
         }
 
         private void OnPortPinChanged(object sender, SerialPinChangedEventArgs e)
         {
-            Logger.E("COM pin changed: " + e.EventType, callerName: "OnPortPinChanged");
+            Logger.E("COM pin changed: " + e.EventType, caller: "OnPortPinChanged");
         }
 
         private void OnPortErrorReceived(object sender, SerialErrorReceivedEventArgs e)
         {
-            Logger.E("COM error detected: " + e.EventType, callerName: "OnPortErrorReceived");
+            Logger.E("COM error detected: " + e.EventType, caller: "OnPortErrorReceived");
         }
 
         private void OnPortDisposed(object sender, EventArgs e)
@@ -96,21 +96,21 @@ namespace MITEVEX.VComSerial
             CloseStream(hStream);
             try
             {
-                Logger.D("Closing COM-port (stream)…", callerName: "Dispose");
+                Logger.D("Closing COM-port (stream)…", caller: "Dispose");
                 hStream.Close();
             }
             catch (Exception exp)
             {
-                Logger.ES("Не удалось закрыть COM-port (stream) " + hPort.PortName, exception: exp, callerName: "Dispose");
+                Logger.ES("Не удалось закрыть COM-port (stream) " + hPort.PortName, null, ex: exp, caller: "Dispose");
             }
             try
             {
-                Logger.D("Closing COM-port...", callerName: "Dispose");
+                Logger.D("Closing COM-port...", caller: "Dispose");
                 hPort.Close();
             }
             catch (Exception exp)
             {
-                Logger.ES("Не удалось закрыть COM-port " + hPort.PortName, exception: exp, callerName: "Dispose");
+                Logger.ES("Не удалось закрыть COM-port " + hPort.PortName, null, ex: exp, caller: "Dispose");
             }
         }
 
@@ -151,7 +151,7 @@ namespace MITEVEX.VComSerial
                 Logger.D("Closed successfully", dtl);
             } catch(Exception exp)
             {
-                Logger.E("Failed to force to close an IO-thread of an underlying COM-port stream", exp, callerName: "Dispose");
+                Logger.E("Failed to force to close an IO-thread of an underlying COM-port stream", exp, caller: "Dispose");
             }
         }
     }

@@ -134,12 +134,12 @@ namespace MITEVEX.Utility.Core
             Folder = folder;
             File = logFileName;
             FileCom = logFileNameCom;
-            LogLevel = new LoggingLevelSwitch(level);
-            LogLevelCom = new LoggingLevelSwitch(levelCom);
+            LogLevel = new LoggingLevelSwitch((LogEventLevel)level);
+            LogLevelCom = new LoggingLevelSwitch((LogEventLevel)levelCom);
             Prefix = prefix;
             RollingInterval = SerilogConfig.e_RollingInterval.Day;
-            _levelInit = level;
-            _levelInitCom = levelCom;
+            _levelInit = (LogEventLevel)level;
+            _levelInitCom = (LogEventLevel)levelCom;
             _logCreator = logCreator;
             DatabaseFullPath = databaseFullPath;
 

@@ -248,7 +248,7 @@ namespace MITEVEX.VComSerial
         /// </summary>
         void F(bool ok, string title, byte[] data = null)
         {
-            Logger.DS(PortName.PadRight(7) + " > " + (ok ? "Ta" : "Tx") + title, data, funcName: "Serial");
+            Logger.DS(PortName.PadRight(7) + " > " + (ok ? "Ta" : "Tx") + title, data, caller: "Serial");
         }
         /// <summary>
         /// log error

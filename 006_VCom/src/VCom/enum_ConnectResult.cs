@@ -1,0 +1,9 @@
+namespace MITEVEX.VCom
+{
+  /// <summary> Return code of IVCom.ConnectStart / FindDevicesStart (0 = success, as LibCommunicationManager expects).
+  public enum e_ConnectResult
+  {
+    Success = 0,
+    Unknown = 1
+  }
+}
