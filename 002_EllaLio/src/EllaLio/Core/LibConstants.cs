@@ -1,7 +1,7 @@
 using System;
 
 using EllaLio.Core.Data.Analyzer;
-using EllaLio.Core.Data.Analyzer.DataStructs;
+using static EllaLio.Core.Data.Analyzer.DataStructs;
 
 namespace EllaLio.Core
 {

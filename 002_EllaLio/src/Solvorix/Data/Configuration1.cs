@@ -1,7 +1,7 @@
 namespace EllaLio.Core.Data.Analyzer
 {
     using System;
-    using DataStructs;
+    using static EllaLio.Core.Data.Analyzer.DataStructs;
     using System.Runtime.Serialization;
 
     /// <summary>

@@ -20,7 +20,10 @@ namespace EllaLio.Core.Data.Analyzer
         MODEL,
         ERROR,
         MANUFACTURER,
-        DEALER
+        DEALER,
+        OK = NO_ERROR,
+        NoData = DATA,
+        WrongLength = DATA
     };
 
     /// <summary>

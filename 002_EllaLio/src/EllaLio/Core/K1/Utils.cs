@@ -37,21 +37,21 @@ namespace EllaLio.Core.K1
 		/// </summary>
 		public static readonly byte MEMORY_NUM = 5;
 
-		internal static byte FLAG_01 = 1;
-		internal static byte FLAG_02 = 1;
-		internal static byte FLAG_03 = 1;
-		internal static byte FLAG_04 = 1;
-		internal static byte FLAG_05 = 1;
-		internal static byte FLAG_06 = 1;
-		internal static byte FLAG_07 = 1;
-		internal static byte FLAG_08 = 1;
-		internal static byte FLAG_09 = 1;
-		internal static byte FLAG_10 = 1;
-		internal static byte FLAG_11 = 1;
-		internal static byte FLAG_12 = 1;
-		internal static byte FLAG_13 = 0;
-		internal static byte FLAG_14 = 0;
-		internal static byte FLAG_15 = 1;
+		internal static byte K1_CALIB_SEN_ID = 1;
+		internal static byte K1_CALIB_SEN_CALON = 1;
+		internal static byte K1_CALIB_SEN_CALIB = 1;
+		internal static byte K1_CFG_MANUF = 1;
+		internal static byte K1_CFG_DEALER = 1;
+		internal static byte K1_CFG_INSTRUMENT = 1;
+		internal static byte K1_CFG_ANALYSIS = 1;
+		internal static byte K1_CFG_PRINTER = 1;
+		internal static byte K1_CFG_TIGHTNESS = 1;
+		internal static byte K1_CFG_MEMORY = 1;
+		internal static byte K1_CFG_MAINTENANCE = 1;
+		internal static byte K1_CFG_INFO_SERVICE = 1;
+		internal static byte K1_CFG_PITOT = 0;
+		internal static byte K1_CFG_BURNER_PWR = 0;
+		internal static byte K1_CFG_ALARM = 1;
 	}
 	#endregion
 }

@@ -122,6 +122,25 @@ namespace EllaLio.Core.K1.Data.Analyzer {
             }
         }
 
+        // K1 records are kept in the memory configuration; K1 version data has no plant or calculation version
+        public Byte RecordVersion {
+            get {
+                return _cti.cfgMemory;
+            }
+        }
+
+        public Byte PlantVersion {
+            get {
+                return 0;
+            }
+        }
+
+        public Byte CalculationVersion {
+            get {
+                return 0;
+            }
+        }
+
         public Byte[] ToRawByte() {
             return ToRawByte(_cti);
         }

@@ -1,6 +1,6 @@
 using System;
 using EllaLio.Core.Data.Analyzer;
-using EllaLio.Core.Data.Analyzer.DataStructs;
+using static EllaLio.Core.Data.Analyzer.DataStructs;
 using EllaLio.Core.Data.Utils;
 
 namespace EllaLio.Core.K6.Data.Analyzer

@@ -4,7 +4,7 @@ using MITEVEX.Lang.Core;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using static EllaLio.Core.Data.DataStructs;
+using static EllaLio.Core.Data.Analyzer.DataStructs;
 using MITEVEX.Lang;
 
 namespace EllaLio.Core.Data.Analyzer

@@ -1,7 +1,7 @@
 using EllaLio.Core.Data.Utils;
 using System;
 using System.Runtime.Serialization;
-using static EllaLio.Core.Data.DataStructs;
+using static EllaLio.Core.Data.Analyzer.DataStructs;
 
 namespace EllaLio.Core.Data.Analyzer
 {

@@ -9,7 +9,7 @@ namespace EllaLio.Core.Data.Analyzer
     /// </summary>
     public class Maintenance : VComBindable
     {
-        private Core.DataStructs.MAINTENANCE attributes;
+        private DataStructs.MAINTENANCE attributes;
 
         /// <summary>
         /// Copy constructor
@@ -17,7 +17,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <param name="rawData"></param>
         public Maintenance(byte[] rawData)
         {
-            attributes = this.FromRawByte<Core.DataStructs.MAINTENANCE>(rawData);
+            attributes = this.FromRawByte<DataStructs.MAINTENANCE>(rawData);
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Last service date
         /// </summary>
-        public Core.DataStructs.DATE Date { get => attributes.date; set => attributes.date = value; }
+        public DataStructs.DATE Date { get => attributes.date; set => attributes.date = value; }
 
         /// <summary>
         /// If appears a new maintenance service need, is REMINDER_EVAL else FAST word
@@ -93,7 +93,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Information for identify the device
         /// </summary>
-        public Core.DataStructs.IDN_ZIV_CODE ZIV { get => attributes.ziv_code; set => attributes.ziv_code = value; }
+        public DataStructs.IDN_ZIV_CODE ZIV { get => attributes.ziv_code; set => attributes.ziv_code = value; }
 
         /// <summary>
         /// Id of the device manufacturer
@@ -123,7 +123,7 @@ namespace EllaLio.Core.Data.Analyzer
 
         public byte[] ToRawByte()
         {
-            return this.ToRawByte<Core.DataStructs.MAINTENANCE>(attributes);
+            return this.ToRawByte<DataStructs.MAINTENANCE>(attributes);
         }
 
         public Maintenance Copy()

@@ -12,7 +12,7 @@ namespace EllaLio.Core.Data.Analyzer
     [Serializable]
     public class Operators : VComBindable, System.Runtime.Serialization.ISerializable
     {
-        private Core.DataStructs.OPERATOR attributes;
+        private DataStructs.OPERATOR attributes;
 
         /// <summary>
         /// Copy constructor
@@ -20,7 +20,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <param name="rawData"></param>
         public Operators(byte[] rawData)
         {
-            attributes = this.FromRawByte<Core.DataStructs.OPERATOR>(rawData);
+            attributes = this.FromRawByte<DataStructs.OPERATOR>(rawData);
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace EllaLio.Core.Data.Analyzer
         public Operators(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt)
         {
             var raw = (byte[])info.GetValue(L.n_RAW, typeof(byte[]));
-            attributes = this.FromRawByte<Core.DataStructs.OPERATOR>(raw);
+            attributes = this.FromRawByte<DataStructs.OPERATOR>(raw);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace EllaLio.Core.Data.Analyzer
 
         public byte[] ToRawByte()
         {
-            return this.ToRawByte<Core.DataStructs.OPERATOR>(attributes);
+            return this.ToRawByte<DataStructs.OPERATOR>(attributes);
         }
 
         public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt)

@@ -10,13 +10,13 @@ namespace EllaLio.Core.Data.Analyzer
     /// <summary>
     /// This class represents an m64 measure
     /// </summary>
-    public class m64 : MITEVEX.VCom.VComBindable
+    public class m64 : VComBindable
     {
         private int value;
         private int resol;
         private bool alarm;
-        private Core.m64.MEAS_STATUS_ENUM status;
-        private Core.m64.MEAS_TYPE_ENUM type;
+        private MEAS_STATUS_ENUM status;
+        private MEAS_TYPE_ENUM type;
 
         /// <summary>
         /// Create an m64 representing a decimal. ex m64FromDecimal(10.84, 2)
@@ -28,7 +28,7 @@ namespace EllaLio.Core.Data.Analyzer
         {
             try
             {
-                return new m64((int)(decimalValue * (decimal)Math.Pow(10, decimalPlaces)), -1 * decimalPlaces, false, Core.m64.MEAS_STATUS_ENUM.MEAS_OK, Core.m64.MEAS_TYPE_ENUM.TYPE_DUMMY);
+                return new m64((int)(decimalValue * (decimal)Math.Pow(10, decimalPlaces)), -1 * decimalPlaces, false, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_DUMMY);
             }
             catch
             {
@@ -46,8 +46,8 @@ namespace EllaLio.Core.Data.Analyzer
             value = 0;
             resol = 0;
             alarm = false;
-            status = error ? Core.m64.MEAS_STATUS_ENUM.MEAS_ERR_CALC : Core.m64.MEAS_STATUS_ENUM.MEAS_OK;
-            type = Core.m64.MEAS_TYPE_ENUM.TYPE_DUMMY;
+            status = error ? MEAS_STATUS_ENUM.MEAS_ERR_CALC : MEAS_STATUS_ENUM.MEAS_OK;
+            type = MEAS_TYPE_ENUM.TYPE_DUMMY;
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <param name="alarm">A status that signals a error that does not represent errors in MEAS_STATUS_ENUM</param>
         /// <param name="status">MEAS_OK to indicate it was produce by a measure. Any other value indicates a specific error with a measure</param>
         /// <param name="type">A type for the m64 to distinguish between diffrent measures</param>
-        public m64(int value, int resol, bool alarm, Core.m64.MEAS_STATUS_ENUM status, Core.m64.MEAS_TYPE_ENUM type)
+        public m64(int value, int resol, bool alarm, MEAS_STATUS_ENUM status, MEAS_TYPE_ENUM type)
         {
             this.value = value;
             this.resol = resol;
@@ -71,7 +71,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// Copy constructor
         /// </summary>
         /// <param name="m64Value"></param>
-        public m64(Core.DataStructs.M64RAW m64Value)
+        public m64(DataStructs.M64RAW m64Value)
         {
             value = m64Value.value;
 
@@ -89,8 +89,8 @@ namespace EllaLio.Core.Data.Analyzer
             }
 
             alarm = m64Value.Alarmed;
-            status = (Core.m64.MEAS_STATUS_ENUM)(((m64Value.flags & 0xFFFC0000) >> 18) & 0x3F);
-            type = (Core.m64.MEAS_TYPE_ENUM)((m64Value.flags & 0xFF000000) >> 24);
+            status = (MEAS_STATUS_ENUM)(((m64Value.flags & 0xFFFC0000) >> 18) & 0x3F);
+            type = (MEAS_TYPE_ENUM)((m64Value.flags & 0xFF000000) >> 24);
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace EllaLio.Core.Data.Analyzer
         {
             if (val != null)
             {
-                Core.DataStructs.M64RAW temp = val.ToM64RAW();
+                DataStructs.M64RAW temp = val.ToM64RAW();
 
                 value = temp.value;
 
@@ -119,8 +119,8 @@ namespace EllaLio.Core.Data.Analyzer
                 }
 
                 alarm = ((temp.flags & 0x020) >> 5) == 1;
-                status = (Core.m64.MEAS_STATUS_ENUM)(((temp.flags & 0xFFFC0000) >> 18) & 0x3F);
-                type = (Core.m64.MEAS_TYPE_ENUM)((temp.flags & 0xFF000000) >> 24);
+                status = (MEAS_STATUS_ENUM)(((temp.flags & 0xFFFC0000) >> 18) & 0x3F);
+                type = (MEAS_TYPE_ENUM)((temp.flags & 0xFF000000) >> 24);
             }
         }
 
@@ -130,7 +130,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <param name="rawData"></param>
         public m64(byte[] rawData)
         {
-            Core.DataStructs.M64RAW temp = this.FromRawByte<Core.DataStructs.M64RAW>(rawData);
+            DataStructs.M64RAW temp = this.FromRawByte<DataStructs.M64RAW>(rawData);
 
             value = temp.value;
 
@@ -148,8 +148,8 @@ namespace EllaLio.Core.Data.Analyzer
             }
 
             alarm = ((temp.flags & 0x020) >> 5) == 1;
-            status = (Core.m64.MEAS_STATUS_ENUM)(((temp.flags & 0xFFFC0000) >> 18) & 0x3F);
-            type = (Core.m64.MEAS_TYPE_ENUM)((temp.flags & 0xFF000000) >> 24);
+            status = (MEAS_STATUS_ENUM)(((temp.flags & 0xFFFC0000) >> 18) & 0x3F);
+            type = (MEAS_TYPE_ENUM)((temp.flags & 0xFF000000) >> 24);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Status of the measurement
         /// </summary>
-        public Core.m64.MEAS_STATUS_ENUM Status
+        public MEAS_STATUS_ENUM Status
         {
             get
             {
@@ -210,7 +210,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Device identifier
         /// </summary>
-        public Core.m64.MEAS_TYPE_ENUM Type
+        public MEAS_TYPE_ENUM Type
         {
             get
             {
@@ -231,13 +231,13 @@ namespace EllaLio.Core.Data.Analyzer
             {
                 switch (Status)
                 {
-                    case Core.m64.MEAS_STATUS_ENUM.MEAS_NO_MEAS:
+                    case MEAS_STATUS_ENUM.MEAS_NO_MEAS:
                         return false;
                 }
 
                 switch (Type)
                 {
-                    case Core.m64.MEAS_TYPE_ENUM.TYPE_DUMMY:
+                    case MEAS_TYPE_ENUM.TYPE_DUMMY:
                         return false;
                 }
 
@@ -275,10 +275,10 @@ namespace EllaLio.Core.Data.Analyzer
         {
             switch (Status)
             {
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_OK:
+                case MEAS_STATUS_ENUM.MEAS_OK:
                     if (dec > int.MaxValue)
                     {
-                        Status = Core.m64.MEAS_STATUS_ENUM.MEAS_ERR_CALC;
+                        Status = MEAS_STATUS_ENUM.MEAS_ERR_CALC;
                         Value = 0;
                     }
                     else
@@ -313,7 +313,7 @@ namespace EllaLio.Core.Data.Analyzer
 
             switch (status)
             {
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_OK:
+                case MEAS_STATUS_ENUM.MEAS_OK:
                     if (ToDecimal() < -10000)
                     {
                         val = LanguageManager.Instance.GetTranslation(SA.m64_ERROR);
@@ -324,49 +324,49 @@ namespace EllaLio.Core.Data.Analyzer
                     }
                     break;
 
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_ERR_CALC:
+                case MEAS_STATUS_ENUM.MEAS_ERR_CALC:
                     {
                         val = LanguageManager.Instance.GetTranslation(SA.m64_ERROR);
                     }
                     break;
 
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_ERR_SENS:
+                case MEAS_STATUS_ENUM.MEAS_ERR_SENS:
                     {
                         val = LanguageManager.Instance.GetTranslation(SA.ERROR_SENSOR);
                     }
                     break;
 
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_LIM_INF:
+                case MEAS_STATUS_ENUM.MEAS_LIM_INF:
                     {
                         val = LanguageManager.Instance.GetTranslation(SA.UL_M64_LIMIT_INF);
                     }
                     break;
 
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_LIM_SUP:
+                case MEAS_STATUS_ENUM.MEAS_LIM_SUP:
                     {
                         val = LanguageManager.Instance.GetTranslation(SA.UL_M64_LIMIT_SUP);
                     }
                     break;
 
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_ABSENT:
+                case MEAS_STATUS_ENUM.MEAS_ABSENT:
                     {
                         val = LanguageManager.Instance.GetTranslation(SA.m64_ERROR);
                     }
                     break;
 
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_AZ_RUN:
+                case MEAS_STATUS_ENUM.MEAS_AZ_RUN:
                     {
                         val = LanguageManager.Instance.GetTranslation(SA.STRING_AUTOZERO);
                     }
                     break;
 
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_AZ_ERR:
+                case MEAS_STATUS_ENUM.MEAS_AZ_ERR:
                     {
                         val = LanguageManager.Instance.GetTranslation(SA.ERROR_AZ);
                     }
                     break;
 
-                case Core.m64.MEAS_STATUS_ENUM.MEAS_NO_MEAS:
+                case MEAS_STATUS_ENUM.MEAS_NO_MEAS:
                     {
                         val = LanguageManager.Instance[(int)SV.NO_VALUE_SEVAL_LONG, false];
                     }
@@ -380,9 +380,9 @@ namespace EllaLio.Core.Data.Analyzer
         /// Returns the raw representation of an m64 value
         /// </summary>
         /// <returns></returns>
-        public Core.DataStructs.M64RAW ToM64RAW()
+        public DataStructs.M64RAW ToM64RAW()
         {
-            Core.DataStructs.M64RAW res;
+            DataStructs.M64RAW res;
             res.value = value;
 
             res.flags = 0;
@@ -401,9 +401,9 @@ namespace EllaLio.Core.Data.Analyzer
         /// </summary>
         /// <param name="m64Value"></param>
         /// <returns>Status code</returns>
-        public static Core.m64.MEAS_STATUS_ENUM GetM64RAWStatus(Core.DataStructs.M64RAW m64Value)
+        public static MEAS_STATUS_ENUM GetM64RAWStatus(DataStructs.M64RAW m64Value)
         {
-            return (Core.m64.MEAS_STATUS_ENUM)(((m64Value.flags & 0xFFFC0000) >> 18) & 0x3F);
+            return (MEAS_STATUS_ENUM)(((m64Value.flags & 0xFFFC0000) >> 18) & 0x3F);
         }
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// </summary>
         /// <param name="m64Value"></param>
         /// <returns></returns>
-        public static Core.DataStructs.M64RAW SetM64RAWStatus(Core.DataStructs.M64RAW m64Value, Core.m64.MEAS_STATUS_ENUM newStatus)
+        public static DataStructs.M64RAW SetM64RAWStatus(DataStructs.M64RAW m64Value, MEAS_STATUS_ENUM newStatus)
         {
             m64Value.flags |= (((uint)newStatus) & 0x3F) << 18;
 
@@ -423,9 +423,9 @@ namespace EllaLio.Core.Data.Analyzer
         /// </summary>
         /// <param name="m64Value"></param>
         /// <returns>Type code</returns>
-        public static Core.m64.MEAS_TYPE_ENUM GetM64RAWType(Core.DataStructs.M64RAW m64Value)
+        public static MEAS_TYPE_ENUM GetM64RAWType(DataStructs.M64RAW m64Value)
         {
-            return (Core.m64.MEAS_TYPE_ENUM)((m64Value.flags & 0xFF000000) >> 24);
+            return (MEAS_TYPE_ENUM)((m64Value.flags & 0xFF000000) >> 24);
         }
 
         private decimal RoundDecimal(decimal val, int prec)

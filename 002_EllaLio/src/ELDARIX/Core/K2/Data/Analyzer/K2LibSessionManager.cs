@@ -4,7 +4,7 @@ using System.Threading;
 using EllaLio.Core.Communication;
 using EllaLio.Core.Data.Models;
 using EllaLio.Core.Data.Analyzer;
-using EllaLio.Core.Data.Analyzer.DataStructs;
+using static EllaLio.Core.Data.Analyzer.DataStructs;
 using EllaLio.Core.Report;
 
 namespace EllaLio.Core.K2.Data.Analyzer

@@ -1,6 +1,6 @@
 using EllaLio.Core.Communication;
 using EllaLio.Core.Data.Analyzer;
-using EllaLio.Core.Data.Analyzer.DataStructs;
+using static EllaLio.Core.Data.Analyzer.DataStructs;
 using MITEVEX.Utility.Core;
 using System;
 using System.Runtime.Serialization;
