@@ -23,6 +23,11 @@ namespace EllaLio.Core.K1.Data.Analyzer {
 
         #region Abstraction implementation
 
+        // 0. K1 memories carry no record or plant version
+        public override bool Compatible(e_AnalyzerType family, byte recordVersion, byte plantVersion) {
+            return family == e_AnalyzerType.K1;
+        }
+
         // 1. get the list of samples
         public override List<MemorySlotSampleLib> Samples {
             get {

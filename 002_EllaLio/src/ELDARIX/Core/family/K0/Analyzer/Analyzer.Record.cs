@@ -1,6 +1,5 @@
 using EllaLio.Core.Data.Analyzer;
 using static EllaLio.Core.Data.Analyzer.DataStructs;
-using EllaLio.Core.Data.Analyzer.DataStructs.Customer;
 using EllaLio.Core.Data.Utils;
 namespace EllaLio.Core.K0.Data.Analyzer
 {
