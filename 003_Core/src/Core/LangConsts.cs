@@ -75,6 +75,15 @@ namespace MITEVEX.Lang.Core
         Italiano = 10,
         Polski = 13,
         Русский = 15,
-        Čeština = 18
+        Čeština = 18,
+        Italian = Italiano,
+        // two-letter language codes shown by the AASW14 language menu
+        PT = 20,
+        EN = 21,
+        ES = 22,
+        FR = 23,
+        TR = 24,
+        ZH = 25,
+        AR = 26
     }
 }

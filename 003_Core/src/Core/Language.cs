@@ -144,6 +144,34 @@ namespace MITEVEX.Lang.Core
                     this.Init("file_cs_CZ", e_Languages.Čeština, "Čeština", "CzechRepublic.png", "cs-CZ");
                     break;
 
+                case e_Languages.PT:
+                    this.Init("file_pt_BR", e_Languages.PT, "Português", "Brazil.png", "pt-BR");
+                    break;
+
+                case e_Languages.EN:
+                    this.Init("file_en_US", e_Languages.EN, "English", "UnitedStates.png", "en-US");
+                    break;
+
+                case e_Languages.ES:
+                    this.Init("file_es_ES", e_Languages.ES, "Español", "Spain.png", "es-ES");
+                    break;
+
+                case e_Languages.FR:
+                    this.Init("file_fr_FR", e_Languages.FR, "Français", "France.png", "fr-FR");
+                    break;
+
+                case e_Languages.TR:
+                    this.Init("file_tr_TR", e_Languages.TR, "Türkçe", "Turkey.png", "tr-TR");
+                    break;
+
+                case e_Languages.ZH:
+                    this.Init("file_zh_CN", e_Languages.ZH, "中文", "China.png", "zh-CN");
+                    break;
+
+                case e_Languages.AR:
+                    this.Init("file_ar_SA", e_Languages.AR, "العربية", "SaudiArabia.png", "ar-SA");
+                    break;
+
                 default:
                     throw new NotImplementedException("Lingua non ancora implementata: " + lang.ToString());
             }
