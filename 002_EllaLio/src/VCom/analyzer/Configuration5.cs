@@ -1,7 +1,6 @@
 using MITEVEX.Lang;
 using MITEVEX.Lang.Core;
 using MITEVEX.VCom;
-using MITEVEX.VCom.Core;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -1,4 +1,3 @@
-using MITEVEX.VCom.Core;
 using System;
 using System.Runtime.Serialization;
 

@@ -1,4 +1,3 @@
-using MITEVEX.VCom.Core;
 
 namespace EllaLio.Core.Data.Analyzer
 {

@@ -1,7 +1,6 @@
 using EllaLio.Core.Data.Analyzer;
 using EllaLio.Core.K6.Data.Analyzer;
 using EllaLio.Core.Report;
-using MITEVEX.Utility.IO;
 using System.Collections.Generic;
 using System.Linq;
 

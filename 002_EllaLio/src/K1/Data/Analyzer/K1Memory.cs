@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using EllaLio.Core.Data.Analyzer;
-using EllaLio.Core.Data.Analyzer.Unit;
 
 namespace EllaLio.Core.K1.Data.Analyzer {
     public class K1Memory : MemorySlotLib {

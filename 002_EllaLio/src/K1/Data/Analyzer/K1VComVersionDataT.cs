@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 
 using EllaLio.Core.Communication;
 using EllaLio.Core.Data.Analyzer;
-using EllaLio.Core.Data.Analyzer.Unit;
 
 namespace EllaLio.Core.K1.Data.Analyzer {
     [Serializable]

@@ -4,7 +4,6 @@ using System;
 
 using EllaLio.Core.Communication;
 using EllaLio.Core.Data.Analyzer;
-using EllaLio.Core.K2.Threads;
 using EllaLio.Core.Data.Models;
 
 namespace EllaLio.Core.K2.Data.Analyzer

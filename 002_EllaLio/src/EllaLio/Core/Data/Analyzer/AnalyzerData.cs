@@ -1,10 +1,7 @@
-using EllaLio.API;
 using EllaLio.Core.K2.Data.Analyzer;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using MITEVEX.Lang.API;
-using MITEVEX.VCom.API;
 
 namespace EllaLio.Core.Data.Analyzer
 {

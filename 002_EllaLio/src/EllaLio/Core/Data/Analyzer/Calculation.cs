@@ -1,6 +1,5 @@
 using System;
 using MITEVEX.Lang.Core;
-using MITEVEX.VCom.API;
 
 namespace EllaLio.Core.Data.Analyzer
 {

@@ -1,5 +1,4 @@
 using MITEVEX.Lang.Core;
-using MITEVEX.Utility.Core.StaticFunctions;
 using System.Collections.Generic;
 using EllaLio.Core.Data.Analyzer;
 using EllaLio.Core.Report;

@@ -5,7 +5,6 @@ using System.Xml;
 using MITEVEX.Lang.Core;
 using EllaLio.Core.Report;
 using EllaLio.Core.K2.Data.Analyzer;
-using EllaLio.Core.Analyzer;
 
 namespace EllaLio.Core.K2.Report
 {

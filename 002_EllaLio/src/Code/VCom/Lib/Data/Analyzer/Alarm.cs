@@ -7,7 +7,6 @@ using EllaLio.Core.K0.Data.Analyzer;
 using EllaLio.Core.K2.Data.Analyzer;
 using EllaLio.Core.K6.Data.Analyzer;
 using EllaLio.Core.Data.Attributes;
-using EllaLio.Core.K0.Data.S00005000;
 
 namespace EllaLio.Core.Data.Analyzer
 {

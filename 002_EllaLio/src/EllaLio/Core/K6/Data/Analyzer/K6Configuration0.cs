@@ -3,10 +3,7 @@ using EllaLio.Core.Data.Utils;
 using EllaLio.Core.Data.Analyzer;
 using static EllaLio.Core.Data.Analyzer.DataStructs;
 using MITEVEX.Utility.Core;
-using MITEVEX.Utility.Core.Helpers;
-using MITEVEX.Lang.Extensions;
 using System.Runtime.Serialization;
-using MITEVEX.VCom.TCP.MessageQueue;
 
 namespace EllaLio.Core.K6.Data.Analyzer
 {

@@ -1,5 +1,4 @@
 using EllaLio.Core.Data.Analyzer;
-using EllaLio.Core.Data.Measures;
 using EllaLio.Core.K1.Data.Analyzer;
 using MITEVEX.Utility.Core;
 using System;
@@ -12,8 +11,6 @@ using EllaLio.Core.Data.Utils;
 using System.Runtime.CompilerServices;
 using MITEVEX.Lang.Core;
 using MITEVEX.Lang;
-using EllaLio.Core.K1.Data.Utils;
-using EllaLio.Core.K1.SDKConsoleCommunicator.Data.Utils;
 
 namespace EllaLio.Core.K1.Report
 {

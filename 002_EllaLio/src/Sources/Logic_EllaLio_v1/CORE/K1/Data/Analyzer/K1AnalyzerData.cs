@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using EllaLio.Core.Data.Analyzer;
 using EllaLio.Core.Data.Utils;
-using EllaLio.Core.K1.Data.Measures;
 
 namespace EllaLio.Core.K1.Data.Analyzer
 {
