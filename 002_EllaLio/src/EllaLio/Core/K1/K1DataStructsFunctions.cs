@@ -1,7 +1,5 @@
 using MITEVEX.Lang.Core;
-using MITEVEX.Utility.Core.StaticFunctions;
 using System.Collections.Generic;
-using MITEVEX.VCom.Core.StaticFunctions;
 using EllaLio.Core.Data.Analyzer;
 using EllaLio.Core.K1.Data.Analyzer;
 

@@ -1,6 +1,6 @@
 using EllaLio.Core.Data.Analyzer;
 using static EllaLio.Core.Data.Analyzer.DataStructs;
-using K1DataStructs;
+using static EllaLio.Core.K1.K1DataStructs;
 using System.Collections.Generic;
 
 namespace EllaLio.Core.K1.Data.Analyzer
@@ -11,6 +11,25 @@ namespace EllaLio.Core.K1.Data.Analyzer
         private List<EERep> _analysisMeasures;
         private List<EERep> _auxiliaryMeasures;
         private K1DataStructs.EEREP[] _auxMeasures;
+        // the K1 data output frame is the measures only: type, version and average range are kept as set
+        private byte[] _rawData;
+        private byte _type;
+        private byte _version;
+        private ANALYSIS_AVG_RANGE _analysisAVGRange;
+
+        public override byte Type { get => _type; set => _type = value; }
+        public override byte Version { get => _version; set => _version = value; }
+        public override ANALYSIS_AVG_RANGE AnalysisAVGRange { get => _analysisAVGRange; set => _analysisAVGRange = value; }
+
+        public override byte[] ToRawByte()
+        {
+            return (byte[])_rawData.Clone();
+        }
+
+        public override DataOutput Copy()
+        {
+            return new K1DataOutput(ToRawByte()) { Type = Type, Version = Version, AnalysisAVGRange = AnalysisAVGRange };
+        }
 
         public List<EERep> AnalysisMeasures
         {
@@ -36,6 +55,7 @@ namespace EllaLio.Core.K1.Data.Analyzer
 
         public K1DataOutput(byte[] rawData)
         {
+            _rawData = (byte[])rawData.Clone();
             DataLoggerSample = new DATA_LOGGER_SAMPLE();
             AnalysisMeasures = new List<EERep>();
             AuxiliaryMeasures = new List<EERep>();

@@ -1,7 +1,6 @@
 namespace EllaLio.Core.K2.Data.Analyzer
 {
     using EllaLio.Core.Data.Analyzer;
-    using EllaLio.Core.Data.Extensions;
 
     public class K2Calculation : Calculation
     {

@@ -1,5 +1,4 @@
 using EllaLio.Core.Data.Analyzer;
-using EllaLio.Core.Data.Measures;
 using EllaLio.Core.Data.Utils;
 using System;
 
