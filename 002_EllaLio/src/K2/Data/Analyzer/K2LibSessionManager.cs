@@ -21,18 +21,19 @@ namespace EllaLio.Core.K2.Data.Analyzer
             L2,
             Clean,
             Pause,
-            Done
+            Done,
+            autozeroretry
         };
 
         protected void H2PeriodicPumpOffResponse(byte[] rawData, Request callerRequest)
         {
             try
             {
-                LOG("H2PeriodicPumpOffResponse: {0}", Stringify(rawData));
+                V("H2PeriodicPumpOffResponse: {0}", Stringify(rawData));
                 
                 if (rawData == null || rawData.Length < 2 || rawData[1] != 53)
                 {
-                    WARN(null, T.LOGW_NACK_4, Stringify(rawData));
+                    E(null, "H2PeriodicPumpOffResponse NACK: {0}", Stringify(rawData));
                 }
 
                 H2PeriodicNextStep(callerRequest);

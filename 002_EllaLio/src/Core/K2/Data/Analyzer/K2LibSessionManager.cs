@@ -4,6 +4,7 @@ using EllaLio.Core.Data.Models;
 using EllaLio.Core.K1.Data.Analyzer;
 using EllaLio.Core.K2.Report;
 using System;
+using static EllaLio.Core.LibSessionManager;
 
 namespace EllaLio.Core.K2.Data.Analyzer
 {
@@ -88,7 +89,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
                             {
                                 case Request.e_SessionPath.Xml:
                                     {
-                                        Func<string, string> pathFunc = K2SdkConsoleXmlSaver.GetSnapSavePath(dataOutput);
+                                        Func<string, string> pathFunc = K2SdkConsoleXmlSaver.saveToXML(dataOutput);
                                         checkFile(pathFunc, callerRequest);
                                     } 
                                     break;

@@ -105,14 +105,14 @@ namespace EllaLio.Core.K2.Data.Analyzer
                 {
                     // Restore configuration 4 in  Analyzer
                     V("H2 Periodic Restore K2 Configuration 4");
-                    AnalyzerData.Configuration4K2.AutozeroTimeSec = ra.AutozeroTimeSec;
-                    AnalyzerData.Configuration4K2.AutozeroAuto = ra.AutozeroAuto;
-                    AnalyzerData.Configuration4K2.DataloggerAutocleanTime = ra.DataloggerAutocleanTime;
-                    AnalyzerData.Configuration4K2.GasLineSwitchMode = ra.GasLineSwitchMode;
-                    Request request = Request.New(Commands.H2WriteConfigurationRAM(Commands.OPERATOR, AnalyzerData.Configuration4K2.ToRawByte(), (byte)Commands.CONFIGURATION_RAM.CONFIG4), callerRequest.SessionPath);
+                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.AutozeroTimeSec = ra.AutozeroTimeSec;
+                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.AutozeroAuto = ra.AutozeroAuto;
+                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.DataloggerAutocleanTime = ra.DataloggerAutocleanTime;
+                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.GasLineSwitchMode = ra.GasLineSwitchMode;
+                    Request request = Request.New(Commands.H2WriteConfigurationRAM(Commands.OPERATOR, AnalyzerDataProvider.AnalyzerData.Configuration4K2.ToRawByte(), (byte)Commands.CONFIGURATION_RAM.CONFIG4), callerRequest.SessionPath);
                     request.Action = H2PeriodicWriteResponse;
                     request.ActionFail = protocolActionFailed;
-                    V("H2 Periodic Send K2 Configuration 4 AutozeroTimeSec {0} | AutozeroAuto {1} | DataloggerAutocleanTime {2} | GasLineSwitchMode {3}", AnalyzerData.Configuration4K2.AutozeroTimeSec, AnalyzerData.Configuration4K2.AutozeroAuto, AnalyzerData.Configuration4K2.DataloggerAutocleanTime, AnalyzerData.Configuration4K2.GasLineSwitchMode);
+                    V("H2 Periodic Send K2 Configuration 4 AutozeroTimeSec {0} | AutozeroAuto {1} | DataloggerAutocleanTime {2} | GasLineSwitchMode {3}", AnalyzerDataProvider.AnalyzerData.Configuration4K2.AutozeroTimeSec, AnalyzerDataProvider.AnalyzerData.Configuration4K2.AutozeroAuto, AnalyzerDataProvider.AnalyzerData.Configuration4K2.DataloggerAutocleanTime, AnalyzerDataProvider.AnalyzerData.Configuration4K2.GasLineSwitchMode);
                     AddRequest(request, false);
                 }
                 else

@@ -6,6 +6,7 @@ using EllaLio.Core.Data.Models;
 using EllaLio.Core.Data.Analyzer;
 using static EllaLio.Core.Data.Analyzer.DataStructs;
 using EllaLio.Core.Report;
+using static EllaLio.Core.LibSessionManager;
 
 namespace EllaLio.Core.K2.Data.Analyzer
 {
@@ -54,7 +55,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
                     _H2PeriodicResponse?.Invoke(ExitCode.Success, qo, callerRequest);
                 }
                 qo.SaveToCSV = false;
-                K2LibSessionManager.H2Steps nextStep = s(autozeroDone == true);
+                K2LibSessionManager.H2Steps nextStep = H2GetCurrentStep(autozeroDone == true);
                 if (nextStep != qo.CurrentStep)
                 {
                     V("StateChanged - First execution if statement", qo.CurrentStep, nextStep, qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
@@ -102,7 +103,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
                         case K2LibSessionManager.H2Steps.Datalogger:
                             {
                                 V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Datalogger", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
-                                Send(Request.New(Commands.AUTOZERO_SET(true), callerRequest.SessionPath), v);
+                                Send(Request.New(Commands.AUTOZERO_SET(true), callerRequest.SessionPath), H2PeriodicTakeSample);
                                 break;
                             }
 

@@ -53,6 +53,30 @@ namespace EllaLio.Core.K2.Data.Analyzer
 
         bool resetPumpState = false;
 
+        // The other pieces of this class come from other versions, where the fields above stand under other names.
+        H2PeriodicStats qo { get => h2MeasuredPerPeriodicStats; set => h2MeasuredPerPeriodicStats = value; }
+        H2PeriodicStats h2PeriodicStats { get => h2MeasuredPerPeriodicStats; set => h2MeasuredPerPeriodicStats = value; }
+        GAS_LINE_ENUM qs { get => gasLine; set => gasLine = value; }
+        K2Configuration4 ra { get => savedConfig4; set => savedConfig4 = value; }
+        K2Configuration4 configuration4 { get => qz; set => qz = value; }
+
+        // H2 periodic cycle: configuration 4 being written, cycle and sample stopwatches, step durations (minutes),
+        // autozero repetition, seconds between samples
+        const int H2ZERO_CAL_GAS_DURATION = 1;
+        K2Configuration4 qz;
+        System.Diagnostics.Stopwatch qn;
+        System.Diagnostics.Stopwatch rb = new System.Diagnostics.Stopwatch();
+        int qp, qq, qt, qu, qv, qw, qx, qy;
+
+        // H2 datalogger PC mode
+        K2Configuration4 h2DataloggerPCConfiguration4;
+        System.Diagnostics.Stopwatch h2DataloggerPCStopwatch = new System.Diagnostics.Stopwatch();
+
+        void H2DataloggerPCResponse(K2DataOutput dataOutput, Request callerRequest)
+        {
+            _H2DataloggerPCResponse?.Invoke((ushort)(h2DataloggerPCStopwatch.ElapsedMilliseconds / 1000), LibSessionManager.ExitCode.Success, callerRequest);
+        }
+
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -600,7 +624,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception e)
             {
-                SSM_ERR(Constants.EXCEPTION_ST, rawData, e, Constants.SET_INTERVAL_RECORDS_ST);
+                SSM_ERR("Analysis Error:", rawData, e, "");
             }
 
             tmpNode = null;
@@ -665,6 +689,30 @@ namespace EllaLio.Core.K2.Data.Analyzer
             req.Command[Commands.PRIVILEGES_LEVEL_INDEX] = Commands.OPERATOR;
             req.Action = new Request.Callback(sampleReady);
             AddRequest(req, false);
+        }
+
+        // calculation of the average sample received: add it to its memory and go on with the next one
+        void sampleReady(byte[] rawData, Request callerRequest)
+        {
+            if (rawData != null && averageSample != null && CommunicationUtils.GetDataLength(rawData) > 0)
+            {
+                byte[] calculation = new byte[CommunicationUtils.GetDataLength(rawData)];
+                Array.Copy(rawData, Commands.HEADER_LENGTH, calculation, 0, calculation.Length);
+                averageSample.Calculation = new K2Calculation(calculation);
+                AnalyzerDataProvider.AnalyzerData.MemorySlots[lastDownloadedMemorySlotIndex].Samples.Add(averageSample);
+            }
+            averageSample = null;
+            ++lastDownloadedMemorySlotIndex;
+            downloadAverage(callerRequest);
+        }
+
+        // all averages done: export the memories
+        void updateSnapData(int totalMemories, Request callerRequest)
+        {
+            if (totalMemories > 0)
+                checkFile(K2SdkConsoleXmlSaver.saveToXML(AnalyzerDataProvider.AnalyzerData, AnalyzerDataProvider.AnalyzerData.MemorySlots), callerRequest);
+            else
+                StatusChanged(LibSessionManager.ExitCode.NoAnalysisFound, callerRequest, callerRequest.SessionPath);
         }
     }
 }

@@ -239,7 +239,8 @@ namespace EllaLio.Core.K2.Data.Analyzer {
         GAS_LINE_L2,
         GAS_LINE_AUTO,
         GAS_LINE_DATALOGGER,
-        GAS_LINE_MAX
+        GAS_LINE_MAX,
+        NONE = GAS_LINE_OFF
     }
 
     #endregion

@@ -7,6 +7,7 @@ using EllaLio.Core.K0.Report;
 using EllaLio.Core.Report;
 using EllaLio.Core.Utils;
 using MITEVEX.Lang.Core;
+using static EllaLio.Core.LibSessionManager;
 
 namespace EllaLio.Core.K0.Data.Analyzer
 {

@@ -22,6 +22,7 @@ namespace EllaLio.Core.Data.Analyzer
     public abstract class KxSessionManager
     {
         #region VARIABLES
+        protected static int NODE_SIZE => LibSessionManager.NODE_SIZE;
         protected LibCommunicationManager _Comm;
         protected ReportManager _ReportManager;
         /// <summary>
