@@ -1,5 +1,6 @@
 using EllaLio.Core.Communication;
 using EllaLio.Core.Data.Analyzer;
+using EllaLio.Core.Data.Models;
 using EllaLio.Core.K1.Report;
 using EllaLio.Core.Utils;
 using System;

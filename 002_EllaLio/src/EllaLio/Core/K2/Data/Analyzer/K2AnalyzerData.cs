@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using EllaLio.Core.Data.Analyzer;
 
-using MITEVEX.Utility.Core.Linq;
 
 #endregion
 
