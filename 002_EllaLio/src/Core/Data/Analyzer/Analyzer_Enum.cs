@@ -75,7 +75,10 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Number of existing modes
         /// </summary>
-        ALARM_MODE_MAX
+        ALARM_MODE_MAX,
+        OFF = ALARM_OFF,
+        OVER = ALARM_MAXIMUM,
+        BELOW = ALARM_MINIMUM
     }
 
     /// <summary>
@@ -102,7 +105,10 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Number of existing available states
         /// </summary>
-        ANALYSIS_AVAIL_MAX = 15
+        ANALYSIS_AVAIL_MAX = 15,
+        ANALYSIS_STD_NONE = ANALYSIS_NOT_AVAILABLE,
+        ANALYSIS_STD_EMISSION = 4,
+        ANALYSIS_STD_EMI_PRESS = 5
     }
 
     /// <summary>
@@ -413,7 +419,10 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Invalid phase
         /// </summary>
-        COMB_PHASE_INVALID = 255
+        COMB_PHASE_INVALID = 255,
+        COMB_GAS = COMB_PHASE_GAS,
+        COMB_LIQ = COMB_PHASE_LIQUID,
+        COMB_OIL = COMB_PHASE_SOLID
     }
 
     /// <summary>
@@ -629,7 +638,9 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Invalid State
         /// </summary>
-        DEALER_GALRELIA_OLD = 255
+        DEALER_GALRELIA_OLD = 255,
+        DEALER_AD_FRANCE = DEALER_PRIVELIX_FR,
+        DEALER_AD_INSTRUMENTS_FR = DEALER_E_INSTRUMENTS_FR
     }
 
     /// <summary>
@@ -924,7 +935,12 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Measure not available. The instrument has not the device to acquire what's required
         /// </summary>
-        MEAS_ABSENT = 63
+        MEAS_ABSENT = 63,
+        MEAS_SENSOR_OFFLINE = MEAS_ABSENT,
+        MEAS_OFF = MEAS_ABSENT,
+        NOT_PRESENT = MEAS_ABSENT,
+        STATUS_INVALID = MEAS_ABSENT,
+        STATUS_EMPTY = MEAS_NO_MEAS
     }
 
     /// <summary>
@@ -1188,7 +1204,33 @@ namespace EllaLio.Core.Data.Analyzer
         TYPE_SO2_200_LOW,
 
 
-        TYPE_DUMMY = 255
+        TYPE_DUMMY = 255,
+        TYPE_T = 200,
+        TYPE_T1 = 201,
+        TYPE_T2 = 202,
+        TYPE_T3 = 203,
+        TYPE_U = 204,
+        TYPE_I_ION = 205,
+        TYPE_PlowExt = 206,
+        TYPE_PlowInt = 207,
+        TYPE_PdiffInt = 208,
+        TYPE_T_EXT = 209,
+        TYPE_CO2IR = 210,
+        TYPE_PITOT = 211,
+        TYPE_ION = 212,
+        TYPE_FLOW = 213,
+        TYPE_P = 214,
+        TYPE_VELOCITY = 215,
+        TYPE_O2_CALC = 216,
+        TYPE_O2rv = 217,
+        TYPE_O2_CALC_AIR = 218,
+        TYPE_T1F = 219,
+        TYPE_P1int = 220,
+        TYPE_P2int = 221,
+        TYPE_P2ext = 222,
+        TYPE_PD2 = 223,
+        TYPE_PB = 224,
+        TYPE_Vpitot = 225
     }
 
     /// <summary>
@@ -1244,7 +1286,9 @@ namespace EllaLio.Core.Data.Analyzer
         /// <summary>
         /// Family: Root - Plugger K1
         /// </summary>
-        PRODUCT_FAMILY_ROOT_K1 = 255
+        PRODUCT_FAMILY_ROOT_K1 = 255,
+        K2 = PRODUCT_FAMILY_ROOT_H2,
+        ASW = PRODUCT_FAMILY_ALPHASENSE_K6
     }
 
     /// <summary>

@@ -5,7 +5,8 @@ namespace EllaLio.Core.Data.Analyzer
     {
         UNI7129_SET = 0,
         UNI7129_100L,
-        UNI7129_MAX = 4
+        UNI7129_MAX = 4,
+        TIGHTNESS_MANUAL_VOLUME = UNI7129_SET
     }
 
     public enum TIGHTNESS_TYPE_ENUM
@@ -26,7 +27,14 @@ namespace EllaLio.Core.Data.Analyzer
         TIGHTNESS_TRGI_100_200L,
         TIGHTNESS_TRGI_200L,
         TIGHTNESS_DTU61_1,
-        TIGHTNESS_TYPE_MAX
+        TIGHTNESS_TYPE_MAX,
+        TIGHTNESS_ACT_TEST_MSC1155 = 8,
+        TIGHTNESS_MANUAL_TEST_MSC1155,
+        TIGHTNESS_MANUAL_TEST_EN50104,
+        TIGHTNESS_MANUAL_TEST_EN50485,
+        TIGHTNESS_MANUAL_TEST_ISO2680,
+        TIGHTNESS_MANUAL_TEST_GBT12556,
+        TIGHTNESS_MAX = TIGHTNESS_TYPE_MAX
     }
 
     public enum TIGHTNESS_PLANT_ENUM : byte
@@ -83,4 +91,17 @@ namespace EllaLio.Core.Data.Analyzer
     }
 
     #endregion Enum
+
+    public enum TIGHTNESS_GAS_COMBUSTIBLE : byte
+    {
+        TIGHTNESS_NA = 0,
+        TIGHTNESS_NO,
+        TIGHTNESS_YES
+    }
+
+    public enum TIGHTNESS_GAS_TYPE : byte
+    {
+        TIGHTNESS_GAS_CO = 0,
+        TIGHTNESS_GAS_H2
+    }
 }

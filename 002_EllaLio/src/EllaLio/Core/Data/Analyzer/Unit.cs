@@ -6,7 +6,10 @@ namespace EllaLio.Core.Data.Analyzer
         UNIT_TIME_s = 0,
         UNIT_TIME_min,
         UNIT_TIME_h,
-        UNIT_TIME_MAX
+        UNIT_TIME_MAX,
+        MINUTES = UNIT_TIME_min,
+        UNIT_TIME_MINUTE = UNIT_TIME_min,
+        TIME_UNIT_SEC = UNIT_TIME_s
     }
 
     public enum UNIT_GAS_ENUM : byte
@@ -31,14 +34,17 @@ namespace EllaLio.Core.Data.Analyzer
         UNIT_mmHg,
         UNIT_inH2O,
         UNIT_psi,
-        UNIT_PRESS_MAX
+        UNIT_PRESS_MAX,
+        UNIT_P_mbar = UNIT_mbar
     }
 
     public enum UNIT_TEMP_ENUM : byte
     {
         UNIT_TEMP_oC = 0,
         UNIT_TEMP_oF,
-        UNIT_TEMP_MAX
+        UNIT_TEMP_MAX,
+        CELCIUS = UNIT_TEMP_oC,
+        FAHRENHEIT = UNIT_TEMP_oF
     }
 
     public enum UNIT_ALTITUDE_ENUM

@@ -108,6 +108,15 @@ namespace EllaLio.Core.K2.Data.Analyzer {
         ANALYSIS_LIST_NDIR_HCRefO2_ppm,
         ANALYSIS_LIST_MAX,
         ANALYSIS_LIST_DUMMY = 0xFF,
+        ANALYSIS_LIST_EXC_AIR = ANALYSIS_LIST_ExcAir,
+        ANALYSIS_LIST_TFlue = ANALYSIS_LIST_Tflue,
+        ANALYSIS_LIST_TAir = ANALYSIS_LIST_Tair,
+        ANALYSIS_LIST_TAUX = ANALYSIS_LIST_Taux,
+        ANALYSIS_LIST_VO2 = 200,
+        ANALYSIS_LIST_VCO2,
+        ANALYSIS_LIST_Luft,
+        ANALYSIS_LIST_Rus,
+        ANALYSIS_LIST_Russ
     }
 
     #endregion
@@ -240,7 +249,16 @@ namespace EllaLio.Core.K2.Data.Analyzer {
         GAS_LINE_AUTO,
         GAS_LINE_DATALOGGER,
         GAS_LINE_MAX,
-        NONE = GAS_LINE_OFF
+        NONE = GAS_LINE_OFF,
+        GAS_SWITCH_OFF = GAS_LINE_OFF,
+        GAS_SWITCH_GAS = GAS_LINE_L1,
+        GAS_SWITCH_SMOKE = GAS_LINE_L2,
+        GAS_SWITCH_GAS_SMOKE = GAS_LINE_AUTO,
+        GAS_SWITCH_SMOKE_GAS = GAS_LINE_DATALOGGER,
+        GAS_LINE_FREE = GAS_LINE_OFF,
+        GAS_LINE_FLUE_GAS = GAS_LINE_L1,
+        GAS_LINE_CALIBRATION_GAS_1 = GAS_LINE_L2,
+        GAS_LINE_FLUE_GAS_ALT = GAS_LINE_AUTO
     }
 
     #endregion
