@@ -6,6 +6,8 @@ namespace EllaLio.Core.Report
 {
     public class XMLReport
     {
+        public const string TAG_SAMPLE = "SAMPLE";
+
         private static XMLReport _Instance = null;
 
         public static XMLReport Instance

@@ -10,6 +10,10 @@ namespace EllaLio.Core.Report
     public class ReportData
     {
         public static readonly int TAG_COLUMN_INDEX = 0;
+        public static readonly string TAG_GROUP_PLANT_MEASURE_INFO_BEGIN = "TAG_GROUP_", TAG_GROUP_PLANT_MEASURE_INFO_END = "_INFO",
+            TAG_GROUP_SMOKE = "SMOKE", TAG_GROUP_AMBIENT_GAS = "AMBIENT_GAS", TAG_GROUP_IONIZATION = "IONIZATION",
+            TAG_COLUMN_1 = "TAG_COLUMN_1", TAG_COLUMN_2 = "TAG_COLUMN_2", TAG_COLUMN_3 = "TAG_COLUMN_3", TAG_COLUMN_AVERAGE = "TAG_COLUMN_AVERAGE",
+            TAG_AMBIENT_CO_ADE_RESULT = "TAG_AMBIENT_CO_ADE_RESULT", TAG_IONIZATION_I = "TAG_IONIZATION_I", TAG_POWERVALUE = "TAG_POWERVALUE";
         public static readonly int LABEL_COLUMN_INDEX = 1;
         public static readonly int MU_COLUMN_INDEX = 2;
         public static readonly int VALUE_COLUMN_INDEX = 3;

@@ -9,7 +9,7 @@ namespace EllaLio.Core.K0.Data.Analyzer
 {
     public static partial class K0DataStructsFunctions
     {
-        public static string F24GetMUGas(MEAS_TYPE_ENUM type, Configuration5 cfg5, bool ppm)
+        public static string F24GetMUGas(MEAS_TYPE_ENUM type, Configuration5 cfg5, bool ppm = false)
         {
             string mu = LanguageManager.Instance.GetTranslation(Strings.NotAva);
             try

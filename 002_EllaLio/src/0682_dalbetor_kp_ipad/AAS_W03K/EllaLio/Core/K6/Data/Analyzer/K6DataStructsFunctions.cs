@@ -14,7 +14,7 @@ namespace EllaLio.Core.K6.Data.Analyzer
         //=====================----------------------------------
         // GAS PARAMETER NAMES & UNITS
         //=====================----------------------------------
-        static public string F24GetMUGas(MEAS_TYPE_ENUM type, Configuration5 cfg5, bool ppm)
+        static public string F24GetMUGas(MEAS_TYPE_ENUM type, Configuration5 cfg5, bool ppm = false)
         {
             string MU = LanguageManager.Instance.GetTranslation("MU_");
             try
