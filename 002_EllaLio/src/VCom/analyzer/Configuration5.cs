@@ -11,19 +11,19 @@ namespace EllaLio.Core.Data.Analyzer
 	public abstract class Configuration5 : VComBindable, ISerializable
 	{
 		//begin : helper
-		public static readonly byte GAS_INVALID_INDEX = 0xFF;
-		public static readonly byte GAS1_INDEX = 0;
-		public static readonly byte GAS2_INDEX = 1;
-		public static readonly byte GAS3_INDEX = 2;
-		public static readonly byte GAS4_INDEX = 3;
-		public static readonly byte GAS5_INDEX = 4;
-		public static readonly byte GAS6_INDEX = 5;
-		public static readonly byte GAS7_INDEX = 6;
-		public static readonly byte GAS8_INDEX = 7;
-		public static readonly byte GAS9_INDEX = 8;
-		public static readonly byte NDIR_CO2IR_INDEX = 9;
-		public static readonly byte NDIR_COIR_INDEX = 10;
-		public static readonly byte NDIR_HCIR_INDEX = 11;
+		public const byte GAS_INVALID_INDEX = 0xFF;
+		public const byte GAS1_INDEX = 0;
+		public const byte GAS2_INDEX = 1;
+		public const byte GAS3_INDEX = 2;
+		public const byte GAS4_INDEX = 3;
+		public const byte GAS5_INDEX = 4;
+		public const byte GAS6_INDEX = 5;
+		public const byte GAS7_INDEX = 6;
+		public const byte GAS8_INDEX = 7;
+		public const byte GAS9_INDEX = 8;
+		public const byte NDIR_CO2IR_INDEX = 9;
+		public const byte NDIR_COIR_INDEX = 10;
+		public const byte NDIR_HCIR_INDEX = 11;
 
 		public static int MIN_C = 90;
 		public static int MAX_C = 130;

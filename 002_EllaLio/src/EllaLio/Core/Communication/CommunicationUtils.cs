@@ -239,7 +239,7 @@ namespace EllaLio.Core.Communication
             }
         }
 
-        public static int GetRemainingFrames(byte[] frame, bool k8k9skip = false)
+        public static int GetRemainingFrames(this byte[] frame, bool k8k9skip = false)
         {
             if (k8k9skip)
                 return 0;
@@ -260,7 +260,7 @@ namespace EllaLio.Core.Communication
             return remaining;
         }
 
-        public static int GetDataLength(byte[] frame)
+        public static int GetDataLength(this byte[] frame)
         {
             int dataLength = 0;
             if (frame != null && frame.Length >= Commands.PAYLOAD_LENGTH_INDEX + 1)

@@ -72,7 +72,7 @@ namespace EllaLio.Core.Data.Utils
             }
         }
 
-        public static string GetString4Class(byte[] buf)
+        public static string GetString4Class(this byte[] buf)
         {
             return GetClassString(true, buf);
         }

@@ -1,6 +1,7 @@
 using EllaLio.Core.Communication;
 using EllaLio.Core.Data.Analyzer;
 using EllaLio.Core.Data.Models;
+using static EllaLio.Core.LibSessionManager;
 using EllaLio.Core.K1.Report;
 using EllaLio.Core.Utils;
 using System;

@@ -27,7 +27,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <returns>
         /// The <see cref="MEAS_TYPE_ENUM"/>.
         /// </returns>
-        public static MEAS_TYPE_ENUM GetMeasTypeNormalizedType(MEAS_TYPE_ENUM measType)
+        public static MEAS_TYPE_ENUM GetMeasTypeNormalizedType(this MEAS_TYPE_ENUM measType)
         {
             switch (measType)
             {

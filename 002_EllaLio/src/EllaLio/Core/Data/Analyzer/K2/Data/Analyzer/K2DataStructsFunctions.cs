@@ -162,7 +162,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
         /// </summary>
         /// <param name="type">Alarm type</param>
         /// <returns>Measured units list</returns>
-        public static String[] GetMUsByType(ALARM_TYPE_ENUM type)
+        public static String[] GetMUsByType(this ALARM_TYPE_ENUM type)
         {
             String[] MUarray = null;
 
@@ -219,7 +219,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
         /// </summary>
         /// <param name="gas">Measured gas</param>
         /// <returns>Alarm type</returns>
-        public static ALARM_TYPE_ENUM AlarmGasType(EllaLio.Core.Data.Analyzer.MEAS_TYPE_ENUM gas)
+        public static ALARM_TYPE_ENUM AlarmGasType(this EllaLio.Core.Data.Analyzer.MEAS_TYPE_ENUM gas)
         {
             switch (gas)
             {
