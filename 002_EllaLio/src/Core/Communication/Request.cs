@@ -357,6 +357,71 @@ namespace EllaLio.Core.Communication
         }
 
         /// <summary>
+        /// Used by the communication manager to wait for the end of an asynchronous request
+        /// </summary>
+        internal Task<bool> WaitForFinish(int timeoutMs, CancellationToken ct)
+        {
+            return WaitAsync(timeoutMs, ct) ?? Task.FromResult(false);
+        }
+
+        /// <summary>
+        /// A frame of the answer arrived: asynchronous requests collect it, synchronous ones hand every frame,
+        /// partial ones included, to their Action (the command stays as sent, for a retry)
+        /// </summary>
+        /// <param name="data">Answer frame without CRC</param>
+        internal void FillWithData(byte[] data)
+        {
+            if (Responses != null)
+                AddResponse(data);
+            else
+                Action?.Invoke(data, this);
+        }
+
+        /// <summary>
+        /// The request is given up
+        /// </summary>
+        /// <param name="reason">Reason of the failure</param>
+        internal void NotifyFailed(string reason)
+        {
+            AddResponseFail(reason);
+        }
+
+        /// <summary>
+        /// No answer in time: the command goes out again, so the answer to come is a new one
+        /// </summary>
+        internal void MarkTimeout()
+        {
+            UnSetErrorCRC();
+        }
+
+        /// <summary>
+        /// An answer frame with a wrong CRC or encoding arrived
+        /// </summary>
+        internal void MarkCRCError()
+        {
+            SetErrorCRC();
+        }
+
+        /// <summary>
+        /// The command is re-encoded for the wire (COBS and CRC) into the given buffer; the plain command is kept as the original
+        /// </summary>
+        /// <param name="buffer">Buffer that the encoded command is copied into</param>
+        internal void EditBufferForCOBS(byte[] buffer)
+        {
+            if (CommandOriginal == null)
+                CommandOriginal = Command;
+            Command = buffer;
+        }
+
+        /// <summary>
+        /// Frees the wait handle of an asynchronous request
+        /// </summary>
+        public void Dispose()
+        {
+            m_Fence?.Dispose();
+        }
+
+        /// <summary>
         /// Communication Error Exception
         /// </summary>
         /// <param name="ex">Error Exception</param>

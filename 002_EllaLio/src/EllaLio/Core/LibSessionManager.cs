@@ -229,7 +229,7 @@ namespace EllaLio.Core
             }
             finally
             {
-                lcom.Stop(releaseCOM: true);
+                lcom.Stop(disconnectVcom: true);
 
                 stopExecution = true;
                 mExportMemoryIfNotExported = false;
@@ -312,7 +312,7 @@ namespace EllaLio.Core
             finally
             {
                 // Exit 
-                lcom.Stop(releaseCOM: true);
+                lcom.Stop(disconnectVcom: true);
 
                 mMemoryIndex = null;
                 mExportMemoryIfNotExported = false;

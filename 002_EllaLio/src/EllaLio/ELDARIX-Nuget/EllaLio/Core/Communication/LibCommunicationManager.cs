@@ -97,7 +97,7 @@ namespace EllaLio.Core.Communication
            return vcom.FindDevicesStart(timeoutMs);
         }
 
-        public async Task<int> Connect(string portName, int scanTimeoutMs, int connectTimeoutMs, int writeRetriesDefault, int writeReplayDefaultTimeoutMs, CancellationToken cancellationToken, bool xamarin, LibSessionManager lsm = null)
+        public async Task<int> Connect(string portName, int scanTimeoutMs, int connectTimeoutMs, int writeRetriesDefault, int writeReplayDefaultTimeoutMs, CancellationToken cancellationToken = default, bool xamarin = false, LibSessionManager lsm = null)
         {
             const int RC_CONNECTION_FAILED_UNDEFINED = -1;
             const int RC_CONNECTION_FAILED_STATUS_END_OUT_OF_TIME = 256;
