@@ -13,14 +13,17 @@ namespace EllaLio.Core.Report {
 
     public enum CSV_REPORT_TYPE_FORMAT {
         ANALYZER,
-        PC
+        PC,
+        MAN = ANALYZER
     }
     #endregion
 
     #region * AnalyzerReportFileCreationType
     public enum AnalyzerReportFileCreationType {
         SEPARATE_FILES,
-        ONE_FILE
+        ONE_FILE,
+        AUTOMATIC = ONE_FILE,
+        SWITCH_MEMORY = SEPARATE_FILES
     }
     #endregion
 

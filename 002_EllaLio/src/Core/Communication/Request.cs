@@ -414,10 +414,12 @@ namespace EllaLio.Core.Communication
         }
 
         /// <summary>
-        /// Frees the wait handle of an asynchronous request
+        /// The session is over: keeps its exception, if any, and frees the wait handle of an asynchronous request
         /// </summary>
-        public void Dispose()
+        /// <param name="ex">Exception that ended the session</param>
+        public void Dispose(Exception ex = null)
         {
+            AddException(ex);
             m_Fence?.Dispose();
         }
 

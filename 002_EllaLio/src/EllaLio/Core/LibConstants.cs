@@ -13,6 +13,9 @@ namespace EllaLio.Core
         #region STRINGS
         public static readonly string BannerPdfPath = "";
         public static readonly bool BETA_VERSION = false;
+        public static readonly string VERSION = typeof(LibConstants).Assembly.GetName().Version.ToString();
+        public static readonly string LIB_VERSION = VERSION;
+        public static readonly string BETA_VERSION_INFO = "BETA";
         public const string SERIALIZATION_FULL = "FULL_SERIALIZATION";
 
         public static readonly CONFIGURATION_TYPE[] ACCEPTED_CONFS = {

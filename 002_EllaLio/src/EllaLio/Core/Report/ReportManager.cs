@@ -182,7 +182,7 @@ namespace EllaLio.Core.Report
                 if ((dataMatrix != null) && (dataMatrix.GetLength(0) > ReportData.DATA_TIME_ROW_INDEX + 1) && (dataMatrix.GetLength(1) > ReportData.MU_COLUMN_INDEX + 1))
                 {
                     bool noAEDFoundFlag = true;
-                    foreach (MemorySlotSampleLib sample in rec.Samples)
+                    foreach (Sample sample in rec.Samples)
                     {
                         if (sample.Analysis.IsAdEValid)
                             noAEDFoundFlag = false;

@@ -61,8 +61,8 @@ namespace EllaLio.Core.Data.Analyzer
                 foreach (var row in measures.Rows)
                 {
                     var e = (DataRow)row;
-                    if (e[DBTables.MeasureTable.SampleRawByte] is Sample)
-                        rec.Samples.Add((Sample)((Sample)e[DBTables.MeasureTable.SampleRawByte]));
+                    if (e[DBTables.Analysis.RawByte] is Sample)
+                        rec.Samples.Add((Sample)((Sample)e[DBTables.Analysis.RawByte]));
 
                 }
             }

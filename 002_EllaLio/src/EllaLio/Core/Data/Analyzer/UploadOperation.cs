@@ -18,7 +18,7 @@ namespace EllaLio.Core.Data.Analyzer
 
         private byte? m_privileges;
 
-        public UploadOperation(Upload uploadType, byte[] rawData, byte writeFunctionCode, byte arg1, byte arg2, byte? privilege = null)
+        public UploadOperation(Upload uploadType, byte[] rawData, byte writeFunctionCode, byte arg1 = 0, byte arg2 = 0, byte? privilege = null)
         {
             Type = uploadType;
             if (rawData != null)

@@ -31,7 +31,7 @@ namespace EllaLio.Core.K2.Report
                 int count = memorySlots.Count;
                 for(int i = 0; i < count; i++)
                 {
-                    XmlNode memoryNode = getMemoryXmlNode(xmlDoc, xmlMainNode, memorySlots[i], ad);
+                    XmlNode memoryNode = getMemoryXmlNode(xmlDoc, xmlMainNode, (Record)memorySlots[i], ad);
                     xmlMainNode.AppendChild(memoryNode);
                 }
             }

@@ -49,7 +49,7 @@ namespace EllaLio.Core.K6.Report
                 {
                     foreach (MemorySlotLib msl in sl)
                     {
-                        XmlNode sampleNode = AddXmlConsoleN(xDoc, memoryElement, msl, ad);
+                        XmlNode sampleNode = AddXmlConsoleN(xDoc, memoryElement, (Record)msl, ad);
                         memoryElement.AppendChild(sampleNode);
                     }
                 }

@@ -259,13 +259,13 @@ namespace EllaLio.Core.Data.Analyzer
             switch (aData?.Family)
             {
                 case e_AnalyzerType.K0:
-                    return K0Alarm.getMeasureList(aData);
+                    return K0Alarm.GetAlarmTypes(aData);
 
                 case e_AnalyzerType.K2:
-                    return K2Alarm.getMeasureList(aData);
+                    return K2Alarm.GetAlarmTypeTranslations(aData);
 
                 case e_AnalyzerType.K6:
-                    return K6Alarm.getMeasureList(aData);
+                    return K6Alarm.LoadCOtypes(aData);
 
                 default:
                     throw new NotImplementedException(nameof(Measures) + aData?.Family);
@@ -296,13 +296,13 @@ namespace EllaLio.Core.Data.Analyzer
             switch (aData?.Family)
             {
                 case e_AnalyzerType.K0:
-                    return K0Alarm.getMuList(aData, alarmTypeEnum);
+                    return K0Alarm.GetAlarmUnits(aData, alarmTypeEnum);
 
                 case e_AnalyzerType.K2:
-                    return K2Alarm.getMuList(aData, alarmTypeEnum);
+                    return K2Alarm.GetMUsByAlarmType(aData, alarmTypeEnum);
 
                 case e_AnalyzerType.K6:
-                    return K6Alarm.getMuList(aData, alarmTypeEnum);
+                    return K6Alarm.LoadCOMUs(aData, alarmTypeEnum);
 
                 default:
                     throw new NotImplementedException(nameof(Mus) + aData?.Family);

@@ -184,7 +184,7 @@ namespace EllaLio.Core.K0.Data.Analyzer
 
         public override bool Compatible(e_AnalyzerType family, byte recordVersion, byte plantVersion)
         {
-            if (family == e_AnalyzerType.K3)
+            if (family == e_AnalyzerType.K0)
             {
                 if (Version == recordVersion)
                     return VersionPlant == plantVersion;

@@ -308,7 +308,7 @@ namespace EllaLio.Core.Report
 
                     if (!string.IsNullOrEmpty(toExport.DataMatrix[j, i]))
                     {
-                        csvRow += toExport.DataMatrix[j, ReportData.LABEL_COLUMN_INDEX] + LanguageManager.Instance.GetTranslation(465) + toExport.DataMatrix[j, i] + separator;
+                        csvRow += toExport.DataMatrix[j, ReportData.LABEL_COLUMN_INDEX] + LanguageManager.Instance[465] + toExport.DataMatrix[j, i] + separator;
                     }
                     else
                     {

@@ -250,7 +250,7 @@ namespace EllaLio.Core.K0.Data.Analyzer
 
                 if (_DownloadRecordsFramesTotal == 0)
                 {
-                    LogFormat("", callerRequest.SessionPath, remainingFrame);
+                    V("{0} remaining frames {1}", callerRequest.SessionPath, remainingFrame);
 
                     switch (callerRequest.SessionPath)
                     {
@@ -566,7 +566,7 @@ namespace EllaLio.Core.K0.Data.Analyzer
             {
                 if (recordsCount > 0)
                 {
-                    var xmlData = K0SdkConsoleXmlSaver.Save(AnalyzerDataProvider.AnalyzerData, AnalyzerDataProvider.AnalyzerData.MemorySlots);
+                    var xmlData = K0SdkConsoleXmlSaver.CreateMemorySlotsSaver(AnalyzerDataProvider.AnalyzerData, AnalyzerDataProvider.AnalyzerData.MemorySlots);
                     checkFile(xmlData, callerRequest);
                 }
                 else
@@ -611,7 +611,7 @@ namespace EllaLio.Core.K0.Data.Analyzer
                             switch (callerRequest.SessionPath)
                             {
                                 case e_SessionPath.Xml:
-                                    var xmlData = K0SdkConsoleXmlSaver.Save(rdo);
+                                    var xmlData = K0SdkConsoleXmlSaver.CreateDataOutputSaver(rdo);
                                     checkFile(xmlData, callerRequest);
                                     break;
                                 case e_SessionPath.Snap:

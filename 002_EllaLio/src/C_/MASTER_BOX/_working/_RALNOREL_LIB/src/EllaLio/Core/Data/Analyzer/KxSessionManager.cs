@@ -882,7 +882,7 @@ namespace EllaLio.Core.Data.Analyzer
             }
             else
             {
-                if (File.Exists(_XmlFilename))
+                if (System.IO.File.Exists(_XmlFilename))
                 {
                     StatusChanged(LibSessionManager.ExitCode.FileAlreadyExists, callerRequest, callerRequest.SessionPath);
                 }
