@@ -17,6 +17,12 @@ namespace EllaLio.Core.K0.Report
         {
             reportStringsManager = new K0ReportStringsManager();
         }
+
+        protected override EllaLio.Core.Report.ReportData BindReportData(MemorySlotLib record, byte[] analysesList, string model, string serialNum, List<Sensor> sensors, Configuration5 cfg5, FuelLib fuel, byte altitudeMu, ANALYSIS_AVAIL_ENUM fraAnalysisAvailable, bool H2, EllaLio.Core.K1.Data.Analyzer.K1AnalyzerData k1Adata)
+        {
+            byte[] reportList = K0DataStructsFunctions.ReportsListGet(analysesList, out int count);
+            return bindRecordReportData(record, reportList, count, model, serialNum, sensors, cfg5, fuel, altitudeMu, fraAnalysisAvailable, H2);
+        }
         public static Analysis GetAVGAnalysis(List<MemorySlotSampleLib> selection)
         {
 

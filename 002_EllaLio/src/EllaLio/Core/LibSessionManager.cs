@@ -130,7 +130,8 @@ namespace EllaLio.Core
             /// <summary>
             /// L'operazione è stata annullata dall'utente
             /// </summary>
-            OperationCancelled
+            OperationCancelled,
+            InvalidDealer = DataStructsDealerMismatch
         }
 
         #endregion ENUMERATIONS

@@ -45,6 +45,12 @@ namespace EllaLio.Core.K6.Report
             this.reportStringsManager = new K6ReportStringsManager();
         }
 
+        protected override ReportData BindReportData(MemorySlotLib record, byte[] analysesList, string model, string serialNum, List<Sensor> sensors, Configuration5 cfg5, FuelLib fuel, byte altitudeMu, ANALYSIS_AVAIL_ENUM fraAnalysisAvailable, bool H2, EllaLio.Core.K1.Data.Analyzer.K1AnalyzerData k1Adata)
+        {
+            byte[] reportList = K6DataStructsFunctions.ReportsListGet(analysesList, out int count);
+            return bindRecordReportData(record, reportList, count, model, serialNum, sensors, cfg5, fuel, altitudeMu, fraAnalysisAvailable, H2);
+        }
+
         #endregion
 
         #region ФУНКЦИИ ПОЛУЧЕНИЯ ОТОБРАЖАЕМЫХ ДАННЫХ

@@ -114,11 +114,15 @@ namespace EllaLio.Core.Communication
         public static byte[] REMOTE_LOCK => Frame(REMOTE_LOCK_FUNCTION);
         public static byte[] STOP_EXECUTION => Frame(STOP_EXECUTION_FUNCTION);
         public static byte[] SYS_INFO => Frame(SYS_INFO_FUNCTION);
+        public static byte[] SNAP_K1 => Frame(SNAP_FUNCTION, OPERATOR, 1);
         public static byte[] CONFIG_ALL_REQ => Frame(READ_CONFIGURATION_FUNCTION, OPERATOR, CONFIG_ALL);
         public static byte[] CONFIG_PAGE_2_REQ => Frame(READ_CONFIGURATION_FUNCTION, OPERATOR, 2);
         public static byte[] CONFIG_PAGE_4_REQ => Frame(READ_CONFIGURATION_FUNCTION, OPERATOR, 4);
         public static byte[] ALARMS_ALL_REQ => Frame(READ_CONFIGURATION_FUNCTION, OPERATOR, CONFIG_ALARMS);
         public static byte[] OPERATORS_ALL_REQ => Frame(READ_CONFIGURATION_FUNCTION, OPERATOR, CONFIG_OPERATORS);
+
+        /// <summary>K1 configuration read with the serial number (true), or the configuration alone (null)</summary>
+        public static byte[] K1_CONFIG_READ_SN(byte privilege, bool? withSerialNumber) => Frame(READ_CONFIGURATION_FUNCTION, privilege, CONFIG_ALL, (byte)(withSerialNumber == true ? 1 : 0));
 
         public static byte[] INFOSERVICE_ALL_REQ(byte privilege) => Frame(READ_CONFIGURATION_FUNCTION, privilege, CONFIG_INFOSERVICE);
 

@@ -123,7 +123,7 @@ namespace EllaLio.Core.K1
 			}
 		}
 
-    public static AnalysisIndex TypeToAnalysisIndex(MeasureType type)
+    public static AnalysisIndex TypeToAnalysisIndex(this MeasureType type)
 		{
 			switch (type)
 			{

@@ -159,6 +159,7 @@ namespace EllaLio.Core.K1
 
         ANALYSIS_INDEX_MAX,
         ANALYSIS_INDEX_INVALID = 0xFF,
+        ANA_INDEX_MAX = ANALYSIS_INDEX_MAX
     }
 
     public enum AuxiliaryIndex : byte
@@ -183,6 +184,41 @@ namespace EllaLio.Core.K1
 
         AUXILIARY_INDEX_MAX,              // 17
         AUXILIARY_INDEX_INVALID = 0xFF,
+    }
+
+    /// <summary>
+    /// Slots of EEPCFGANALYSIS.unit: gas units from 0, temperature 10, pressure 11, draft 12, altitude 13
+    /// </summary>
+    public enum ANALYSIS_INDEX : byte
+    {
+        ANA_INDEX_ALTITUDE = 13
+    }
+
+    /// <summary>
+    /// Range of the auxiliary measures written to reports
+    /// </summary>
+    public enum ANALYSIS_AUX : byte
+    {
+        ANA_AUX_SOOT1 = AuxiliaryIndex.T_MEAS_FLUE,
+        ANA_AUX_OTHER1 = AuxiliaryIndex.AUXILIARY_INDEX_MAX
+    }
+
+    /// <summary>
+    /// Last analysis measure of a K1 sample
+    /// </summary>
+    public enum MeasureCode : byte
+    {
+        MEASURE_STACK_CO_MAX = AnalysisIndex.ANALYSIS_INDEX_MAX - 1
+    }
+
+    /// <summary>
+    /// Analyses of a K1 memory
+    /// </summary>
+    public enum e_IndexAnalysis : uint
+    {
+        ZERO = 0,
+        ONE,
+        TWO
     }
 
     public enum LogoFont : byte

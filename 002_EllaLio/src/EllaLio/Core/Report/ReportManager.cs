@@ -206,6 +206,44 @@ namespace EllaLio.Core.Report
             return rvDataMatrix;
         }
 
+        /// <summary>
+        /// Report data of a memory that is a Record (K0, K2, K6 families): the header from the record's plant data,
+        /// then one column a sample with the values of the family's report list.
+        /// </summary>
+        protected ReportData bindRecordReportData(MemorySlotLib memorySlot, byte[] reportList, int reportListCount, string model, string serialNum,
+            List<Sensor> sensors, Configuration5 cfg5, FuelLib fuel, byte altitudeMu, ANALYSIS_AVAIL_ENUM fraAnalysisAvail, bool H2)
+        {
+            ReportData data = new ReportData(LanguageManager.Instance.Culture.Name, memorySlot);
+            Record rec = memorySlot as Record;
+            if (rec == null || reportListCount <= 0)
+                return data;
+
+            int muColIndex = ReportData.MU_COLUMN_INDEX;
+            data.DataMatrix = new string[3 + reportListCount + (H2 ? 1 : 0), muColIndex + 1 + rec.Samples.Count];
+            data.HeaderMatrix = new string[ReportData.HEADER_ROWS_TOTAL, muColIndex + 2];
+            initMatrixValues(data.HeaderMatrix, data.DataMatrix, reportList, reportListCount, sensors, cfg5, DataStructsFunctions.AltitudeUnitS(altitudeMu), H2, null);
+
+            string[] header = { rec.Number.ToString(), model, serialNum, rec.Client, rec.ClientAddr1, rec.ClientAddr2, rec.ClientAddr3, rec.ClientTel,
+                rec.Burner, rec.BurnerAddr1, rec.BurnerAddr2, rec.BurnerAddr3, rec.BurnerTel, rec.Operator, rec.AltitudeRaw.ToString(), rec.RHAir.ToString(), fuel?.Name };
+            for (int i = 0; i < header.Length; i++)
+                data.HeaderMatrix[i, muColIndex + 1] = string.IsNullOrWhiteSpace(header[i]) ? LangConsts.DEFAULT_VALUE : header[i];
+
+            foreach (Sample sample in rec.Samples)
+            {
+                int i = 0;
+                muColIndex++;
+                data.DataMatrix[i++, muColIndex] = sample.Number < MemorySlotSampleLib.ANALYSIS_AVG ? sample.Number.ToString() : LanguageManager.Instance.GetTranslation(LanguageId.UTIL_STR_AVG);
+                data.DataMatrix[i++, muColIndex] = sample.Date;
+                data.DataMatrix[i++, muColIndex] = sample.Time;
+                for (int k = 0; k < reportListCount; k++)
+                {
+                    data.DataMatrix[i++, muColIndex] = reportStringsManager.GetValue(reportList[k], sample, fuel as Fuel, cfg5, out bool alarmed);
+                    data.AlarmsVolatile.TryAdd(reportStringsManager.GetTag(reportList[k]), alarmed);
+                }
+            }
+            data.DataMatrix = rebindDataMatrixForAdE(rec, data.DataMatrix, fraAnalysisAvail);
+            return data;
+        }
 
         public void Dispose()
         {

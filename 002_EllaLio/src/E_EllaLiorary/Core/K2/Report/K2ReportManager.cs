@@ -1,13 +1,10 @@
 #if K2_UI
-using EllaLio.Core.Manager;
-using EllaLio.Core.Manager.Lang;
 using EllaLio.Core.Report;
 using System;
 using System.Linq;
 using MITEVEX.Lang.Core;
 using static System.String;
 using EllaLio.Core.Data;
-using EllaLio.Core.Device;
 using System.Collections.Generic;
 using static System.Environment;
 using EllaLio.Core.K2.Data.Analyzer;
@@ -64,6 +61,12 @@ namespace EllaLio.Core.K2.Report
         internal K2ReportManager()
         {
             reportStringsManager = new K2ReportStringsManager();
+        }
+
+        protected override ReportData BindReportData(MemorySlotLib record, byte[] analysesList, string model, string serialNum, List<Sensor> sensors, Configuration5 cfg5, FuelLib fuel, byte altitudeMu, ANALYSIS_AVAIL_ENUM fraAnalysisAvailable, bool H2, EllaLio.Core.K1.Data.Analyzer.K1AnalyzerData k1Adata)
+        {
+            byte[] reportList = K2DataStructsFunctions.ReportsListGet(analysesList, out int count);
+            return bindRecordReportData(record, reportList, count, model, serialNum, sensors, cfg5, fuel, altitudeMu, fraAnalysisAvailable, H2);
         }
 
         public static Analysis GetAVGAnalysis(List<MemorySlotSampleLib> selection)

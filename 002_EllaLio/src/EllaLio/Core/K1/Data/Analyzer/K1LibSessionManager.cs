@@ -492,7 +492,7 @@ namespace EllaLio.Core.K1.Data.Analyzer
                     StatusChanged(ExitCode.NoAnalysisFound, callerRequest, callerRequest.SessionPath);
                     return;
                 }
-                Func<string, string> fileWriter = K1SdkConsoleXmlSaver.saveMemory(AnalyzerDataProvider.AnalyzerData, AnalyzerDataProvider.AnalyzerData.MemorySlots);
+                Func<string, string> fileWriter = K1SdkConsoleXmlSaver.GetXmlSaveDelegate(AnalyzerDataProvider.AnalyzerData, AnalyzerDataProvider.AnalyzerData.MemorySlots);
                 checkFile(fileWriter, callerRequest);
             }
             catch (Exception ex)
@@ -545,13 +545,13 @@ namespace EllaLio.Core.K1.Data.Analyzer
                         break;
                     case 4:
                         //analysis 0
-                        m.SetAnalysis((uint)e_IndexAnalysis.ZERO, tmp);
+                        m.SetAnalysis((int)e_IndexAnalysis.ZERO, tmp);
                         break;
                     case 3:
-                        m.SetAnalysis((uint)e_IndexAnalysis.ONE, tmp);
+                        m.SetAnalysis((int)e_IndexAnalysis.ONE, tmp);
                         break;
                     case 2:
-                        m.SetAnalysis((uint)e_IndexAnalysis.TWO, tmp);
+                        m.SetAnalysis((int)e_IndexAnalysis.TWO, tmp);
                         break;
                     case 1:
                         m.SetAuxMeasures(tmp);
@@ -619,7 +619,7 @@ namespace EllaLio.Core.K1.Data.Analyzer
                             switch (callerRequest.SessionPath)
                             {
                                 case Request.e_SessionPath.Xml:
-                                    Func<string, string> snapWriter = K1SdkConsoleXmlSaver.saveSnap(dataOutput);
+                                    Func<string, string> snapWriter = K1SdkConsoleXmlSaver.GetXmlSaveDelegate(dataOutput);
                                     checkFile(snapWriter, callerRequest);
                                     break;
                                 case Request.e_SessionPath.Snap:
@@ -689,7 +689,7 @@ namespace EllaLio.Core.K1.Data.Analyzer
             if (sessionPath == Request.e_SessionPath.Fuels)
                 _FuelsDownloadedResponse(ExitCode.Success, null);
             else
-                protocolActionFailed("wrong path:" + sessionPath.ToString());
+                protocolActionFailed("wrong path:" + sessionPath.ToString(), null);
         }
 
         protected override void DownloadInfoService()

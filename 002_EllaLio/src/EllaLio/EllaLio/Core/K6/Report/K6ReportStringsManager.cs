@@ -649,12 +649,12 @@ namespace EllaLio.Core.K6.Report
                     switch ((REPORT_LIST_ENUM) measType)
                     {
                         case REPORT_LIST_ENUM.REPORT_LIST_GasO2:
-                            alarmed = calc.a.gasO2.Alarmed;
+                            alarmed = calc.calculations.gasO2.Alarmed;
                             val = calc.GasO2;
                             break;
 
                         case REPORT_LIST_ENUM.REPORT_LIST_GasCO2:
-                            alarmed = calc.a.gasCO2.Alarmed;
+                            alarmed = calc.calculations.gasCO2.Alarmed;
                             val = calc.GasCO2;
                             break;
 
@@ -1019,12 +1019,12 @@ namespace EllaLio.Core.K6.Report
                             break;
 
                         case REPORT_LIST_ENUM.REPORT_LIST_NOx_ppm:
-                            alarmed = calc.a.gasNOx.Alarmed;
+                            alarmed = calc.calculations.gasNOx.Alarmed;
                             val = calc.M64GasNOx.ToString();
                             break;
 
                         case REPORT_LIST_ENUM.REPORT_LIST_NOxRefO2_ppm:
-                            alarmed = calc.a.gasNOx_refO2.Alarmed;
+                            alarmed = calc.calculations.gasNOx_refO2.Alarmed;
                             val = calc.M64GasNOxRefO2.ToString();
                             break;
 

@@ -437,11 +437,11 @@ namespace EllaLio.Core.K0.Report
                 switch ((REPORT_LIST_ENUM)measType)
                 {
                     case REPORT_LIST_ENUM.REPORT_LIST_GasO2:
-                        alarmed = calculation.a.gasO2.Alarmed;
+                        alarmed = calculation.calculation.gasO2.Alarmed;
                         result = calculation.GasO2;
                         break;
                     case REPORT_LIST_ENUM.REPORT_LIST_GasCO2:
-                        alarmed = calculation.a.gasCO2.Alarmed;
+                        alarmed = calculation.calculation.gasCO2.Alarmed;
                         result = calculation.GasCO2;
                         break;
                     case REPORT_LIST_ENUM.REPORT_LIST_Lambda:
@@ -741,11 +741,11 @@ namespace EllaLio.Core.K0.Report
                         }
                         break;
                     case REPORT_LIST_ENUM.REPORT_LIST_NOx_ppm:
-                        alarmed = calculation.a.gasNOx.Alarmed;
+                        alarmed = calculation.calculation.gasNOx.Alarmed;
                         result = calculation.M64GasNOx.ToString();
                         break;
                     case REPORT_LIST_ENUM.REPORT_LIST_NOxRefO2_ppm:
-                        alarmed = calculation.a.gasNOx_refO2.Alarmed;
+                        alarmed = calculation.calculation.gasNOx_refO2.Alarmed;
                         result = calculation.M64GasNOxRefO2.ToString();
                         break;
                     case REPORT_LIST_ENUM.REPORT_LIST_CO_EXT:

@@ -168,13 +168,13 @@ namespace EllaLio.Core.K1.Report
 				{
 					continue;
 				}
-				string myTag = strMan.GetMyTag((AuxiliaryIndex)(byte)(i));
+				string myTag = strMan.GetAuxNameTag((AuxiliaryIndex)(byte)(i));
 				if (String.IsNullOrEmpty(myTag))
 				{
 					continue;
 				}
-				string auxName = strMan.GetMyLabel((AuxiliaryIndex)(byte)(i));
-				string unit = strMan.GetMyMU((AuxiliaryIndex)(byte)(i), idal);
+				string auxName = strMan.GetAuxLabel((AuxiliaryIndex)(byte)(i));
+				string unit = strMan.GetAuxMU((AuxiliaryIndex)(byte)(i), idal);
 				XElement child = new XElement(myTag,
 								eeRep.ToString(),
 								new XAttribute("Name", auxName),

@@ -616,7 +616,7 @@ namespace EllaLio.Core.K0.Data.Analyzer
                                     break;
                                 case e_SessionPath.Snap:
                                     var snap = _ReportManager.ConvertSnapToMemory(rdo, DateTime.Now, null, AnalyzerDataProvider.AnalyzerData);
-                                    rdo.PrintReportData = _ReportManager.GetReportData(snap, AnalyzerDataProvider.AnalyzerData.Configuration6.AnalysisList, AnalyzerDataProvider.AnalyzerData.Model, AnalyzerDataProvider.AnalyzerData.SerialNumber, AnalyzerDataProvider.AnalyzerData.Sensors, AnalyzerDataProvider.AnalyzerData.Configuration5, AnalyzerDataProvider.AnalyzerData.FuelCurrent, AnalyzerDataProvider.AnalyzerData.AltitudeUnit, AnalyzerDataProvider.AnalyzerData.Configuration2.Analysis);
+                                    rdo.PrintReportData = _ReportManager.GetReportData(snap, AnalyzerDataProvider.AnalyzerData.Configuration6.AnalysisList, AnalyzerDataProvider.AnalyzerData.Model, AnalyzerDataProvider.AnalyzerData.SerialNumber, AnalyzerDataProvider.AnalyzerData.Sensors, AnalyzerDataProvider.AnalyzerData.Configuration5, AnalyzerDataProvider.AnalyzerData.FuelCurrent, AnalyzerDataProvider.AnalyzerData.AltitudeUnit, AnalyzerDataProvider.AnalyzerData.Configuration2.Analysis, AnalyzerDataProvider.AnalyzerData.H2, null);
                                     callerRequest.UserState = rdo;
                                     StatusChanged(ExitCode.Success, callerRequest, callerRequest.SessionPath);
                                     break;
