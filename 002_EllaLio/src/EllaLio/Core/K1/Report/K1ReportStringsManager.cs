@@ -274,6 +274,42 @@ namespace EllaLio.Core.K1.Report
             return;
         }
 
+        // K1 memories keep their measures as EEREP (GetValue): there are no plant measures and no Analysis/Calculation gas values
+        public override m64 GetGasValue(Analysis analysis, Calculation calculation, Fuel fuel, byte gasIndexZeroBased, Configuration5 cfg5)
+        {
+            return new m64(m64.SetM64RAWStatus(new DataStructs.M64RAW(), MEAS_STATUS_ENUM.MEAS_ABSENT));
+        }
+
+        public override m64 GetGasRefO2Value(Calculation calculation, Fuel fuel, byte gasIndexZeroBased, Configuration5 cfg5)
+        {
+            return new m64(m64.SetM64RAWStatus(new DataStructs.M64RAW(), MEAS_STATUS_ENUM.MEAS_ABSENT));
+        }
+
+        protected override void bindDraft(Sample sample, ReportData rd, Configuration5 cfg5)
+        {
+            return;
+        }
+
+        protected override void bindTemperature(Sample sample, ReportData rd, Configuration5 cfg5)
+        {
+            return;
+        }
+
+        protected override void bindPressure(Sample sample, ReportData rd, Configuration5 cfg5)
+        {
+            return;
+        }
+
+        protected override void bindVelocity(Sample sample, ReportData rd, Configuration5 cfg5, byte altitudeMu)
+        {
+            return;
+        }
+
+        protected override void bindTightness(Sample sample, ReportData rd, Configuration5 cfg5)
+        {
+            return;
+        }
+
         public override MemorySlotLib ConvertSnapToMemory(DataOutput dt, DateTime sampleDate, ushort? sampleNumber, AnalyzerData aData, string notes = null)
         {
             K1DataOutput dto = (dt as K1DataOutput);
