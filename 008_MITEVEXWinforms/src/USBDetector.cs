@@ -91,7 +91,7 @@ namespace MITEVEX.Winforms
             void SetParent()
             {
                 var p = new IntPtr(-3);//HWND_Message
-                USBDetector.SetParent(Handle, p);
+                try { USBDetector.SetParent(Handle, p); } catch { } // no user32 (Mono on Linux): a handle-creation message, out of Register's catch
             }
             bool IsXpOrWindows7() { var s = Environment.OSVersion; return s.Platform == PlatformID.Win32NT && (s.Version.Major == 5 || s.Version.Major == 6) && s.Version.Minor == 1; }
             protected override void WndProc(ref Message m)

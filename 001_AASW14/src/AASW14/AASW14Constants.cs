@@ -1,3 +1,5 @@
+using SW;
+
 namespace AASW14
 {
     /// <summary>

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using MITEVEX.Lang.Core;
+using SW;
 
 namespace AASW14
 {

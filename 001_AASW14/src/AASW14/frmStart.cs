@@ -1,4 +1,5 @@
 using MITEVEX.Lang.Core;
+using SW;
 using MITEVEX.Utility.Core;
 using MITEVEX.VCom;
 using MITEVEX.VComSerial;
@@ -19,6 +20,7 @@ using EllaLio.Core.Data.Analyzer;
 using EllaLio.Core.Data.Models;
 using EllaLio.Core.K1;
 using EllaLio.Core.K1.Data.Analyzer;
+using Language = MITEVEX.Lang.Core.Language;
 
 namespace AASW14
 {
@@ -48,7 +50,7 @@ public class frmStart : Form
     {
         InitializeComponent();
         ISave save = new SaveW10();
-        ISerilogCreator serilogCreator = new SeriloggerW10();
+        ISerilogCreator serilogCreator = new SeriloggerW10Single();
         Logger.Init(StringDecoder.GetString("", 60176), save.LogDirectory(AASW14Constants.PRJ, StringDecoder.GetString("", 59471)), StringDecoder.GetString("", 62197), StringDecoder.GetString("", 59962), serilogCreator, SerilogConfig.e_LogEventLevel.Fatal, SerilogConfig.e_LogEventLevel.Fatal, null);
         // Language initialization
         _languages = new List<Language>()
