@@ -1,4 +1,3 @@
-using EllaLio.Core.Communication.J1;
 using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;

@@ -34,6 +34,18 @@ namespace EllaLio.Core
             BURNER_ADDR1 = 270, BURNER_TEL = 271, TIME = 272, Report_AnalysisNumber = 273, Analyzer_SerialNumber = 123,
             Analyzer_Model = 487;
         public const string NotAva = "N/A", ANSWER_NOT_RECEIVED = "Answer not received. ", ACTUATOR_NOT_SUPPORTED = "Analyzer not supported: ";
+
+        public static class _core
+        {
+            /// <summary>Texts of the sensor barcode decoder; GenericFormat: an 8 digit serial number ("21" + length)</summary>
+            public static class BarcodeDecoder
+            {
+                public const string GenericFormat = "2108", FormatNotSupportedError = "Barcode formats not supported: {0}",
+                    NoCompatibleFormatFoundError = "No barcode format fits {0}", NotCompatibleFormat = "Barcode not compatible: ",
+                    ValidFormat = ". Valid formats: ", SerialNumberLabel = "Serial number ", SerialNumberValue = "read ",
+                    SerialNumberYear = "year ", BatchError = "Batch not readable in {0}";
+            }
+        }
     }
 
     /// <summary>Codes of the K1 report labels</summary>

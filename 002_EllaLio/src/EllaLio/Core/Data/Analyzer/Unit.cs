@@ -9,7 +9,10 @@ namespace EllaLio.Core.Data.Analyzer
         UNIT_TIME_MAX,
         MINUTES = UNIT_TIME_min,
         UNIT_TIME_MINUTE = UNIT_TIME_min,
-        TIME_UNIT_SEC = UNIT_TIME_s
+        TIME_UNIT_SEC = UNIT_TIME_s,
+        S = UNIT_TIME_s,
+        M = UNIT_TIME_min,
+        H = UNIT_TIME_h
     }
 
     public enum UNIT_GAS_ENUM : byte
