@@ -4,6 +4,8 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AASW14;
 using EllaLio.Core.Communication;
+using EllaLio.Core.Data.Analyzer;
+using EllaLio.Core.K1.Data.Analyzer;
 using Xunit;
 using static AASW14.Tests.Gui;
 
@@ -128,6 +130,28 @@ namespace AASW14.Tests
                 Assert.True(WaitFor(() => Get<Task>(form, "_writeTask") == null, 2000));
                 Assert.Null(Get<LibCommunicationManager>(form, "_commMngr"));
             }
+        }
+
+        [Fact]
+        public void VersionDataIsCheckedForProtocolManufacturerDealerAndVersions()
+        {
+            e_VersionDataValidation Validate(int index, byte value)
+            {
+                byte[] data = new byte[139];
+                data[1] = Commands.PROTOCOL_MAJOR;
+                data[6] = data[60] = 0xFF;
+                new byte[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0, 0, 1 }.CopyTo(data, 111);
+                if (index >= 0)
+                    data[index] = value;
+                return new K1VComVersionDataT(data).Validation;
+            }
+
+            Assert.Equal(e_VersionDataValidation.OK, Validate(-1, 0));
+            Assert.Equal(e_VersionDataValidation.PROTOCOL_VERSION, Validate(1, 2));
+            Assert.Equal(e_VersionDataValidation.MANUFACTURER, Validate(52, 1));
+            Assert.Equal(e_VersionDataValidation.DEALER, Validate(106, 1));
+            Assert.Equal(e_VersionDataValidation.VERSION, Validate(112, 0));
+            Assert.Equal(e_VersionDataValidation.VERSION, Validate(125, 0));
         }
 
         [Fact]
