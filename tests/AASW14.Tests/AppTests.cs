@@ -25,7 +25,8 @@ namespace AASW14.Tests
             using (var form = new frmStart())
             {
                 form.Show();
-                Assert.True(WaitFor(() => Get<Task>(form, "_findPortTask") == null, 40000));
+                int ports = MITEVEX.VComSerial.VComSerial.GetSerialPorts().Length;
+                Assert.True(WaitFor(() => Get<Task>(form, "_findPortTask") == null, 12000 * (ports + 1)));
                 WaitFor(() => false, 500);
 
                 string culture = System.Globalization.CultureInfo.InstalledUICulture.TwoLetterISOLanguageName.ToUpperInvariant();
