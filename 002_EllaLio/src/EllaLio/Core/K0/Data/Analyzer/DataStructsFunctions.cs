@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using MITEVEX.Lang;
 using EllaLio.Core.Data.Analyzer;
 
-using static EllaLio.Core.Lang.Functions;
 using static EllaLio.Core.Data.Analyzer.Conversions;
 using static EllaLio.Core.Data.Analyzer.DataStructsFunctions;
 

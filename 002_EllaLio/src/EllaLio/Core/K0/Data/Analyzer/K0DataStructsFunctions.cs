@@ -3,7 +3,6 @@ using MITEVEX.Lang;
 using MITEVEX.Lang.Core;
 using EllaLio.Core.Data.Analyzer;
 
-using static EllaLio.Core.Lang.Functions;
 
 namespace EllaLio.Core.K0.Data.Analyzer
 {

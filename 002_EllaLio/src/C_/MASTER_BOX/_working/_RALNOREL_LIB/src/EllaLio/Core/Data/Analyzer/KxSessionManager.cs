@@ -13,7 +13,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using static EllaLio.Core.Communication.CommunicationUtils;
-using static EllaLio.Core.Data.Models.DataLoggerCommon;
 using static MITEVEX.Utility.Core.Logger;
 using static MITEVEX.Utility.Core.Utility;
 
