@@ -76,7 +76,7 @@ namespace EllaLio.Core
     /// <summary>Codes of the special values</summary>
     public enum SV
     {
-        NO_VALUE_SEVAL_LONG = 5
+        NO_VALUE_SEVAL_LONG = 5140
     }
 
     /// <summary>Special byte values of the measures (not available, not allowed)</summary>
