@@ -1,4 +1,4 @@
-using ModbusDataStructs;
+using static EllaLio.Core.J1.ModbusDataStructs;
 using MITEVEX.Utility.Core;
 namespace EllaLio.Core.J1
 {

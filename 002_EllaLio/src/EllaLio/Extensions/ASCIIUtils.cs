@@ -17,7 +17,7 @@ namespace EllaLio.Extensions
         public static byte[] GetASCIIBytes(this string input, int bytesLength)
         {
             byte[] result = new byte[bytesLength];
-            input.ToRawASCIIByte(result, 255);
+            HexUtils.SetClassString(false, input, result, 255);
             Array.Reverse(result);
             return result;
         }
@@ -29,7 +29,7 @@ namespace EllaLio.Extensions
         public static string GetASCIIString(this byte[] buf)
         {
             byte[] temp = buf.ReverseClone();
-            return temp.ToHexString(false);
+            return HexUtils.GetClassString(false, temp);
         }
     }
 }

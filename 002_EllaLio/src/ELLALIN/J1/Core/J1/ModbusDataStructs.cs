@@ -96,13 +96,13 @@ namespace EllaLio.Core.J1
                 measureNumMax = fid.measureNumMax;
                 measureNum = fid.measureNum;
                 gasDetect = fid.gasDetect;
-                codeGalrelia = fid.codeGalrelia;
+                codeGalrelia = (ushort)fid.codeGalrelia;
                 dateProd = new DATE(fid.dateProd);
                 dateWarrantyStart = new DATE(fid.dateWarrantyStart);
                 batchManuf = fid.batchManuf;
-                dealer = fid.dealer;
-                brandManuf = fid.brandManuf;
-                modelManuf = fid.modelManuf;
+                dealer = (ushort)fid.dealer;
+                brandManuf = (ushort)fid.brandManuf;
+                modelManuf = (ushort)fid.modelManuf;
                 hwRev = fid.hwRev;
                 snGalrelia = fid.snGalrelia;
                 nameDealer = fid.nameDealer;
@@ -112,7 +112,7 @@ namespace EllaLio.Core.J1
                 lifeTimeSensorMax = fid.lifeTimeSensorMax;
                 lifeTimeFilterMax = fid.lifeTimeFilterMax;
                 GasFilter = fid.GasFilter;
-                type = fid.type;
+                type = (ushort)fid.type;
                 fwProtocol = fid.fwProtocol;
                 free = fid.free;
                 version = fid.version;
