@@ -78,7 +78,7 @@ namespace EllaLio.Core.PM
 
         public static DateTime RtcToDateTime(this DataStructs.RTC_DATETIME rtc)
         {
-            if (rtc.RtcIsValid())
+            if (rtc.RtcIsValid() && rtc.day <= DateTime.DaysInMonth(rtc.year, rtc.month))
                 return new DateTime(rtc.year, rtc.month, rtc.day, rtc.hour, rtc.minute, rtc.second);
             //Return the lowest value for DateTime
             else
@@ -108,7 +108,7 @@ namespace EllaLio.Core.PM
 
         public static DateTimeOffset RtcToDate(this DataStructs.RTC_DATETIME rtc)
         {
-            if (rtc.RtcIsValid())
+            if (rtc.RtcIsValid() && rtc.day <= DateTime.DaysInMonth(rtc.year, rtc.month))
                 return new DateTimeOffset(new DateTime(rtc.year, rtc.month, rtc.day));
             //Return the lowest value for DateTime
             else
