@@ -34,7 +34,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
         public const int STRUCT_CONFIGURATION_6_OUT_4_20mA_MAX = 4;
 
         public const int STRUCT_CALIBRATION_LENGTH = 256;
-        public const int STRUCT_CALIBRATION_FREE_LENGTH = 164;
+        public const int STRUCT_CALIBRATION_FREE_LENGTH = 160;
         public const int STRUCT_CALIBRATION_PDI_LENGTH = 8;
 
         public const int STRUCT_HEATED_PROBE_LENGTH = 48;

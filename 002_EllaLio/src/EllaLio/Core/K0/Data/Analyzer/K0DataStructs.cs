@@ -31,7 +31,7 @@ namespace EllaLio.Core.K0.Data.Analyzer
         public const int STRUCT_CONFIGURATION_6_FREE_LENGTH = 125;
         // CALIBRATION
         public const int STRUCT_CALIBRATION_LENGTH = 256;
-        public const int STRUCT_CALIBRATION_FREE_LENGTH = 206;
+        public const int STRUCT_CALIBRATION_FREE_LENGTH = 202;
         public const int STRUCT_CALIBRATION_PDI_LENGTH = 8;
         // ANALYSIS
         public const int STRUCT_ANALYSIS_LENGTH = 575;
