@@ -295,11 +295,11 @@ namespace EllaLio.Core.K6.Data.Analyzer
         {
             send(Commands.PLOW_EXT_REQ, sessionPath, (rawData, callerRequest) =>
             {
-                if (rawData == null || AnalyzerDataProvider.AnalyzerData == null) return;
+                if (rawData == null || AnalyzerDataProvider.AnalyzerData == null) { protocolActionFailed("", callerRequest); return; }
                 AnalyzerDataProvider.AnalyzerData.Diagnostic.PlowExt = plow(rawData);
                 send(Commands.PLOW_INT_REQ, callerRequest.SessionPath, (intData, intRequest) =>
                 {
-                    if (intData == null || AnalyzerDataProvider.AnalyzerData == null) return;
+                    if (intData == null || AnalyzerDataProvider.AnalyzerData == null) { protocolActionFailed("", intRequest); return; }
                     AnalyzerDataProvider.AnalyzerData.Diagnostic.PlowInt = plow(intData);
                     _CurrSensorRequest1Based = 1;
                     sensorRequest(intRequest.SessionPath);
