@@ -81,7 +81,10 @@ namespace EllaLio.Core.K2.Data.Analyzer
             {
                 var data = AnalyzerDataProvider.AnalyzerData;
                 if (data == null)
+                {
+                    protocolActionFailed("plowExtResponse: null AnalyzerData", callerRequest);
                     return;
+                }
 
                 buffer = new byte[8];
                 if (rawData.Length >= Commands.HEADER_LENGTH + buffer.Length)
@@ -94,6 +97,8 @@ namespace EllaLio.Core.K2.Data.Analyzer
                 _CurrSensorRequest1Based = 1;
                 this.sensorRequest(callerRequest.SessionPath);
             }
+            else
+                protocolActionFailed("plowExtResponse: null rawData", callerRequest);
         }
 
     }

@@ -675,8 +675,8 @@ namespace EllaLio.Core.K0.Data.Analyzer
 
         void plowExtResponse(byte[] rawData, Request callerRequest)
         {
-            if (rawData == null) return;
-            if (AnalyzerDataProvider.AnalyzerData == null) return;
+            if (rawData == null) { protocolActionFailed("", callerRequest); return; }
+            if (AnalyzerDataProvider.AnalyzerData == null) { protocolActionFailed("", callerRequest); return; }
 
             buffer = new byte[8];
 
@@ -699,8 +699,8 @@ namespace EllaLio.Core.K0.Data.Analyzer
 
         void plowIntResponse(byte[] rawData, Request callerRequest)
         {
-            if (rawData == null) return;
-            if (AnalyzerDataProvider.AnalyzerData == null) return;
+            if (rawData == null) { protocolActionFailed("", callerRequest); return; }
+            if (AnalyzerDataProvider.AnalyzerData == null) { protocolActionFailed("", callerRequest); return; }
 
             buffer = new byte[8];
 
