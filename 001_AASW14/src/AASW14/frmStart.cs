@@ -367,7 +367,7 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
 //*****************************************************
     byte[] _readConfigCommand()
     {
-        return new byte[] { 0x01, 0x11, 0x02, 0xFF, EllaLio.Core.Communication.Commands.PROTOCOL_MINOR, EllaLio.Core.Communication.Commands.PROTOCOL_MAJOR, 0xFF, 0xFF, 0x00, 0x00, 0x02, 0x00, 0x00, 0x00 };
+        return new byte[] { 0x01, EllaLio.Core.Communication.Commands.READ_CONFIGURATION_FUNCTION, EllaLio.Core.Communication.Commands.PRIV_MANUFACT, 0xFF, EllaLio.Core.Communication.Commands.PROTOCOL_MINOR, EllaLio.Core.Communication.Commands.PROTOCOL_MAJOR, 0xFF, 0xFF, 0x00, 0x00, 0x02, 0x00, 0x00, 0x00 };
     }
 //*****************************************************
     byte[] _nextFrame(byte[] data, int frameSize, out short frameCount, out byte[] command)
@@ -382,7 +382,7 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
         byte[] frame = new byte[length];
         Array.Copy(data, frame, frame.Length);
         byte[] size = BitConverter.GetBytes(length + 2);
-        byte[] header = { 0x01, 0x21, 0x02, 0xFF, EllaLio.Core.Communication.Commands.PROTOCOL_MINOR, EllaLio.Core.Communication.Commands.PROTOCOL_MAJOR, 0xFF, 0xFF, count[0], count[1], size[0], size[1], 0x00, 0x00 };
+        byte[] header = { 0x01, EllaLio.Core.Communication.Commands.WRITE_CONFIGURATION_FUNCTION, EllaLio.Core.Communication.Commands.PRIV_MANUFACT, 0xFF, EllaLio.Core.Communication.Commands.PROTOCOL_MINOR, EllaLio.Core.Communication.Commands.PROTOCOL_MAJOR, 0xFF, 0xFF, count[0], count[1], size[0], size[1], 0x00, 0x00 };
 
         command = new byte[header.Length + frame.Length];
         Array.Copy(header, command, header.Length);
@@ -405,7 +405,7 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
                 config.printerUser.header = _headerBytes();
                 _eepConfig.Instance = config;
 
-                byte[] data = new byte[4604];
+                byte[] data = new byte[K1DataStructs.STRUCT_K1_EEPCONFIGURATION_LENGTH_4];
                 Array.Copy(_eepConfig.ToRawByte(), data, data.Length);
                 short frameCount;
                 byte[] command;
@@ -449,7 +449,7 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
         foreach (TextBox txt in new[] { txtHeaderLine_L1, txtHeaderLine_L2, txtHeaderLine_L3, txtHeaderLine_L4, txtHeaderLine_L5, txtHeaderLine_L6 })
         {
             byte[] line = Encoding.UTF8.GetBytes(txt.Text);
-            for (int i = 0; i < 49; i++)
+            for (int i = 0; i < DataStructs.STRUCT_HEADER_ROW_LENGTH; i++)
                 header.Add(i < line.Length ? line[i] : (byte)0);
         }
         return header.ToArray();
@@ -468,7 +468,7 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
     {
         try
         {
-            if (answer[1] == 0x21)
+            if (answer[EllaLio.Core.Communication.Commands.WRITE_FUNCTION_CODE_INDEX] == EllaLio.Core.Communication.Commands.WRITE_CONFIGURATION_FUNCTION)
             {
                 if (_writeRequests != null && _writeRequests.Count > 0)
                 {
@@ -477,7 +477,7 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
                 }
 
                 byte[] reboot = EllaLio.Core.Communication.Commands.REBOOT;
-                reboot[EllaLio.Core.Communication.Commands.PRIVILEGES_LEVEL_INDEX] = 2;
+                reboot[EllaLio.Core.Communication.Commands.PRIVILEGES_LEVEL_INDEX] = EllaLio.Core.Communication.Commands.PRIV_MANUFACT;
                 Request request = new Request(null, default(Request.e_SessionPath));
                 request.Command = reboot;
                 request.Action = _rebootOk;
@@ -496,7 +496,7 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
             }
             else
             {
-                ShowError(LanguageManager.Instance[2950] + StringDecoder.GetString("", 60995) + answer[14].ToString(StringDecoder.GetString("", 63368)), null);
+                ShowError(LanguageManager.Instance[2950] + StringDecoder.GetString("", 60995) + answer[EllaLio.Core.Communication.Commands.HEADER_LENGTH].ToString(StringDecoder.GetString("", 63368)), null);
                 _progress = 100;
                 disconnect();
                 _writeTask = null;
@@ -705,7 +705,7 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
                         if (_readBuffer == null)
                         {
                             _readOffset = 0;
-                            _readBuffer = new byte[4604];
+                            _readBuffer = new byte[K1DataStructs.STRUCT_K1_EEPCONFIGURATION_LENGTH_4];
                         }
                         Array.Copy(answer, offset, _readBuffer, _readOffset, length);
                         _readOffset += length;

@@ -190,9 +190,9 @@ namespace EllaLio.Core.K1.Data.Analyzer
                 {
                     try
                     {
-                        UInt32 sn = BitConverter.ToUInt32(rawData, 14);
+                        UInt32 sn = BitConverter.ToUInt32(rawData, Commands.HEADER_LENGTH);
                         SSM("\r\n" + "Sn: " + sn.ToString(), rawData, "SNIn");
-                        EEpConfiguration c = new EEpConfiguration(new byte[4604]);
+                        EEpConfiguration c = new EEpConfiguration(new byte[K1DataStructs.STRUCT_K1_EEPCONFIGURATION_LENGTH_4]);
                         K1DataStructs.EEPCONFIGURATION _config = c.Instance;
                         _config.dealer.snInstrument = sn;
                         c.Instance = _config;
@@ -279,7 +279,7 @@ namespace EllaLio.Core.K1.Data.Analyzer
                         if (buffer == null)
                         {
                             lastCopiedBytes = 0;
-                            buffer = new byte[4604];
+                            buffer = new byte[K1DataStructs.STRUCT_K1_EEPCONFIGURATION_LENGTH_4];
                         }
                         Array.Copy(rawData, offset, buffer, lastCopiedBytes, bytesToCopy);
                         lastCopiedBytes += bytesToCopy;
