@@ -18,7 +18,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
                 {
                     E(null, "PUMP_ON request failed with answer: {0}", Stringify(rawData));
                 }
-                V("PUMP_ON succeeded, cycle {0}/{1}", qo.CurrentCycle, qo.TotalCycles);
+                V("PUMP_ON succeeded, cycle {0}/{1}", h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles);
 
                 var req = Request.New(Commands.AUTOZERO_SET(false), callerRequest.SessionPath);
                 req.Action = H2PeriodicAutozeroStartResponse;
@@ -27,7 +27,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicPumpOnResponse failed: " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicPumpOnResponse failed: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
 
@@ -40,15 +40,15 @@ namespace EllaLio.Core.K2.Data.Analyzer
                 {
                     E(null, "AUTOZERO_SET(false) request failed with answer: {0}", Stringify(rawData));
                 }
-                V("AUTOZERO_SET(false) succeeded, cycle {0}/{1}", qo.CurrentCycle, qo.TotalCycles);
+                V("AUTOZERO_SET(false) succeeded, cycle {0}/{1}", h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles);
 
-                qn = Stopwatch.StartNew();
+                h2CycleStopwatch = Stopwatch.StartNew();
 
                 H2PeriodicNextStep(callerRequest);
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicAutozeroStartResponse failed: " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicAutozeroStartResponse failed: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
 
@@ -57,7 +57,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             try
             {
                 V("H2PeriodicAutozeroRetryStopResponse <= {0}", Stringify(rawData));
-                V("H2PeriodicAutozeroRetryStopResponse succeeded, cycle {0}/{1}, setting autozero", qo.CurrentCycle, qo.TotalCycles);
+                V("H2PeriodicAutozeroRetryStopResponse succeeded, cycle {0}/{1}, setting autozero", h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles);
                 var req = Request.New(Commands.AUTOZERO_SET(false), callerRequest.SessionPath);
                 req.Action = H2PeriodicAutozeroRetryStartResponse;
                 req.ActionFail = protocolActionFailed;
@@ -65,7 +65,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicAutozeroRetryStopResponse failed: " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicAutozeroRetryStopResponse failed: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
 
@@ -74,12 +74,12 @@ namespace EllaLio.Core.K2.Data.Analyzer
             try
             {
                 V("H2PeriodicAutozeroRetryStartResponse <= {0}", Stringify(rawData));
-                V("H2PeriodicAutozeroRetryStartResponse succeeded, cycle {0}/{1}", qo.CurrentCycle, qo.TotalCycles);
+                V("H2PeriodicAutozeroRetryStartResponse succeeded, cycle {0}/{1}", h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles);
                 H2PeriodicNextStep(callerRequest);
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicAutozeroRetryStartResponse failed: " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicAutozeroRetryStartResponse failed: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
         private void H2PeriodicTakeSample(byte[] rawData, Request req)
@@ -87,20 +87,20 @@ namespace EllaLio.Core.K2.Data.Analyzer
             try
             {
                 V("H2PeriodicNextStep - #{4}, cycle {2}/{3}, th: {1}s/{0}s",
-                    qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles,
-                    qo.Samples);
+                    h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles,
+                    h2MeasuredPerPeriodicStats.Samples);
 
-                qo.SaveToCSV = true;
+                h2MeasuredPerPeriodicStats.SaveToCSV = true;
 
                 // take sample
                 DownloadSnap(req.SessionPath);
 
-                rb.Restart();
-                qo.Samples++;
+                h2SampleStopwatch.Restart();
+                h2MeasuredPerPeriodicStats.Samples++;
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicNextStep failed: " + ex.Message, req, ex, qo);
+                protocolActionFailed("H2PeriodicNextStep failed: " + ex.Message, req, ex, h2MeasuredPerPeriodicStats);
             }
         }
 
@@ -118,7 +118,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicSwitchResponse failed: " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicSwitchResponse failed: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
 
@@ -131,7 +131,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
                 {
                     E(null, "SWITCH request failed with answer: {0}", Stringify(rawData));
                 }
-                V("SWITCH succeeded, cycle {0}/{1}, switching to valve", qo.CurrentCycle, qo.TotalCycles);
+                V("SWITCH succeeded, cycle {0}/{1}, switching to valve", h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles);
 
                 var req = Request.New(Commands.CLEAN_SET(), callerRequest.SessionPath);
                 req.Action = H2PeriodicCleanResponse;
@@ -140,7 +140,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicSwitchResponse failed: " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicSwitchResponse failed: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
         protected void H2PeriodicCleanResponse(byte[] rawData, Request callerRequest)
@@ -157,7 +157,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicCleanResponse failed: " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicCleanResponse failed: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
     }

@@ -22,7 +22,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
 		{
 			get
 			{
-				return qn != null;
+				return h2CycleStopwatch != null;
 			}
 		}
 
@@ -40,20 +40,20 @@ namespace EllaLio.Core.K2.Data.Analyzer
 				}
 				else if (rawData != null && rawData.Length > 1 && rawData[1] == 55)
 				{
-					ushort autozeroTime = ra.AutozeroTimeSec;
+					ushort autozeroTime = savedConfig4.AutozeroTimeSec;
 					rc = Stopwatch.StartNew();
 					V(@"K2 autozero-2 starting", Array.Empty<object>());
 					_H2DataloggerPCResponse.Invoke(autozeroTime, LibSessionManager.ExitCode.Success, callerRequest);
 				}
 				else
 				{
-					protocolActionFailed(@"Response nothing!", callerRequest, null, qo);
+					protocolActionFailed(@"Response nothing!", callerRequest, null, h2MeasuredPerPeriodicStats);
 				}
 
 			}
 			catch (Exception ex)
 			{
-				protocolActionFailed(@"Start autozero exception: " + ex.Message, callerRequest, ex, qo);
+				protocolActionFailed(@"Start autozero exception: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
 			}
 
 		}
@@ -79,9 +79,9 @@ namespace EllaLio.Core.K2.Data.Analyzer
 					if (sample.CleanDone())
 					{
 
-						V(@"K2 autozero, preset datalogger clean time: {0}", new object[] { ra.DataloggerAutocleanTime });
-						AnalyzerDataProvider.AnalyzerData.Configuration4K2.DataloggerAutocleanTime = ra.DataloggerAutocleanTime;
-						if (ra.GasLineSwitchMode == GAS_LINE_ENUM.GAS_LINE_AUTO)
+						V(@"K2 autozero, preset datalogger clean time: {0}", new object[] { savedConfig4.DataloggerAutocleanTime });
+						AnalyzerDataProvider.AnalyzerData.Configuration4K2.DataloggerAutocleanTime = savedConfig4.DataloggerAutocleanTime;
+						if (savedConfig4.GasLineSwitchMode == GAS_LINE_ENUM.GAS_LINE_AUTO)
 						{
 
 							V(@"No need to write gas line before/after autozero, set back to: GAS_LINE_AUTO", Array.Empty<object>());
@@ -104,7 +104,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
 			}
 			catch (Exception ex)
 			{
-				protocolActionFailed(@"K2 autozero state ex: " + ex.Message, null, ex, qo);
+				protocolActionFailed(@"K2 autozero state ex: " + ex.Message, null, ex, h2MeasuredPerPeriodicStats);
 			}
 
 		}
@@ -143,28 +143,28 @@ namespace EllaLio.Core.K2.Data.Analyzer
 				if (rawData != null && rawData.Length > 1 && rawData[1] == Commands.READ_CONFIGURATION_FUNCTION)
 				{
 					Array.Copy(rawData, Commands.HEADER_LENGTH, buffer, 0, buffer.Length);
-					qz = new K2Configuration4(buffer);
-					ra = new K2Configuration4(buffer);
-					qz.AutozeroTimeSec = (ushort)(qp * 60);
-					qz.AutozeroAuto = false;
-					qz.DataloggerAutocleanTime = 3;
-					qz.GasLineSwitchMode = GAS_LINE_ENUM.GAS_LINE_DATALOGGER;
+					configuration4 = new K2Configuration4(buffer);
+					savedConfig4 = new K2Configuration4(buffer);
+					configuration4.AutozeroTimeSec = (ushort)(h2AutozeroMinutes * 60);
+					configuration4.AutozeroAuto = false;
+					configuration4.DataloggerAutocleanTime = 3;
+					configuration4.GasLineSwitchMode = GAS_LINE_ENUM.GAS_LINE_DATALOGGER;
 					Request request;
-					request = Request.New(Commands.H2WriteConfigurationRAM(Commands.OPERATOR, qz.ToRawByte(), 5), callerRequest.SessionPath);
+					request = Request.New(Commands.H2WriteConfigurationRAM(Commands.OPERATOR, configuration4.ToRawByte(), 5), callerRequest.SessionPath);
 					request.Action = H2PeriodicPresetCfg4WriteResponse0Clean;
 					request.ActionFail = protocolActionFailed;
-					V(@"K2 autozero-3-write-task-1 (preset cfg-4) AZTime={0} AZAuto={1} CleanTime={2} GasLineMode={3}", new object[] { qz.AutozeroTimeSec, qz.AutozeroAuto, qz.DataloggerAutocleanTime, qz.GasLineSwitchMode });
+					V(@"K2 autozero-3-write-task-1 (preset cfg-4) AZTime={0} AZAuto={1} CleanTime={2} GasLineMode={3}", new object[] { configuration4.AutozeroTimeSec, configuration4.AutozeroAuto, configuration4.DataloggerAutocleanTime, configuration4.GasLineSwitchMode });
 					AddRequest(request, false);
 				}
 				else
 				{
-					protocolActionFailed(@"No rawdata received (K2) at periodic-autozero preset cfg-4", callerRequest, null, qo);
+					protocolActionFailed(@"No rawdata received (K2) at periodic-autozero preset cfg-4", callerRequest, null, h2MeasuredPerPeriodicStats);
 				}
 
 			}
 			catch (Exception ex)
 			{
-				protocolActionFailed(@"K2 periodic preset cfg4 exception: " + ex.Message, callerRequest, ex, qo);
+				protocolActionFailed(@"K2 periodic preset cfg4 exception: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
 			}
 
 		}
@@ -176,7 +176,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
 				V(@"K2 preset cfg-4 write response ok: {0}", new object[] { Stringify(rawData) });
 				if (rawData != null && rawData.Length > 1 && rawData[1] == 41)
 				{
-					AnalyzerDataProvider.AnalyzerData.Configuration4 = qz;
+					AnalyzerDataProvider.AnalyzerData.Configuration4 = configuration4;
 					Request request;
 					request = Request.New(Commands.CLEAN_SET(), callerRequest.SessionPath);
 					request.Action = H2Periodic0CleanResponse;
@@ -185,13 +185,13 @@ namespace EllaLio.Core.K2.Data.Analyzer
 				}
 				else
 				{
-					protocolActionFailed(@"No data received at preset cfg-4 write response", callerRequest, null, qo);
+					protocolActionFailed(@"No data received at preset cfg-4 write response", callerRequest, null, h2MeasuredPerPeriodicStats);
 				}
 
 			}
 			catch (Exception ex)
 			{
-				protocolActionFailed(@"K2 preset cfg4 write response exception: " + ex.Message, callerRequest, ex, qo);
+				protocolActionFailed(@"K2 preset cfg4 write response exception: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
 			}
 
 		}
@@ -207,12 +207,12 @@ namespace EllaLio.Core.K2.Data.Analyzer
 					DownloadSnap(Request.e_SessionPath.H2PeriodicCleanWaiting);
 					return;
 				}
-				protocolActionFailed(@"No response or start autozero function not match", callerRequest, null, qo);
+				protocolActionFailed(@"No response or start autozero function not match", callerRequest, null, h2MeasuredPerPeriodicStats);
 
 			}
 			catch (Exception ex)
 			{
-				protocolActionFailed(@"K2 autozero start function exception: " + ex.Message, callerRequest, ex, qo);
+				protocolActionFailed(@"K2 autozero start function exception: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
 			}
 
 		}

@@ -31,11 +31,11 @@ namespace EllaLio.Core.K2.Data.Analyzer
                 if (output is object)
                 {
                     autozeroDone = output.DataLoggerSample.AutozeroDone();
-                    qo.AutoZeroDone = output.DataLoggerSample.AutozeroDone();
-                    qo.CleanDone = output.DataLoggerSample.CleanDone();
-                    qo.L1 = (output.DataLoggerSample.statuses & DL_STATUSES_ENUM.L1_STATUS) == DL_STATUSES_ENUM.L1_STATUS;
-                    qo.L2 = (output.DataLoggerSample.statuses & DL_STATUSES_ENUM.L2_STATUS) == DL_STATUSES_ENUM.L2_STATUS;
-                    if (qo.AutoZeroDone)
+                    h2MeasuredPerPeriodicStats.AutoZeroDone = output.DataLoggerSample.AutozeroDone();
+                    h2MeasuredPerPeriodicStats.CleanDone = output.DataLoggerSample.CleanDone();
+                    h2MeasuredPerPeriodicStats.L1 = (output.DataLoggerSample.statuses & DL_STATUSES_ENUM.L1_STATUS) == DL_STATUSES_ENUM.L1_STATUS;
+                    h2MeasuredPerPeriodicStats.L2 = (output.DataLoggerSample.statuses & DL_STATUSES_ENUM.L2_STATUS) == DL_STATUSES_ENUM.L2_STATUS;
+                    if (h2MeasuredPerPeriodicStats.AutoZeroDone)
                     {
                         autozeroMark = ("✓");
                     }
@@ -43,7 +43,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
                     {
                         autozeroMark = ("✗");
                     }
-                    if (qo.CleanDone)
+                    if (h2MeasuredPerPeriodicStats.CleanDone)
                     {
                         cleanMark = ("✓");
                     }
@@ -52,33 +52,33 @@ namespace EllaLio.Core.K2.Data.Analyzer
                         cleanMark = ("✗");
                     }
 
-                    _H2PeriodicResponse?.Invoke(ExitCode.Success, qo, callerRequest);
+                    _H2PeriodicResponse?.Invoke(ExitCode.Success, h2MeasuredPerPeriodicStats, callerRequest);
                 }
-                qo.SaveToCSV = false;
+                h2MeasuredPerPeriodicStats.SaveToCSV = false;
                 K2LibSessionManager.H2Steps nextStep = H2GetCurrentStep(autozeroDone == true);
-                if (nextStep != qo.CurrentStep)
+                if (nextStep != h2MeasuredPerPeriodicStats.CurrentStep)
                 {
-                    V("StateChanged - First execution if statement", qo.CurrentStep, nextStep, qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
-                    qo.CurrentStep = nextStep;
-                    switch (qo.CurrentStep)
+                    V("StateChanged - First execution if statement", h2MeasuredPerPeriodicStats.CurrentStep, nextStep, h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
+                    h2MeasuredPerPeriodicStats.CurrentStep = nextStep;
+                    switch (h2MeasuredPerPeriodicStats.CurrentStep)
                     {
                         case K2LibSessionManager.H2Steps.autozero1:
                             {
-                                qo.CurrentCycle += 1;
-                                qq = 1;
-                                if (qs == GAS_LINE_ENUM.NONE)
+                                h2MeasuredPerPeriodicStats.CurrentCycle += 1;
+                                h2AutozeroNumber = 1;
+                                if (gasLine == GAS_LINE_ENUM.NONE)
                                 {
-                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero1 - line none", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero1 - line none", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                     Send(Request.New(Commands.SWITCH_LINE(null), callerRequest.SessionPath), H2PeriodicSwitchBeforeAZResponse);
                                 }
-                                else if (qs == GAS_LINE_ENUM.GAS_LINE_L2)
+                                else if (gasLine == GAS_LINE_ENUM.GAS_LINE_L2)
                                 {
-                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero1 - line L2", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero1 - line L2", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                     Send(Request.New(Commands.SWITCH_LINE(false), callerRequest.SessionPath), H2PeriodicSwitchBeforeAZResponse);
                                 }
                                 else
                                 {
-                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero1 - line L1", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero1 - line L1", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                     Send(Request.New(Commands.SWITCH_LINE(true), callerRequest.SessionPath), H2PeriodicSwitchBeforeAZResponse);
                                 }
                                 break;
@@ -86,97 +86,97 @@ namespace EllaLio.Core.K2.Data.Analyzer
 
                         case K2LibSessionManager.H2Steps.autozero2:
                             {
-                                qq = 2;
-                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero2", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                h2AutozeroNumber = 2;
+                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero2", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                 Send(Request.New(Commands.AUTOZERO_SET(true), callerRequest.SessionPath), H2PeriodicAutozeroRetryStopResponse);
                                 break;
                             }
 
                         case K2LibSessionManager.H2Steps.autozero3:
                             {
-                                qq = 3;
-                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero3", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                h2AutozeroNumber = 3;
+                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.autozero3", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                 Send(Request.New(Commands.AUTOZERO_SET(true), callerRequest.SessionPath), H2PeriodicAutozeroRetryStopResponse);
                                 break;
                             }
 
                         case K2LibSessionManager.H2Steps.Datalogger:
                             {
-                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Datalogger", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Datalogger", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                 Send(Request.New(Commands.AUTOZERO_SET(true), callerRequest.SessionPath), H2PeriodicTakeSample);
                                 break;
                             }
 
                         case K2LibSessionManager.H2Steps.CleanL1L2:
                             {
-                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.CleanL1L2", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples);
-                                qo.Samples = 0;
+                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.CleanL1L2", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples);
+                                h2MeasuredPerPeriodicStats.Samples = 0;
                                 Send(Request.New(Commands.SWITCH_LINE(false), callerRequest.SessionPath), H2PeriodicSwitchBeforeCleanResponse);
                                 break;
                             }
 
                         case K2LibSessionManager.H2Steps.L2:
                             {
-                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.L2", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples);
-                                qo.Samples = 0;
+                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.L2", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples);
+                                h2MeasuredPerPeriodicStats.Samples = 0;
                                 Send(Request.New(Commands.SWITCH_LINE(false), callerRequest.SessionPath), H2PeriodicSwitchResponse);
                                 break;
                             }
 
                         case K2LibSessionManager.H2Steps.Clean:
                             {
-                                if (qs == GAS_LINE_ENUM.NONE)
+                                if (gasLine == GAS_LINE_ENUM.NONE)
                                 {
-                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Clean - line none", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Clean - line none", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                     Send(Request.New(Commands.SWITCH_LINE(null), callerRequest.SessionPath), H2PeriodicSwitchBeforeCleanResponse);
                                 }
-                                else if (qs == GAS_LINE_ENUM.GAS_LINE_L2)
+                                else if (gasLine == GAS_LINE_ENUM.GAS_LINE_L2)
                                 {
-                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Clean - line L2", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Clean - line L2", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                     Send(Request.New(Commands.SWITCH_LINE(false), callerRequest.SessionPath), H2PeriodicSwitchBeforeCleanResponse);
                                 }
                                 else
                                 {
-                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Clean - line L1", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                    V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Clean - line L1", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                     Send(Request.New(Commands.SWITCH_LINE(true), callerRequest.SessionPath), H2PeriodicSwitchBeforeCleanResponse);
                                 }
-                                qo.Samples = 0;
+                                h2MeasuredPerPeriodicStats.Samples = 0;
                                 break;
                             }
 
                         case K2LibSessionManager.H2Steps.Pause:
                             {
-                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Pause", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Pause", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                 Send(Request.New(Commands.PUMP_OFF, callerRequest.SessionPath).SetPrivilege(Commands.OPERATOR), H2PeriodicPumpOffResponse);
                                 break;
                             }
 
                         case K2LibSessionManager.H2Steps.Idle:
                             {
-                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Idle", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Idle", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                 DownloadSnap(Request.e_SessionPath.Snap);
                                 break;
                             }
 
                         case K2LibSessionManager.H2Steps.Done:
                             {
-                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Done - final switch off", qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
-                                qn.Stop();
+                                V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Done - final switch off", h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
+                                h2CycleStopwatch.Stop();
                                 Send(Request.New(Commands.SWITCH_LINE(null), callerRequest.SessionPath), H2PeriodicFinalSwitchOffResponse);
                                 break;
                             }
 
                         default:
                             {
-                                SSM_ERR("[ERR] invalid state '" + qo.CurrentStep.ToString() + "' (exec_datalogger() called)", null, null, "BUG");
+                                SSM_ERR("[ERR] invalid state '" + h2MeasuredPerPeriodicStats.CurrentStep.ToString() + "' (exec_datalogger() called)", null, null, "BUG");
                                 break;
                             }
                     }
                 }
                 else
                 {
-                    V("StateChanged - Second execution CurrentStep switch(qo.CurrentStep)", qo.CurrentStep, qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
-                    switch (qo.CurrentStep)
+                    V("StateChanged - Second execution CurrentStep switch(h2MeasuredPerPeriodicStats.CurrentStep)", h2MeasuredPerPeriodicStats.CurrentStep, h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
+                    switch (h2MeasuredPerPeriodicStats.CurrentStep)
                     {
                         case K2LibSessionManager.H2Steps.autozero1:
                         case K2LibSessionManager.H2Steps.autozero2:
@@ -193,32 +193,32 @@ namespace EllaLio.Core.K2.Data.Analyzer
                         case K2LibSessionManager.H2Steps.L2:
                             {
                                 int i = 0;
-                                if (qo.Samples > 0)
+                                if (h2MeasuredPerPeriodicStats.Samples > 0)
                                 {
-                                    int j = (int)(rb.ElapsedMilliseconds);
-                                    int k = qt * 1000;
+                                    int j = (int)(h2SampleStopwatch.ElapsedMilliseconds);
+                                    int k = h2SampleSeconds * 1000;
                                     if (k > j)
                                     {
                                         i = k - j;
                                     }
-                                    // max ( 0, (qt * 1000) - rb.ElapsedMilliseconds )
+                                    // max ( 0, (h2SampleSeconds * 1000) - h2SampleStopwatch.ElapsedMilliseconds )
                                     if (i < 2000)
                                     {
                                         Thread.Sleep(i);
-                                        qo.SaveToCSV = true;
+                                        h2MeasuredPerPeriodicStats.SaveToCSV = true;
                                     }
                                     else
                                     {
                                         Thread.Sleep(1000);
-                                        V("StateChanged - CurrentStep Datalogger/L2 - i<2000", i, qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                        V("StateChanged - CurrentStep Datalogger/L2 - i<2000", i, h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                         DownloadSnap(callerRequest.SessionPath);
                                         return;
                                     }
                                 }
-                                V("StateChanged - CurrentStep Datalogger/L2", i, qo.Minutes, qo.Seconds, qo.CurrentCycle, qo.TotalCycles, qo.Samples, autozeroMark, cleanMark);
+                                V("StateChanged - CurrentStep Datalogger/L2", i, h2MeasuredPerPeriodicStats.Minutes, h2MeasuredPerPeriodicStats.Seconds, h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles, h2MeasuredPerPeriodicStats.Samples, autozeroMark, cleanMark);
                                 DownloadSnap(callerRequest.SessionPath);
-                                rb.Restart();
-                                qo.Samples += 1;
+                                h2SampleStopwatch.Restart();
+                                h2MeasuredPerPeriodicStats.Samples += 1;
                                 break;
                             }
 
@@ -248,14 +248,14 @@ namespace EllaLio.Core.K2.Data.Analyzer
                                 V("StateChanged - CurrentStep case K2LibSessionManager.H2Steps.Done");
                                 RealTimeReportManager.Instance?.StopCsv();
                                 V("adkbvxzvkhi");
-                                qn = null;
+                                h2CycleStopwatch = null;
                                 DownloadSnap(callerRequest.SessionPath);
                                 break;
                             }
 
                         default:
                             {
-                                SSM_ERR("[ERR] invalid state '" + qo.CurrentStep.ToString() + "' (exec_datalogger() called)", null, null, "BUG");
+                                SSM_ERR("[ERR] invalid state '" + h2MeasuredPerPeriodicStats.CurrentStep.ToString() + "' (exec_datalogger() called)", null, null, "BUG");
                                 break;
                             }
                     }
@@ -263,7 +263,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("Exception in exec_datalogger" + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("Exception in exec_datalogger" + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
 

@@ -12,29 +12,29 @@ namespace EllaLio.Core.K2.Data.Analyzer
     {
         private H2Steps H2GetCurrentStep(bool full_datalogger)
         {
-            if (qn is null)
+            if (h2CycleStopwatch is null)
             {
                 SSM_W("H2 Periodic ERROR. No Stopwatch", null, nameof(Request.e_SessionPath.H2Periodic));
-                qo.Minutes = "00";
-                qo.Seconds = "00";
+                h2MeasuredPerPeriodicStats.Minutes = "00";
+                h2MeasuredPerPeriodicStats.Seconds = "00";
                 return H2Steps.Idle;
             }
-            if (qo.StopRequest == true)
+            if (h2MeasuredPerPeriodicStats.StopRequest == true)
             {
                 SSM_W("H2 Periodic MANUAL STOP !", null, nameof(Request.e_SessionPath.H2Periodic));
-                qo.Minutes = "00";
-                qo.Seconds = "00";
+                h2MeasuredPerPeriodicStats.Minutes = "00";
+                h2MeasuredPerPeriodicStats.Seconds = "00";
                 return H2Steps.Done;
             }
-            int seconds = (int)(qn.ElapsedMilliseconds / 1000);
+            int seconds = (int)(h2CycleStopwatch.ElapsedMilliseconds / 1000);
             int minutes = seconds / 60;
-            qo.Minutes = minutes.ToString().PadLeft(2, '0');
-            qo.Seconds = (seconds - (minutes * 60)).ToString().PadLeft(2, '0');
+            h2MeasuredPerPeriodicStats.Minutes = minutes.ToString().PadLeft(2, '0');
+            h2MeasuredPerPeriodicStats.Seconds = (seconds - (minutes * 60)).ToString().PadLeft(2, '0');
 
 
-            if (minutes >= H2ZERO_CAL_GAS_DURATION + qu + (qs == GAS_LINE_ENUM.GAS_LINE_AUTO ? qv + qw : 0) + qx + qy)
+            if (minutes >= H2ZERO_CAL_GAS_DURATION + h2DataloggerMinutes + (gasLine == GAS_LINE_ENUM.GAS_LINE_AUTO ? h2CleanL1L2Minutes + h2L2Minutes : 0) + h2CleanMinutes + h2PauseMinutes)
             {
-                if (qo.CurrentCycle >= qo.TotalCycles)
+                if (h2MeasuredPerPeriodicStats.CurrentCycle >= h2MeasuredPerPeriodicStats.TotalCycles)
                 {
                     return H2Steps.Done;
                 }
@@ -43,44 +43,44 @@ namespace EllaLio.Core.K2.Data.Analyzer
                     return H2Steps.autozero1;
                 }
             }
-            if (qy > 0)
+            if (h2PauseMinutes > 0)
             {
-                if (minutes >= H2ZERO_CAL_GAS_DURATION + qu + (qs == GAS_LINE_ENUM.GAS_LINE_AUTO ? qv + qw : 0) + qx)
+                if (minutes >= H2ZERO_CAL_GAS_DURATION + h2DataloggerMinutes + (gasLine == GAS_LINE_ENUM.GAS_LINE_AUTO ? h2CleanL1L2Minutes + h2L2Minutes : 0) + h2CleanMinutes)
                 {
                     return H2Steps.Pause;
                 }
             }
-            if (qx > 0)
+            if (h2CleanMinutes > 0)
             {
-                if (minutes >= H2ZERO_CAL_GAS_DURATION + qu + (qs == GAS_LINE_ENUM.GAS_LINE_AUTO ? qv + qw : 0))
+                if (minutes >= H2ZERO_CAL_GAS_DURATION + h2DataloggerMinutes + (gasLine == GAS_LINE_ENUM.GAS_LINE_AUTO ? h2CleanL1L2Minutes + h2L2Minutes : 0))
                 {
                     return H2Steps.Clean;
                 }
             }
-            if (qs == GAS_LINE_ENUM.GAS_LINE_AUTO)
+            if (gasLine == GAS_LINE_ENUM.GAS_LINE_AUTO)
             {
-                if (minutes >= H2ZERO_CAL_GAS_DURATION + qu + qv)
+                if (minutes >= H2ZERO_CAL_GAS_DURATION + h2DataloggerMinutes + h2CleanL1L2Minutes)
                 {
                     return H2Steps.L2;
                 }
-                if (qv > 0 && minutes >= H2ZERO_CAL_GAS_DURATION + qu)
+                if (h2CleanL1L2Minutes > 0 && minutes >= H2ZERO_CAL_GAS_DURATION + h2DataloggerMinutes)
                 {
                     return H2Steps.CleanL1L2;
                 }
             }
 
 
-            if (minutes >= qp * 3)
+            if (minutes >= h2AutozeroMinutes * 3)
             {
                 return H2Steps.Datalogger;
             }
-            if (minutes >= qp * 2)
+            if (minutes >= h2AutozeroMinutes * 2)
             {
                 if (!full_datalogger) return H2Steps.autozero3;
                 return H2Steps.Datalogger;
             }
 
-            if (minutes >= qp)
+            if (minutes >= h2AutozeroMinutes)
             {
                 if (!full_datalogger) return H2Steps.autozero2;
                 return H2Steps.Datalogger;
@@ -101,14 +101,14 @@ namespace EllaLio.Core.K2.Data.Analyzer
                 }
 
 
-                if (ra != null)
+                if (savedConfig4 != null)
                 {
                     // Restore configuration 4 in  Analyzer
                     V("H2 Periodic Restore K2 Configuration 4");
-                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.AutozeroTimeSec = ra.AutozeroTimeSec;
-                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.AutozeroAuto = ra.AutozeroAuto;
-                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.DataloggerAutocleanTime = ra.DataloggerAutocleanTime;
-                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.GasLineSwitchMode = ra.GasLineSwitchMode;
+                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.AutozeroTimeSec = savedConfig4.AutozeroTimeSec;
+                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.AutozeroAuto = savedConfig4.AutozeroAuto;
+                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.DataloggerAutocleanTime = savedConfig4.DataloggerAutocleanTime;
+                    AnalyzerDataProvider.AnalyzerData.Configuration4K2.GasLineSwitchMode = savedConfig4.GasLineSwitchMode;
                     Request request = Request.New(Commands.H2WriteConfigurationRAM(Commands.OPERATOR, AnalyzerDataProvider.AnalyzerData.Configuration4K2.ToRawByte(), (byte)Commands.CONFIGURATION_RAM.CONFIG4), callerRequest.SessionPath);
                     request.Action = H2PeriodicWriteResponse;
                     request.ActionFail = protocolActionFailed;
@@ -124,7 +124,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicFinalSwitchOffResponse : " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicFinalSwitchOffResponse : " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
 
@@ -144,7 +144,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicWriteResponse : " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicWriteResponse : " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
 
@@ -157,11 +157,11 @@ namespace EllaLio.Core.K2.Data.Analyzer
                 {
                     if (cleanWaitingResponse.DataLoggerSample.CleanDone())
                     {
-                        qz.DataloggerAutocleanTime = (ushort)(qx * 60);
-                        Request request = Request.New(Commands.H2WriteConfigurationRAM(Commands.OPERATOR, qz.ToRawByte(), (byte)Commands.CONFIGURATION_RAM.CONFIG4), Request.e_SessionPath.H2Periodic);
+                        configuration4.DataloggerAutocleanTime = (ushort)(h2CleanMinutes * 60);
+                        Request request = Request.New(Commands.H2WriteConfigurationRAM(Commands.OPERATOR, configuration4.ToRawByte(), (byte)Commands.CONFIGURATION_RAM.CONFIG4), Request.e_SessionPath.H2Periodic);
                         request.Action = H2PeriodicPresetCfg4WriteResponse;
                         request.ActionFail = protocolActionFailed;
-                        V("H2 Periodic Send New Configuration 4 AutozeroTimeSec {0} | AutozeroAuto {1} | DataloggerAutocleanTime {2} | GasLineSwitchMode {3}", qz.AutozeroTimeSec, qz.AutozeroAuto, qz.DataloggerAutocleanTime, qz.GasLineSwitchMode);
+                        V("H2 Periodic Send New Configuration 4 AutozeroTimeSec {0} | AutozeroAuto {1} | DataloggerAutocleanTime {2} | GasLineSwitchMode {3}", configuration4.AutozeroTimeSec, configuration4.AutozeroAuto, configuration4.DataloggerAutocleanTime, configuration4.GasLineSwitchMode);
                         AddRequest(request, false);
                     }
                     else
@@ -180,7 +180,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("DatalogReceived : " + ex.Message, null, ex, qo);
+                protocolActionFailed("DatalogReceived : " + ex.Message, null, ex, h2MeasuredPerPeriodicStats);
             }
         }
 
@@ -195,7 +195,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
                     E(null, "H2 Periodic Switch BTW-EXT wrong protocol", Stringify(rawData));
                 }
 
-                V("H2 Periodic Switch BTW-EXT OK {0} -> {1}", qo.CurrentCycle, qo.TotalCycles);
+                V("H2 Periodic Switch BTW-EXT OK {0} -> {1}", h2MeasuredPerPeriodicStats.CurrentCycle, h2MeasuredPerPeriodicStats.TotalCycles);
 
                 Request request = Request.New(Commands.PUMP_ON, callerRequest.SessionPath).SetPrivilege(Commands.OPERATOR);
                 request.Action = H2PeriodicPumpOnResponse;
@@ -204,7 +204,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicSwitchBeforeAZResponse : " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicSwitchBeforeAZResponse : " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
     }

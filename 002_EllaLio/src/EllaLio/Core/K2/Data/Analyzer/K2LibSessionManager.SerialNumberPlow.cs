@@ -41,7 +41,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
             }
             catch (Exception ex)
             {
-                protocolActionFailed("H2PeriodicPumpOffResponse: " + ex.Message, callerRequest, ex, qo);
+                protocolActionFailed("H2PeriodicPumpOffResponse: " + ex.Message, callerRequest, ex, h2MeasuredPerPeriodicStats);
             }
         }
 

@@ -54,19 +54,15 @@ namespace EllaLio.Core.K2.Data.Analyzer
         bool resetPumpState = false;
 
         // The other pieces of this class come from other versions, where the fields above stand under other names.
-        H2PeriodicStats qo { get => h2MeasuredPerPeriodicStats; set => h2MeasuredPerPeriodicStats = value; }
         H2PeriodicStats h2PeriodicStats { get => h2MeasuredPerPeriodicStats; set => h2MeasuredPerPeriodicStats = value; }
-        GAS_LINE_ENUM qs { get => gasLine; set => gasLine = value; }
-        K2Configuration4 ra { get => savedConfig4; set => savedConfig4 = value; }
-        K2Configuration4 configuration4 { get => qz; set => qz = value; }
 
         // H2 periodic cycle: configuration 4 being written, cycle and sample stopwatches, step durations (minutes),
         // autozero repetition, seconds between samples
         const int H2ZERO_CAL_GAS_DURATION = 1;
-        K2Configuration4 qz;
-        System.Diagnostics.Stopwatch qn;
-        System.Diagnostics.Stopwatch rb = new System.Diagnostics.Stopwatch();
-        int qp, qq, qt, qu, qv, qw, qx, qy;
+        K2Configuration4 configuration4;
+        System.Diagnostics.Stopwatch h2CycleStopwatch;
+        System.Diagnostics.Stopwatch h2SampleStopwatch = new System.Diagnostics.Stopwatch();
+        int h2AutozeroMinutes, h2AutozeroNumber, h2SampleSeconds, h2DataloggerMinutes, h2CleanL1L2Minutes, h2L2Minutes, h2CleanMinutes, h2PauseMinutes;
 
         // H2 datalogger PC mode
         K2Configuration4 h2DataloggerPCConfiguration4;
