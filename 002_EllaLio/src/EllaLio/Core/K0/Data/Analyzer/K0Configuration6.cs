@@ -10,79 +10,79 @@ using MITEVEX.Lang.Core;
 namespace EllaLio.Core.K0.Data.Analyzer {
   [Serializable]
   public class K0Configuration6 : Configuration6, ISerializable {
-    private K0DataStructs.CONFIGURATION_6 ro;
+    private K0DataStructs.CONFIGURATION_6 _config_6;
 
 
     private K0Configuration6() {
 
     }
     public K0Configuration6(byte[] rawData) {
-      ro = FromRawByte<K0DataStructs.CONFIGURATION_6>(rawData);
+      _config_6 = FromRawByte<K0DataStructs.CONFIGURATION_6>(rawData);
       FillAnalysisList();
       FillReportsList();
     }
     public K0Configuration6(SerializationInfo info, StreamingContext ctxt) {
       var rawData = (byte[])info.GetValue("ro", typeof(byte[]));
-      ro = FromRawByte<K0DataStructs.CONFIGURATION_6>(rawData);
+      _config_6 = FromRawByte<K0DataStructs.CONFIGURATION_6>(rawData);
     }
     public override byte[] AnalysisList {
-      get { return ro.analysis_list; }
+      get { return _config_6.analysis_list; }
       set {
         if (value != null) {
-          ro.analysis_list = new byte[value.Count()];
-          Array.Copy(value, ro.analysis_list, value.Count());
+          _config_6.analysis_list = new byte[value.Count()];
+          Array.Copy(value, _config_6.analysis_list, value.Count());
         }
       }
     }
     public override byte[] ReportList {
-      get { return ro.report_list; }
+      get { return _config_6.report_list; }
       set {
         if (value != null) {
-          ro.report_list = new byte[value.Count()];
-          Array.Copy(value, ro.report_list, value.Count());
+          _config_6.report_list = new byte[value.Count()];
+          Array.Copy(value, _config_6.report_list, value.Count());
         }
       }
     }
     private void FillAnalysisList() {
       //save rawdata
-      if (ro.analysis_list != null) {
-        var oldList = new byte[ro.analysis_list.Length];
-        Array.Copy(ro.analysis_list, oldList, ro.analysis_list.Length);
+      if (_config_6.analysis_list != null) {
+        var oldList = new byte[_config_6.analysis_list.Length];
+        Array.Copy(_config_6.analysis_list, oldList, _config_6.analysis_list.Length);
 
         //create new arry
-        ro.analysis_list = new byte[oldList.Length];
+        _config_6.analysis_list = new byte[oldList.Length];
         //copy old values
         int count = 0;
         foreach (var e in oldList) {
           if (e >= (byte)ANALYSIS_LIST_ENUM.ANALYSIS_LIST_MAX)
             continue;
-          ro.analysis_list[count++] = e;
+          _config_6.analysis_list[count++] = e;
         }
         //fill remainig values
-        for (; count < ro.analysis_list.Length; count++) {
-          ro.analysis_list[count] = (byte)ANALYSIS_LIST_ENUM.ANALYSIS_LIST_DUMMY;
+        for (; count < _config_6.analysis_list.Length; count++) {
+          _config_6.analysis_list[count] = (byte)ANALYSIS_LIST_ENUM.ANALYSIS_LIST_DUMMY;
         }
       }
     }
     private void FillReportsList() {
       //save rawdata
-      if (ro.report_list != null) {
-        var oldList = new byte[ro.report_list.Length];
-        Array.Copy(ro.report_list, oldList, ro.report_list.Length);
+      if (_config_6.report_list != null) {
+        var oldList = new byte[_config_6.report_list.Length];
+        Array.Copy(_config_6.report_list, oldList, _config_6.report_list.Length);
 
         //create new arry
-        ro.report_list = new byte[oldList.Length];
+        _config_6.report_list = new byte[oldList.Length];
 
         //copy old values
         int count = 0;
         foreach (var e in oldList) {
           if (e >= (int)REPORT_LIST_ENUM.REPORT_LIST_MAX)
             continue;
-          ro.report_list[count++] = e;
+          _config_6.report_list[count++] = e;
         }
         //fill remainig values
-        for (; count < ro.report_list.Length; count++) {
-          ro.report_list[count] = (byte)REPORT_LIST_ENUM.REPORT_LIST_DUMMY;
+        for (; count < _config_6.report_list.Length; count++) {
+          _config_6.report_list[count] = (byte)REPORT_LIST_ENUM.REPORT_LIST_DUMMY;
         }
       }
     }
@@ -92,7 +92,7 @@ namespace EllaLio.Core.K0.Data.Analyzer {
     }
 
     public override byte[] ToRawByte() {
-      return ToRawByte(ro);
+      return ToRawByte(_config_6);
     }
 
     public static IEnumerable<object> AnalysisListTrans(K0ReportStringsManager rsm, Configuration5 cfg5, List<Sensor> sensors, bool onlyValid) {

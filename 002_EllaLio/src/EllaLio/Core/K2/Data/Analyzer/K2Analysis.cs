@@ -6,13 +6,13 @@ namespace EllaLio.Core.K2.Data.Analyzer
 {
   public class K2Analysis : Analysis
   {
-    private K2DataStructs.ANALYSIS a;
+    private K2DataStructs.ANALYSIS data;
 
     //new constructor
     //------------------------------------------------------------------------
     public K2Analysis()
     {
-      a = new K2DataStructs.ANALYSIS
+      data = new K2DataStructs.ANALYSIS
       {
       };
     }
@@ -21,212 +21,212 @@ namespace EllaLio.Core.K2.Data.Analyzer
     //------------------------------------------------------------------------
     public K2Analysis(ref K2DataStructs.ANALYSIS i)
     {
-      a = i;
+      data = i;
     }
 
     //raw data constructor
     //------------------------------------------------------------------------
     public K2Analysis(byte[] rawData)
     {
-      a = FromRawByte<K2DataStructs.ANALYSIS>(rawData);
+      data = FromRawByte<K2DataStructs.ANALYSIS>(rawData);
     }
 
     public override ushort Number
     {
-      get => a.number;
-      set => a.number = value;
+      get => data.number;
+      set => data.number = value;
     }
 
     public override byte Version
     {
-      get => a.version;
-      set => a.version = value;
+      get => data.version;
+      set => data.version = value;
     }
 
     public override DataStructs.DATE Date
     {
-      get => a.date;
-      set => a.date = value;
+      get => data.date;
+      set => data.date = value;
     }
 
     public override DATA_LOGGER_MODE_ENUM Mode
     {
-      get => a.mode;
-      set => a.mode = value;
+      get => data.mode;
+      set => data.mode = value;
     }
 
     public override byte AnalysisStatus
     {
-      get => a.analysisStatus;
-      set => a.analysisStatus = value;
+      get => data.analysisStatus;
+      set => data.analysisStatus = value;
     }
 
     public override DataStructs.M64RAW Tair
     {
-      get => a.Tair;
-      set => a.Tair = value;
+      get => data.Tair;
+      set => data.Tair = value;
     }
 
     public override DataStructs.M64RAW Tflue
     {
-      get => a.Tflue;
-      set => a.Tflue = value;
+      get => data.Tflue;
+      set => data.Tflue = value;
     }
 
     public override DataStructs.M64RAW Pdraft
     {
-      get => a.Pdraft;
-      set => a.Pdraft = value;
+      get => data.Pdraft;
+      set => data.Pdraft = value;
     }
 
     public override DataStructs.M64RAW Pgas
     {
-      get => a.Pgas;
-      set => a.Pgas = value;
+      get => data.Pgas;
+      set => data.Pgas = value;
     }
 
     public override DataStructs.M64RAW GasCOAuto
     {
-      get => a.gasCOAuto;
-      set => a.gasCOAuto = value;
+      get => data.gasCOAuto;
+      set => data.gasCOAuto = value;
     }
 
     public DataStructs.M64RAW Taux
     {
-      get => a.Taux;
-      set => a.Taux = value;
+      get => data.Taux;
+      set => data.Taux = value;
     }
 
     public DataStructs.M64RAW Tsen
     {
-      get => a.Tsen;
-      set => a.Tsen = value;
+      get => data.Tsen;
+      set => data.Tsen = value;
     }
 
     public DataStructs.M64RAW FlowRate
     {
-      get => a.flow_rate;
-      set => a.flow_rate = value;
+      get => data.flow_rate;
+      set => data.flow_rate = value;
     }
 
     public DataStructs.M64RAW VPitot
     {
-      get => a.Vpitot;
-      set => a.Vpitot = value;
+      get => data.Vpitot;
+      set => data.Vpitot = value;
     }
 
     public DataStructs.M64RAW VBattDBG
     {
-      get => a.VbattDBG;
-      set => a.VbattDBG = value;
+      get => data.VbattDBG;
+      set => data.VbattDBG = value;
     }
 
     public DataStructs.M64RAW CBattDBG
     {
-      get => a.CbattDBG;
-      set => a.CbattDBG = value;
+      get => data.CbattDBG;
+      set => data.CbattDBG = value;
     }
 
     public DataStructs.M64RAW LBattDBG
     {
-      get => a.LbattDBG;
-      set => a.LbattDBG = value;
+      get => data.LbattDBG;
+      set => data.LbattDBG = value;
     }
 
     public override DataStructs.DRAFT Draft
     {
-      get => a.draft;
-      set => a.draft = value;
+      get => data.draft;
+      set => data.draft = value;
     }
 
     public override DataStructs.SMOKE Smoke
     {
-      get => a.smoke;
-      set => a.smoke = value;
+      get => data.smoke;
+      set => data.smoke = value;
     }
 
     public override string SmokeToString
     {
-      get => a.smoke.smokeAVG <= 0 || a.smoke.smokeAVG == byte.MaxValue ? LangConsts.DEFAULT_VALUE : a.smoke.smokeAVG.ToString();
+      get => data.smoke.smokeAVG <= 0 || data.smoke.smokeAVG == byte.MaxValue ? LangConsts.DEFAULT_VALUE : data.smoke.smokeAVG.ToString();
     }
 
     public override DataStructs.AMBIENT_GAS AmbientGas
     {
-      get => a.ambient_gas;
-      set => a.ambient_gas = value;
+      get => data.ambient_gas;
+      set => data.ambient_gas = value;
     }
 
     public override DataStructs.TEMPERATURE Temperature
     {
-      get => a.temperature;
-      set => a.temperature = value;
+      get => data.temperature;
+      set => data.temperature = value;
     }
 
     public override DataStructs.PRESSURE Pressure
     {
-      get => a.pressure;
-      set => a.pressure = value;
+      get => data.pressure;
+      set => data.pressure = value;
     }
 
     public override DataStructs.IONIZATION Ionization
     {
-      get => a.ionization;
-      set => a.ionization = value;
+      get => data.ionization;
+      set => data.ionization = value;
     }
 
     public override DataStructs.PITOT Pitot
     {
-      get => a.pitot;
-      set => a.pitot = value;
+      get => data.pitot;
+      set => data.pitot = value;
     }
 
     public K2DataStructs.HEATED_PROBE HeatedProbe
     {
-      get => a.heated_probe;
-      set => a.heated_probe = value;
+      get => data.heated_probe;
+      set => data.heated_probe = value;
     }
 
     public override DataStructs.TIGHTNESS Tightness
     {
-      get => a.tightness;
-      set => a.tightness = value;
+      get => data.tightness;
+      set => data.tightness = value;
     }
 
     public override DataStructs.THERMAL_POWER ThermalPower
     {
-      get => a.thermal_power;
-      set => a.thermal_power = value;
+      get => data.thermal_power;
+      set => data.thermal_power = value;
     }
 
     public override DataStructs.M64RAW GetGasValue(int gasIndex)
     {
       DataStructs.M64RAW m64raw = new DataStructs.M64RAW();
 
-      if (a.gas != null && gasIndex >= 0 && gasIndex < a.gas.Length && gasIndex < K2AnalyzerData.SENSORS_COUNT)
-        m64raw = a.gas[gasIndex];
+      if (data.gas != null && gasIndex >= 0 && gasIndex < data.gas.Length && gasIndex < K2AnalyzerData.SENSORS_COUNT)
+        m64raw = data.gas[gasIndex];
 
       return m64raw;
     }
 
     public override void SetGasValue(int gasIndex, DataStructs.M64RAW value)
     {
-      if (a.gas != null && gasIndex >= 0 && gasIndex < a.gas.Length && gasIndex < K2AnalyzerData.SENSORS_COUNT)
-        a.gas[gasIndex] = value;
+      if (data.gas != null && gasIndex >= 0 && gasIndex < data.gas.Length && gasIndex < K2AnalyzerData.SENSORS_COUNT)
+        data.gas[gasIndex] = value;
     }
 
     public override m64 GetM64Gas(int gasIndex)
     {
       var result = new m64(false);
 
-      if (a.gas != null && gasIndex >= 0 && gasIndex < a.gas.Length && gasIndex < K2AnalyzerData.SENSORS_COUNT)
-        result = new m64(a.gas[gasIndex]);
+      if (data.gas != null && gasIndex >= 0 && gasIndex < data.gas.Length && gasIndex < K2AnalyzerData.SENSORS_COUNT)
+        result = new m64(data.gas[gasIndex]);
 
       return result;
     }
 
     public override byte[] ToRawByte()
     {
-      return ToRawByte(a);
+      return ToRawByte(data);
     }
 
     public override Analysis Copy()
