@@ -52,6 +52,31 @@ namespace AASW14.Tests
         }
 
         [Fact]
+        public void ConfigurationAnsweredInOneFrameIsShown()
+        {
+            var analyzer = new K1AnalyzerStandIn(Lines0);
+            using (var dialogs = new DialogCloser())
+            using (var form = NewForm())
+            {
+                byte[] answer = new byte[K1AnalyzerStandIn.HEADER + K1AnalyzerStandIn.IMAGE_SIZE];
+                answer[10] = K1AnalyzerStandIn.IMAGE_SIZE & 0xFF;
+                answer[11] = (byte)(K1AnalyzerStandIn.IMAGE_SIZE >> 8);
+                analyzer.Image.CopyTo(answer, K1AnalyzerStandIn.HEADER);
+                Call(form, "_readConfigOk", answer, null);
+
+                Assert.Equal(Lines0, Lines(form).Select(t => t.Text));
+            }
+        }
+
+        [Fact]
+        public void CrcStoredInPlaceCoversTheDataOnly()
+        {
+            byte[] framed = { 1, 2, 3, 0, 0 };
+            CommunicationUtils.CalcCRC("", ref framed);
+            Assert.Equal(CommunicationUtils.CalcCRC(new byte[] { 1, 2, 3 }, ""), BitConverter.ToUInt16(framed, 3));
+        }
+
+        [Fact]
         public void EditedLinesAreWrittenInFramesAndTheAnalyzerIsRebooted()
         {
             var analyzer = new K1AnalyzerStandIn(Lines0);

@@ -682,6 +682,11 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
                     int offset = EllaLio.Core.Communication.Commands.HEADER_LENGTH;
                     if (remainingFrames == 0)
                     {
+                        if (_readBuffer == null)
+                        {
+                            _readOffset = 0;
+                            _readBuffer = new byte[K1DataStructs.STRUCT_K1_EEPCONFIGURATION_LENGTH_4];
+                        }
                         Array.Copy(answer, offset, _readBuffer, _readOffset, length);
                         _eepConfig = new EEpConfiguration(_readBuffer);
                         Array.Resize(ref _readBuffer, 0);

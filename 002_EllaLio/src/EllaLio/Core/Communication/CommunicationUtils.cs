@@ -34,7 +34,7 @@ namespace EllaLio.Core.Communication
                 lCRCBuffer = buf;
             }
 
-            return CalcXModemCRC(lCRCBuffer, 0, lCRCBuffer.Length);
+            return CalcXModemCRC(lCRCBuffer, 0, length + pswBuffer.Length);
         }
 
         public static void CalcCRC(string password, ref byte[] buf, bool bigEndian = false)

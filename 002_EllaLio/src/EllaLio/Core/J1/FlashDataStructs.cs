@@ -148,7 +148,7 @@ namespace EllaLio.Core.J1
 			{
 				get
 				{
-					if(lifeTimeFilterMax == UInt32.MaxValue)
+					if(lifeTimeSensorMax == UInt32.MaxValue)
 					{
 						return "";
 					}

@@ -128,7 +128,7 @@ namespace EllaLio.Core.J1
             public ushort UIBatchManuf { get { return batchManuf; } }
             public string UIManufName { get { if (nameBrandManuf != null) return ASCIIUtils.GetASCIIString(nameBrandManuf); else return ""; } }
             public string UIManufModel { get { if (nameModelManuf != null) return ASCIIUtils.GetASCIIString(nameModelManuf); else return ""; } }
-            public string UILifeTimeSensorMax { get { if (lifeTimeFilterMax == uint.MaxValue) return ""; else return DateTimeUtils.TimeSpanToString(TimeSpan.FromHours(lifeTimeSensorMax)); } }
+            public string UILifeTimeSensorMax { get { if (lifeTimeSensorMax == uint.MaxValue) return ""; else return DateTimeUtils.TimeSpanToString(TimeSpan.FromHours(lifeTimeSensorMax)); } }
         }
 
         //********************************************************************************************************//

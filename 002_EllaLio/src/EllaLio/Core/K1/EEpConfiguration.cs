@@ -252,13 +252,13 @@ namespace EllaLio.Core.K1
             sourceFile = sourceFile.Substring(start);
             int end = sourceFile.IndexOf("_eepromLogoStreamData");
             string logGeo = sourceFile.Remove(end);
-            logGeo = logGeo.Trim(new char[] { '{', '}' });
+            logGeo = logGeo.Substring(logGeo.IndexOf('{'), logGeo.IndexOf('}') - logGeo.IndexOf('{')).Trim(new char[] { '{', '}' });
             byte xLogoDim = byte.Parse(logGeo.Split(',')[0].Trim());
             byte yLogoDim = byte.Parse(logGeo.Split(',')[1].Trim());
 
             sourceFile = sourceFile.Substring(end);
             start = sourceFile.IndexOf("_eepromLogoStreamData");
-            sourceFile = sourceFile.Substring(start).Trim(new char[] { '{', '}',',' });
+            sourceFile = sourceFile.Substring(sourceFile.IndexOf('{', start), sourceFile.IndexOf('}', start) - sourceFile.IndexOf('{', start)).Trim(new char[] { '{', '}',',' });
 
             sourceFile = new System.Text.RegularExpressions.Regex("\\n").Replace(sourceFile, "");
             sourceFile = sourceFile.Replace("0x", "");

@@ -89,31 +89,31 @@ namespace EllaLio.Core.K1
 		{
 			switch (mu)
 			{
-				case MeasUnitType.Min: return "``min``";
+				case MeasUnitType.ppm: return "``ppm``";
 				case MeasUnitType.mg_m3: return "``mg/m<sup>3</sup>``";
 				case MeasUnitType.mg_kWh: return "``mg/kWh``";
 				case MeasUnitType.g_GJ: return "``g/GJ``";
 				case MeasUnitType.g_m3: return "``g/m<sup>3</sup>rif ``";
 				case MeasUnitType.g_kWh: return "``g/kWh``";
 				case MeasUnitType.pct: return "``%``";
-				case MeasUnitType.TempMin: return "``min``";
+				case MeasUnitType.oC: return "``°C``";
 				case MeasUnitType.oF: return "``°F``";
-				case MeasUnitType.TempMax: return "``min``";
+				case MeasUnitType.hPa: return "``hPa``";
 				case MeasUnitType.Pa: return "``Pa``";
 				case MeasUnitType.mbar: return "``mbar``";
 				case MeasUnitType.mmH2O: return "``mmH<sub>2</sub>O``";
 				case MeasUnitType.mmHg: return "``mmHg``";
 				case MeasUnitType.inH2O: return "``inH<sub>2</sub>O``";
 				case MeasUnitType.psi: return "``psi``";
-				case MeasUnitType.PressMax: return "``mbar``";
+				case MeasUnitType.m: return "``m``";
 				case MeasUnitType.ft: return "``ft``";
-				case MeasUnitType.AltitudeMax: return "``ft``";
+				case MeasUnitType.m_s: return "``m/sec``";
 				case MeasUnitType.km_h: return "``km/h``";
 				case MeasUnitType.fpm: return "``fpm``";
 				case MeasUnitType.mph: return "``mph``";
-				case MeasUnitType.SpeedMax: return "``m/sec``";
+				case MeasUnitType.mV: return "``mV``";
 				case MeasUnitType.uV: return "``uV``";
-				case MeasUnitType.VoltageMax: return "``uV``";
+				case MeasUnitType.uA: return "``uA``";
 				case MeasUnitType.kg_m3: return "``kg/m<sup>3</sup>``";
 				case MeasUnitType.kg_kg: return "``kg/kg``";
 				case MeasUnitType.kJ_kg: return "``kJ/kg``";

@@ -123,10 +123,9 @@ namespace EllaLio.Core.Report
                 {
                     if (!string.IsNullOrEmpty(fullFilePath))
                     {
-                        MemorySlotLib mem = toExport[0].RecFirst;
-
                         foreach (var toSave in toExport)
                         {
+                            MemorySlotLib mem = toSave.RecFirst;
                             if (toSave.HeaderMatrix != null && toSave.DataMatrix != null)
                             {
                                 StringBuilder sb = new StringBuilder();

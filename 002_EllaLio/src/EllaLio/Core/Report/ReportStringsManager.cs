@@ -257,7 +257,7 @@ namespace EllaLio.Core.Report
 
                     tempValue[index, ReportData.TAG_COLUMN_INDEX] = ReportData.TAG_COLUMN_1;
                     tempValue[index, ReportData.LABEL_COLUMN_INDEX] =
-                        LanguageManager.Instance.GetTranslation(LangTable.cTranslation.L_501) + " 3";
+                        LanguageManager.Instance.GetTranslation(LangTable.cTranslation.L_501) + " 1";
                     tempValue[index, ReportData.MU_COLUMN_INDEX + 1] = sample.Analysis.Smoke.smoke1 !=
                                                                        (byte) SpecialDataEnum.FORBIDDEN &&
                                                                        sample.Analysis.Smoke.smoke1 !=
@@ -268,7 +268,7 @@ namespace EllaLio.Core.Report
 
                     tempValue[index, ReportData.TAG_COLUMN_INDEX] = ReportData.TAG_COLUMN_2;
                     tempValue[index, ReportData.LABEL_COLUMN_INDEX] =
-                        LanguageManager.Instance.GetTranslation(LangTable.cTranslation.L_501) + " 4";
+                        LanguageManager.Instance.GetTranslation(LangTable.cTranslation.L_501) + " 2";
                     tempValue[index, ReportData.MU_COLUMN_INDEX + 1] = sample.Analysis.Smoke.smoke2 !=
                                                                        (byte) SpecialDataEnum.FORBIDDEN &&
                                                                        sample.Analysis.Smoke.smoke2 !=
@@ -279,7 +279,7 @@ namespace EllaLio.Core.Report
 
                     tempValue[index, ReportData.TAG_COLUMN_INDEX] = ReportData.TAG_COLUMN_3;
                     tempValue[index, ReportData.LABEL_COLUMN_INDEX] =
-                        LanguageManager.Instance.GetTranslation(LangTable.cTranslation.L_501) + " 5";
+                        LanguageManager.Instance.GetTranslation(LangTable.cTranslation.L_501) + " 3";
                     tempValue[index, ReportData.MU_COLUMN_INDEX + 1] = sample.Analysis.Smoke.smoke3 !=
                                                                        (byte) SpecialDataEnum.FORBIDDEN &&
                                                                        sample.Analysis.Smoke.smoke3 !=

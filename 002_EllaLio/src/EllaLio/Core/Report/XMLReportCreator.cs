@@ -138,12 +138,11 @@ namespace EllaLio.Core.Report
 
                 if (totalCount > i && !string.IsNullOrEmpty(fullFilePath))
                 {
-                    MemorySlotLib refMem = toExport[0].RecFirst;
-
                     string newName = fullFilePath;
 
                     foreach (ReportData rd in toExport)
                     {
+                        MemorySlotLib refMem = rd.RecFirst;
                         int samplesCount = rd.DataMatrix.GetLength(1) - (ReportData.MU_COLUMN_INDEX + 1);
                         string frahash = "";
 

@@ -290,7 +290,7 @@ namespace EllaLio.Core.Data.Analyzer
 
         public void FuelUpdateUser(FuelLib userFuel)
         {
-            this._Fuels[userFuel.Number] = userFuel;
+            this._Fuels[_Fuels.FindIndex(f => f?.Number == userFuel.Number)] = userFuel;
         }
 
         public virtual FuelLib FuelFromEmpty(byte number)

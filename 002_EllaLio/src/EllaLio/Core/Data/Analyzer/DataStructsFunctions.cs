@@ -269,7 +269,7 @@ namespace EllaLio.Core.Data.Analyzer
             for (var i = 0; i < properties.Count; i++)
             {
                 var prop = properties[i];
-                table.Columns.Add(prop.Name, prop.PropertyType);
+                table.Columns.Add(prop.Name, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
             }
 
             var values = new object[properties.Count];

@@ -470,6 +470,7 @@ namespace EllaLio.Core.Data.Analyzer
         }
         #region FUELS
         protected byte[] tmpNode;
+        protected int tmpNodeLength;
         protected int currFuelRequest;
         protected List<FuelLib> _TemporaryFuels;
         private int _FuelsTotal;

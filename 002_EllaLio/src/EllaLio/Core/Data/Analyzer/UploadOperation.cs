@@ -45,8 +45,8 @@ namespace EllaLio.Core.Data.Analyzer
             byte b2 = 0;
             try
             {
-                b2 = byte.Parse(s[0].ToString() + s[1]);
-                b = byte.Parse(s[2].ToString() + s[3]);
+                b2 = byte.Parse(s[0].ToString() + s[1], System.Globalization.NumberStyles.HexNumber);
+                b = byte.Parse(s[2].ToString() + s[3], System.Globalization.NumberStyles.HexNumber);
             }
             catch
             {

@@ -388,7 +388,7 @@ namespace EllaLio.Core.Data.Analyzer
             res.flags = 0;
             res.flags = (uint)(res.flags | (resol & 0x1F)); // masked for save only 5 bits of information (the resol could be negative)
 
-            res.flags |= (uint)(((alarm ? 1 : 0) & 0x01) << 6);
+            res.flags |= (uint)(((alarm ? 1 : 0) & 0x01) << 5);
             res.flags |= (((uint)status) & 0x3F) << 18;
             res.flags |= (((byte)type) & 0xFFu) << 24;
 

@@ -32,7 +32,10 @@ namespace EllaLio.Core.K2.Report
                 for(int i = 0; i < count; i++)
                 {
                     XmlNode memoryNode = getMemoryXmlNode(xmlDoc, xmlMainNode, (Record)memorySlots[i], ad);
-                    xmlMainNode.AppendChild(memoryNode);
+                    if (memoryNode != null)
+                    {
+                        xmlMainNode.AppendChild(memoryNode);
+                    }
                 }
             }
 

@@ -154,7 +154,7 @@ namespace EllaLio.Core.K6.Report
                     tag = "{CO EXT}";
                     break;
                 case REPORT_LIST_ENUM.REPORT_LIST_Gas1_ppm:
-                    tag = "{NOx}";
+                    tag = "{Gas 1 ppm}";
                     break;
                 case REPORT_LIST_ENUM.REPORT_LIST_Gas2_ppm:
                     tag = "{Gas 2 ppm}";

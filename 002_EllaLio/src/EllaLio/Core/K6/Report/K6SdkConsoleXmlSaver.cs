@@ -50,7 +50,8 @@ namespace EllaLio.Core.K6.Report
                     foreach (MemorySlotLib msl in sl)
                     {
                         XmlNode sampleNode = AddXmlConsoleN(xDoc, memoryElement, (Record)msl, ad);
-                        memoryElement.AppendChild(sampleNode);
+                        if (sampleNode != null)
+                            memoryElement.AppendChild(sampleNode);
                     }
                 }
             }

@@ -456,11 +456,11 @@ namespace EllaLio.Core.K0.Data.Analyzer
       switch (this.data.datalogger_mode)
       {
         case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389:
-          return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerPeriodUNI10389;
+          return this.DataloggerPeriodUNI10389;
         case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_BImSchV:
-          return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerPeriodBImSchV;
+          return this.DataloggerPeriodBImSchV;
         case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_DATALOGGER:
-          return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerPeriodDataLogger;
+          return this.DataloggerPeriodDataLogger;
         default:
           return 0;
       }
@@ -471,11 +471,11 @@ namespace EllaLio.Core.K0.Data.Analyzer
       switch (this.data.datalogger_mode)
       {
         case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389:
-          return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerUnitUNI10389;
+          return this.DataloggerUnitUNI10389;
         case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_BImSchV:
-          return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerUnitBImSchV;
+          return this.DataloggerUnitBImSchV;
         case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_DATALOGGER:
-          return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerUnitDataLogger;
+          return this.DataloggerUnitDataLogger;
         default:
           return UNIT_TIME_ENUM.TIME_UNIT_SEC;
       }
@@ -486,11 +486,11 @@ namespace EllaLio.Core.K0.Data.Analyzer
       switch (this.data.datalogger_mode)
       {
         case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389:
-          return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerSampleUNI10389;
+          return this.DataloggerSampleUNI10389;
         case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_BImSchV:
-          return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerSampleBImSchV;
+          return this.DataloggerSampleBImSchV;
         case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_DATALOGGER:
-          return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerSampleDataLogger;
+          return this.DataloggerSampleDataLogger;
         default:
           return 0;
       }

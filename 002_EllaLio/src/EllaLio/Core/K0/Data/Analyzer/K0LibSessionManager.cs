@@ -544,12 +544,13 @@ namespace EllaLio.Core.K0.Data.Analyzer
             {
                 tmpNode = new byte[1024];
                 Array.Copy(rawData, Commands.HEADER_LENGTH, tmpNode, 0, dataLength);
+                tmpNodeLength = dataLength;
                 return;
             }
 
             if (tmpNode != null)
             {
-                Array.Copy(rawData, Commands.HEADER_LENGTH, tmpNode, dataLength, dataLength);
+                Array.Copy(rawData, Commands.HEADER_LENGTH, tmpNode, tmpNodeLength, dataLength);
                 Calculation calculation = new K0Calculation(tmpNode);
                 _avgSample.Calculation = calculation;
             }

@@ -46,6 +46,7 @@ namespace EllaLio.Core.K0.Data.Analyzer
                             Analysis.Pitot = updated.Analysis.Pitot;
                             Analysis.Tightness = updated.Analysis.Tightness;
                             Analysis.ThermalPower = updated.Analysis.ThermalPower;
+                            instance.analysis = FromRawByte<K0DataStructs.ANALYSIS>(Analysis.ToRawByte());
                         }
                     }
                 }

@@ -265,6 +265,10 @@ namespace EllaLio.Core.K1.Data.Analyzer
                     if (remaining == 0)
                     {
                         //last segment
+                        if (buffer == null)
+                        {
+                            buffer = new byte[K1DataStructs.STRUCT_K1_EEPCONFIGURATION_LENGTH_4];
+                        }
                         Array.Copy(rawData, offset, buffer, lastCopiedBytes, bytesToCopy);
 
                         _AnalyzerData.K1UpdateConfiguration(new EEpConfiguration(buffer));
@@ -288,7 +292,7 @@ namespace EllaLio.Core.K1.Data.Analyzer
                 }
                 catch (Exception ex)
                 {
-                    if (remaining <= 0)
+                    if (remaining < 0)
                     {
                         configurationRequest(callerRequest.SessionPath);
                     }

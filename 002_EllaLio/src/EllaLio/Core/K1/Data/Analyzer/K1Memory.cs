@@ -92,7 +92,12 @@ namespace EllaLio.Core.K1.Data.Analyzer {
         }
 
         public override MemorySlotLib Copy() {
-            return new K1Memory(ToRawByte(), Number);
+            var copy = new K1Memory(ToRawByte(), Number);
+            foreach (var sample in samples) {
+                copy.samples.Add(sample.Copy());
+            }
+            copy.sampleAvg = (K1MemorySample)sampleAvg?.Copy();
+            return copy;
         }
         #endregion
 

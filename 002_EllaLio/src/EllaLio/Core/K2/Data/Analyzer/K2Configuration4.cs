@@ -632,14 +632,14 @@ namespace EllaLio.Core.K2.Data.Analyzer
             switch (m_Config.datalogger_mode)
             {
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389:
-                    interval = AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerPeriodUNI10389;
+                    interval = this.DataloggerPeriodUNI10389;
                     break;
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_BImSchV:
-                    interval = AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerPeriodBImSchV;
+                    interval = this.DataloggerPeriodBImSchV;
                     break;
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_DATALOGGER:
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_PERIODIC:
-                    interval = AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerPeriodDataLogger;
+                    interval = this.DataloggerPeriodDataLogger;
                     break;
             }
 
@@ -655,14 +655,14 @@ namespace EllaLio.Core.K2.Data.Analyzer
             switch (m_Config.datalogger_mode)
             {
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389:
-                    unit = AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerUnitUNI10389;
+                    unit = this.DataloggerUnitUNI10389;
                     break;
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_BImSchV:
-                    unit = AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerUnitBImSchV;
+                    unit = this.DataloggerUnitBImSchV;
                     break;
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_DATALOGGER:
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_PERIODIC:
-                    unit = AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerUnitDataLogger;
+                    unit = this.DataloggerUnitDataLogger;
                     break;
             }
 
@@ -679,14 +679,14 @@ namespace EllaLio.Core.K2.Data.Analyzer
             switch (m_Config.datalogger_mode)
             {
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389:
-                    value = AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerSampleUNI10389;
+                    value = this.DataloggerSampleUNI10389;
                     break;
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_BImSchV:
-                    value = AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerSampleBImSchV;
+                    value = this.DataloggerSampleBImSchV;
                     break;
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_DATALOGGER:
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_PERIODIC:
-                    value = AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerSampleDataLogger;
+                    value = this.DataloggerSampleDataLogger;
                     break;
             }
 

@@ -102,18 +102,19 @@ namespace EllaLio.Core.K2.Data.Analyzer
                     return;
                 }
                 Array.Copy(response, HEADER_LENGTH, tmpNode, 0, dataLength);
+                tmpNodeLength = dataLength;
                 return;
             }
 
             if (tmpNode != null)
             {
-                if (dataLength > tmpNode.Length - dataLength)
+                if (dataLength > tmpNode.Length - tmpNodeLength)
                 {
                     tmpNode = null;
                     protocolActionFailed("Invalid calculation frame length", previousRequest, null, null);
                     return;
                 }
-                Array.Copy(response, HEADER_LENGTH, tmpNode, dataLength, dataLength);
+                Array.Copy(response, HEADER_LENGTH, tmpNode, tmpNodeLength, dataLength);
                 Calculation calculation = new K2Calculation(tmpNode);
                 _sample.Calculation = calculation;
             }

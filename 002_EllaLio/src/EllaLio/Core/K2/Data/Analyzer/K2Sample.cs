@@ -82,6 +82,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
                 Analysis.Tightness = updated.Analysis.Tightness;
                 Analysis.ThermalPower = updated.Analysis.ThermalPower;
                 ((K2Analysis)Analysis).HeatedProbe = ((K2Analysis)updated.Analysis).HeatedProbe;
+                sample.analysis = FromRawByte<K2DataStructs.ANALYSIS>(Analysis.ToRawByte());
             }
         }
 

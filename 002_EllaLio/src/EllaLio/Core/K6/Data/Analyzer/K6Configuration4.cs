@@ -471,16 +471,16 @@ namespace EllaLio.Core.K6.Data.Analyzer
             {
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389:
                     {
-                        return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerPeriodUNI10389;
+                        return this.DataloggerPeriodUNI10389;
                     }
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_BImSchV:
                     {
-                        return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerPeriodBImSchV;
+                        return this.DataloggerPeriodBImSchV;
                     }
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_DATALOGGER:
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_PERIODIC:
                     {
-                        return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerPeriodDataLogger;
+                        return this.DataloggerPeriodDataLogger;
                     }
             }
             return 0;
@@ -491,16 +491,16 @@ namespace EllaLio.Core.K6.Data.Analyzer
             {
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389:
                     {
-                        return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerUnitUNI10389;
+                        return this.DataloggerUnitUNI10389;
                     }
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_BImSchV:
                     {
-                        return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerUnitBImSchV;
+                        return this.DataloggerUnitBImSchV;
                     }
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_DATALOGGER:
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_PERIODIC:
                     {
-                        return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerUnitDataLogger;
+                        return this.DataloggerUnitDataLogger;
                     }
             }
             return UNIT_TIME_ENUM.UNIT_TIME_MINUTE;
@@ -511,16 +511,16 @@ namespace EllaLio.Core.K6.Data.Analyzer
             {
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389:
                     {
-                        return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerSampleUNI10389;
+                        return this.DataloggerSampleUNI10389;
                     }
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_BImSchV:
                     {
-                        return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerSampleBImSchV;
+                        return this.DataloggerSampleBImSchV;
                     }
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_DATALOGGER:
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_PERIODIC:
                     {
-                        return AnalyzerDataProvider.AnalyzerData.Configuration4.DataloggerSampleDataLogger;
+                        return this.DataloggerSampleDataLogger;
                     }
             }
             return 0;

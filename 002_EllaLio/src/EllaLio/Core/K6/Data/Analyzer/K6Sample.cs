@@ -46,6 +46,7 @@ namespace EllaLio.Core.K6.Data.Analyzer
                 Analysis.Pitot = updated.Analysis.Pitot;
                 Analysis.Tightness = updated.Analysis.Tightness;
                 Analysis.ThermalPower = updated.Analysis.ThermalPower;
+                data.analysis = FromRawByte<K6DataStructs.ANALYSIS>(Analysis.ToRawByte());
             }
         }
 

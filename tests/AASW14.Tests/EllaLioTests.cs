@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using EllaLio.Core.Communication;
+using EllaLio.Core.Data.Analyzer;
+using EllaLio.Core.J1;
+using EllaLio.Core.K0.Data.Analyzer;
+using EllaLio.Core.K1;
+using EllaLio.Core.K1.Data.Analyzer;
+using EllaLio.Core.K2.Data.Analyzer;
+using EllaLio.Core.K2.Report;
+using EllaLio.Core.K6.Data.Analyzer;
+using EllaLio.Core.K6.Report;
+using EllaLio.Core.Report;
+using Xunit;
+using static AASW14.Tests.Gui;
+
+namespace AASW14.Tests
+{
+    /// <summary>
+    /// Rules of the analyzer data library (002) that its data, frames and reports rest on
+    /// </summary>
+    public class EllaLioTests
+    {
+        public class Row { public int? Value { get; set; } }
+
+        [Fact]
+        public void DataloggerIntervalComesFromTheConfigurationAsked()
+        {
+            AnalyzerDataProvider.AnalyzerData = null;
+            foreach (Configuration4 cfg in new Configuration4[] { new K0Configuration4(), new K2Configuration4(), new K6Configuration4() })
+            {
+                cfg.DataloggerMode = DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389;
+                cfg.DataloggerPeriodUNI10389 = 15;
+                Assert.Equal(15, cfg.GetDataLoggerInterval());
+            }
+        }
+
+        [Fact]
+        public void RawFormsKeepWhatWasSetOnCopyAndRoundTrip()
+        {
+            var target = new K6Sample(new byte[Marshal.SizeOf(typeof(K6DataStructs.SAMPLE))]);
+            var updated = new K6Sample(new byte[Marshal.SizeOf(typeof(K6DataStructs.SAMPLE))]);
+            var draft = updated.Analysis.Draft;
+            draft.P.value = 123;
+            updated.Analysis.Draft = draft;
+            target.updatePlantMeasures(updated);
+            Assert.Equal(123, new K6Sample(target.ToRawByte()).Analysis.Draft.P.value);
+
+            var alarmed = new m64(5, 0, true, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_O2);
+            Assert.True(new m64(alarmed).Alarm);
+
+            var memory = new K1Memory(new byte[1080], 1);
+            memory.SetAnalysis(0, new byte[Marshal.SizeOf(typeof(K1DataStructs.ANALYSIS))]);
+            memory.SetAnalysisAvg(new byte[Marshal.SizeOf(typeof(K1DataStructs.ANALYSIS))]);
+            var copy = (K1Memory)memory.Copy();
+            Assert.Single(copy.Samples);
+            Assert.NotNull(copy.SampleAvg);
+        }
+
+        [Fact]
+        public void UserFuelIsUpdatedByItsNumber()
+        {
+            var analyzerData = new K1AnalyzerData();
+            analyzerData.FuelsAdd(new List<FuelLib> { Fuel.FromEmpty(0), Fuel.FromEmpty(32) });
+            var edited = Fuel.FromEmpty(32);
+            analyzerData.FuelUpdateUser(edited);
+            Assert.Same(edited, analyzerData.FuelByNumber(32));
+        }
+
+        [Fact]
+        public void ListWithNullableValuesBecomesATable()
+        {
+            var table = new List<Row> { new Row { Value = 5 }, new Row() }.ToDataTable();
+            Assert.Equal(5, table.Rows[0]["Value"]);
+            Assert.Equal(DBNull.Value, table.Rows[1]["Value"]);
+        }
+
+        [Fact]
+        public void UploadFrameCarriesThePayloadLength()
+        {
+            byte[] frame = new UploadOperation(Upload.CONFIGURATION, new byte[570], Commands.WRITE_CONFIGURATION_FUNCTION).GetWriteCommand();
+            Assert.Equal(new byte[] { 0x3A, 0x02 }, frame.Skip(Commands.PAYLOAD_LENGTH_INDEX).Take(2));
+        }
+
+        [Fact]
+        public void LogoIsReadFromASymbolFile()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "const uint8_t _eepromLogoDim[2] = {128, 64};\nconst uint8_t _eepromLogoStreamData[] = {\n\t0x01,\t0x02,\t0xFF\n};\n");
+            Assert.Equal(new byte[] { 128, 64, 1, 2, 0xFF }, new EEpLogo(path).ToRawByte().Take(5));
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void ReportLabelsNameTheirOwnReading()
+        {
+            Assert.Equal("``ppm``", K1DataStructsFunctions.MU(MeasUnitType.ppm));
+            Assert.Equal("``°C``", K1DataStructsFunctions.MU(MeasUnitType.oC));
+            Assert.Equal("{Gas 1 ppm}", new K6ReportStringsManager().GetTag((byte)EllaLio.Core.K6.Data.Analyzer.REPORT_LIST_ENUM.REPORT_LIST_Gas1_ppm));
+            Assert.NotEqual("", new ModbusDataStructs.ID { lifeTimeSensorMax = 48, lifeTimeFilterMax = uint.MaxValue }.UILifeTimeSensorMax);
+
+            var sample = new K6Sample(new byte[Marshal.SizeOf(typeof(K6DataStructs.SAMPLE))]);
+            var smoke = sample.Analysis.Smoke;
+            smoke.smoke1 = 1;
+            sample.Analysis.Smoke = smoke;
+            var data = new ReportData("en-US", null);
+            Call(new K6ReportStringsManager(), "bindSmoke", sample, data);
+            Assert.EndsWith(" 1", data.PlantMeasures[0][1, ReportData.LABEL_COLUMN_INDEX]);
+        }
+
+        [Fact]
+        public void EachRecordIsExportedToItsOwnFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            var settings = new ReportSettings("", 1, 1, ";", null, null, "", "", "", "", "", AnalyzerReportFileCreationType.SWITCH_MEMORY, false, false, false, false, false);
+            var records = new[] { 1, 2 }.Select(n => new ReportData("en-US", new K1Memory(new byte[1080], (ushort)n))
+                { HeaderMatrix = new string[1, 4], DataMatrix = new string[1, 4] }).ToList();
+
+            Assert.Equal(2, CSVReportCreator.Instance.ExportData(records, Path.Combine(folder, "r.csv"), settings, CSV_REPORT_TYPE_FORMAT.MAN, false, "", null, ANALYSIS_AVAIL_ENUM.ANALYSIS_NOT_AVAILABLE).Distinct().Count());
+            Assert.Equal(2, XMLReportCreator.Instance.ExportData(records, Path.Combine(folder, "r.xml"), settings, CSV_REPORT_TYPE_FORMAT.MAN, false, "", null, ANALYSIS_AVAIL_ENUM.ANALYSIS_NOT_AVAILABLE).Distinct().Count());
+            Assert.Equal(4, Directory.GetFiles(folder).Length);
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void XmlExportSkipsASlotWithoutData()
+        {
+            var slots = new List<MemorySlotLib> { null };
+            var types = new[] { typeof(AnalyzerData), typeof(List<MemorySlotLib>) };
+            var k2 = typeof(K2SdkConsoleXmlSaver).GetMethod("saveToXML", BindingFlags.NonPublic | BindingFlags.Static, null, types, null);
+            var k6 = typeof(K6SdkConsoleXmlSaver).GetMethod("Save", BindingFlags.NonPublic | BindingFlags.Static, null, types, null);
+            Assert.Contains("<", ((Func<string, string>)k2.Invoke(null, new object[] { null, slots }))(null));
+            Assert.Contains("<Memory", ((Func<string, string>)k6.Invoke(null, new object[] { null, slots }))(null));
+        }
+    }
+}
