@@ -118,7 +118,7 @@ namespace EllaLio.Core.K1
 				case MeasUnitType.kg_kg: return "``kg/kg``";
 				case MeasUnitType.kJ_kg: return "``kJ/kg``";
 				case MeasUnitType.dimensionless: return "";
-				case MeasUnitType.ng_J: return "``mg/J``";
+				case MeasUnitType.ng_J: return "``ng/J``";
 				default: return LanguageManager.Instance[LanguageId.INVALID, false];
 			}
 		}
