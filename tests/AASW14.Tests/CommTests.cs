@@ -59,8 +59,8 @@ namespace AASW14.Tests
             using (var form = NewForm())
             {
                 byte[] answer = new byte[K1AnalyzerStandIn.HEADER + K1AnalyzerStandIn.IMAGE_SIZE];
-                answer[10] = K1AnalyzerStandIn.IMAGE_SIZE & 0xFF;
-                answer[11] = (byte)(K1AnalyzerStandIn.IMAGE_SIZE >> 8);
+                answer[Commands.PAYLOAD_LENGTH_INDEX] = K1AnalyzerStandIn.IMAGE_SIZE & 0xFF;
+                answer[Commands.PAYLOAD_LENGTH_INDEX + 1] = (byte)(K1AnalyzerStandIn.IMAGE_SIZE >> 8);
                 analyzer.Image.CopyTo(answer, K1AnalyzerStandIn.HEADER);
                 Call(form, "_readConfigOk", answer, null);
 
