@@ -150,8 +150,8 @@ namespace MITEVEX.Winforms
         /// </summary>
         static string GetDeviceDigitalDescription(bool plug, nint log)
         {
-            const string startsKey = @".*USB\\(VID_[\w\W]{1,}&PID_[\w\W]{1,})#(\d\d&)";
-            const string endsKey = @".*#\w"; 
+            const string startsKey = @"USB[\\#](VID_\w+&PID_\w+)#";
+            const string endsKey = @"#(\w+)#"; 
             var e = (DeviceBroadcastType)Marshal.ReadInt32(log, 4);
             if (e == DeviceBroadcastType.DeviceInterface)
             {
@@ -166,12 +166,12 @@ namespace MITEVEX.Winforms
                     if (match != default)
                     {
                         if (match.Success)
-                            if (match.Value.Length > 5) vidpid = match.Value.Substring(4).TrimEnd('&');
+                            if (match.Value.Length > 5) vidpid = match.Groups[1].Value;
                     }
 
                     match = Regex.Match(devinfo.Name.ToUpperInvariant(), endsKey);
                     if (match?.Success ?? false)
-                        if (match.Value.Length > 5) uuid = match.Value.Substring(4).TrimEnd('#');
+                        if (match.Value.Length > 5) uuid = match.Groups[1].Value;
                 }
                 const string VID_PID_FILTER_FTD2XX_CONST = "VID_0403&PID_6001";
                 if (vidpid == VID_PID_FILTER_FTD2XX_CONST && uuid == "50374017")

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AASW14;
@@ -74,6 +76,36 @@ namespace AASW14.Tests
             byte[] framed = { 1, 2, 3, 0, 0 };
             CommunicationUtils.CalcCRC("", ref framed);
             Assert.Equal(CommunicationUtils.CalcCRC(new byte[] { 1, 2, 3 }, ""), BitConverter.ToUInt16(framed, 3));
+        }
+
+        [Fact]
+        public async Task RequestMadeByNewSucceedsOnItsAnswer()
+        {
+            var manager = new LibCommunicationManager(new K1AnalyzerStandIn(Lines0));
+            Assert.Equal(0, await manager.Connect("SIM", 2000, 2000, 3, 2000));
+            bool answered = false;
+            var request = Request.New(Commands.VERSION, Request.e_SessionPath.Xml);
+            request.Action = (data, r) => answered = true;
+            manager.AddRequest(request);
+
+            Assert.True(WaitFor(() => answered, 5000));
+            Assert.True(request.Success);
+            manager.Stop();
+        }
+
+        [Fact]
+        public void ArrivalOfTheAnalyzerAdapterIsNamed()
+        {
+            var broadcastType = typeof(MITEVEX.Winforms.USBDetector).GetNestedType("DeviceInterfaceBroadcast", BindingFlags.NonPublic);
+            object broadcast = Activator.CreateInstance(broadcastType);
+            broadcastType.GetField("DeviceType").SetValue(broadcast, 5);
+            broadcastType.GetField("Name").SetValue(broadcast, @"\\?\USB#VID_0403&PID_6001#50374017#{a5dcbf10-6530-11d2-901f-00c04fb951ed}");
+            IntPtr message = Marshal.AllocHGlobal(Marshal.SizeOf(broadcastType));
+            Marshal.StructureToPtr(broadcast, message, false);
+
+            var describe = typeof(MITEVEX.Winforms.USBDetector).GetMethod("GetDeviceDigitalDescription", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal("FTDI-USB", describe.Invoke(null, new object[] { true, message }));
+            Marshal.FreeHGlobal(message);
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using EllaLio.Core.Communication;
 using EllaLio.Core.Data.Analyzer;
 using EllaLio.Core.J1;
 using EllaLio.Core.K0.Data.Analyzer;
+using EllaLio.Core.K0.Report;
 using EllaLio.Core.K1;
 using EllaLio.Core.K1.Data.Analyzer;
 using EllaLio.Core.K2.Data.Analyzer;
@@ -15,6 +16,8 @@ using EllaLio.Core.K2.Report;
 using EllaLio.Core.K6.Data.Analyzer;
 using EllaLio.Core.K6.Report;
 using EllaLio.Core.Report;
+using MITEVEX.Lang.Core;
+using Language = MITEVEX.Lang.Core.Language;
 using Xunit;
 using static AASW14.Tests.Gui;
 
@@ -36,6 +39,8 @@ namespace AASW14.Tests
                 cfg.DataloggerMode = DATA_LOGGER_MODE_ENUM.DATA_LOGGER_UNI10389;
                 cfg.DataloggerPeriodUNI10389 = 15;
                 Assert.Equal(15, cfg.GetDataLoggerInterval());
+                cfg.SetDataLogger(cfg.GetDefaultDataloggerMode(ANALYSIS_AVAIL_ENUM.ANALYSIS_AVAIL_FRA), 0, 0, 0);
+                Assert.Equal(DATA_LOGGER_MODE_ENUM.DATA_LOGGER_ATESTATION, cfg.DataloggerMode);
             }
         }
 
@@ -52,6 +57,8 @@ namespace AASW14.Tests
 
             var alarmed = new m64(5, 0, true, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_O2);
             Assert.True(new m64(alarmed).Alarm);
+            var overLimit = new m64(5, 0, false, MEAS_STATUS_ENUM.MEAS_LIM_SUP, MEAS_TYPE_ENUM.TYPE_O2).ToM64RAW();
+            Assert.Equal(MEAS_STATUS_ENUM.MEAS_ERR_SENS, m64.GetM64RAWStatus(m64.SetM64RAWStatus(overLimit, MEAS_STATUS_ENUM.MEAS_ERR_SENS)));
 
             var memory = new K1Memory(new byte[1080], 1);
             memory.SetAnalysis(0, new byte[Marshal.SizeOf(typeof(K1DataStructs.ANALYSIS))]);
@@ -59,6 +66,34 @@ namespace AASW14.Tests
             var copy = (K1Memory)memory.Copy();
             Assert.Single(copy.Samples);
             Assert.NotNull(copy.SampleAvg);
+        }
+
+        [Fact]
+        public void AnalyzerDataWithoutConfigurationIsCopiedAndComparedSafely()
+        {
+            foreach (AnalyzerData analyzerData in new AnalyzerData[] { new K0AnalyzerData(), new K1AnalyzerData(), new K2AnalyzerData(), new K6AnalyzerData() })
+            {
+                analyzerData.Reset();
+                analyzerData.GetSerializationHash();
+            }
+            Assert.False(new K2Record(new byte[Marshal.SizeOf(typeof(K2DataStructs.RECORD))]).Equals(new K0Record(new byte[Marshal.SizeOf(typeof(K0DataStructs.RECORD))])));
+        }
+
+        [Fact]
+        public void ReportValuesAreGivenInTheirLabelledUnit()
+        {
+            LanguageManager.Instance.Init("en-US", new List<Language> { new Language(e_Languages.EN) }, "");
+            var sample = new K0Sample(new byte[Marshal.SizeOf(typeof(K0DataStructs.SAMPLE))]) { Calculation = new K0Calculation(new byte[Marshal.SizeOf(typeof(K0DataStructs.CALCULATION))]) };
+            var cfg5 = new K0Configuration5(new byte[Marshal.SizeOf(typeof(K0DataStructs.CONFIGURATION_5))]) { UnitT = UNIT_TEMP_ENUM.UNIT_TEMP_oF, UnitCO = UNIT_GAS_ENUM.UNIT_mg_m3 };
+            var temperature = sample.Analysis.Temperature;
+            temperature.Tdiff = new m64(10, 0, false, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_T_TcK).ToM64RAW();
+            sample.Analysis.Temperature = temperature;
+            sample.Analysis.SetGasValue(Configuration5.GAS2_INDEX, new m64(100, 0, false, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_CO).ToM64RAW());
+
+            var data = new ReportData("en-US", null);
+            Call(new K0ReportStringsManager(), "bindTemperature", sample, data, cfg5);
+            Assert.Equal("18.0", data.PlantMeasures[0][3, ReportData.MU_COLUMN_INDEX + 1]);
+            Assert.Equal("100", new K0ReportStringsManager().GetValue((byte)EllaLio.Core.K0.Data.Analyzer.REPORT_LIST_ENUM.REPORT_LIST_Gas2_ppm, sample, Fuel.FromEmpty(0), cfg5, out _));
         }
 
         [Fact]
@@ -117,13 +152,15 @@ namespace AASW14.Tests
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
-            var settings = new ReportSettings("", 1, 1, ";", null, null, "", "", "", "", "", AnalyzerReportFileCreationType.SWITCH_MEMORY, false, false, false, false, false);
+            var settings = new ReportSettings("", 1, 1, ";", null, null, "", "", "", "", "", AnalyzerReportFileCreationType.SWITCH_MEMORY, false, false, false, true, false);
             var records = new[] { 1, 2 }.Select(n => new ReportData("en-US", new K1Memory(new byte[1080], (ushort)n))
                 { HeaderMatrix = new string[1, 4], DataMatrix = new string[1, 4] }).ToList();
+            records.ForEach(r => r.PlantMeasures.Add(new[,] { { "T", "Draft", "hPa", "1" } }));
 
             Assert.Equal(2, CSVReportCreator.Instance.ExportData(records, Path.Combine(folder, "r.csv"), settings, CSV_REPORT_TYPE_FORMAT.MAN, false, "", null, ANALYSIS_AVAIL_ENUM.ANALYSIS_NOT_AVAILABLE).Distinct().Count());
             Assert.Equal(2, XMLReportCreator.Instance.ExportData(records, Path.Combine(folder, "r.xml"), settings, CSV_REPORT_TYPE_FORMAT.MAN, false, "", null, ANALYSIS_AVAIL_ENUM.ANALYSIS_NOT_AVAILABLE).Distinct().Count());
             Assert.Equal(4, Directory.GetFiles(folder).Length);
+            Assert.All(Directory.GetFiles(folder, "*.xml"), f => Assert.DoesNotContain("plantMeasures", File.ReadAllText(f)));
             Directory.Delete(folder, true);
         }
 
@@ -136,6 +173,12 @@ namespace AASW14.Tests
             var k6 = typeof(K6SdkConsoleXmlSaver).GetMethod("Save", BindingFlags.NonPublic | BindingFlags.Static, null, types, null);
             Assert.Contains("<", ((Func<string, string>)k2.Invoke(null, new object[] { null, slots }))(null));
             Assert.Contains("<Memory", ((Func<string, string>)k6.Invoke(null, new object[] { null, slots }))(null));
+
+            string path = Path.GetTempFileName();
+            var k0 = typeof(K0SdkConsoleXmlSaver).GetMethod("CreateMemorySlotsSaver", BindingFlags.NonPublic | BindingFlags.Static);
+            ((Func<string, string>)k0.Invoke(null, new object[] { null, new List<MemorySlotLib>() }))(path);
+            Assert.Contains("<C02AnalyzerData", File.ReadAllText(path));
+            File.Delete(path);
         }
     }
 }

@@ -213,25 +213,25 @@ namespace MITEVEX.Utility.Core
         {
             Init();
             if (_logger == null) { Console.WriteLine("INIT ERROR - " + caller + "Caller: " + message); return; }
-            _logger?.Information("Caller: " + message, caller);
+            _logger?.Information("{Caller}: " + message, caller);
         }
         public static void D(string message, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
         {
             Init();
             if (_logger == null) { Console.WriteLine("INIT ERROR - " + caller + "Caller: " + message); return; }
-            _logger?.Debug("Caller: " + message, caller);
+            _logger?.Debug("{Caller}: " + message, caller);
         }
         public static void W(string message, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
         {
             Init();
             if (_logger == null) { Console.WriteLine("INIT ERROR - " + caller + "Caller: " + message); return; }
-            _logger?.Warning("Caller: " + message, caller);
+            _logger?.Warning("{Caller}: " + message, caller);
         }
         public static void E(string message, Exception ex = null, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
         {                                                                                               // inverted order to an unhanded exception
             Init();
             if (_logger == null) { Console.WriteLine("INIT ERROR - " + caller + "Caller: " + message + ", Ex: " + ex); return; }
-            _logger?.Error(ex,"Caller: " + message, caller);
+            _logger?.Error(ex,"{Caller}: " + message, caller);
         }
         public static void F(string template, params object[] propertyValues)
         {
@@ -243,28 +243,28 @@ namespace MITEVEX.Utility.Core
         public static void IS(string msg, byte[] comm, int? cut = null, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
         {
             Init();
-            _loggerCom?.Information("Caller: " + msg + ": {pkg}", caller, Utility.Stringify(comm, cut));
+            _loggerCom?.Information("{Caller}: " + msg + ": {pkg}", caller, Utility.Stringify(comm, cut));
         }
         public static void DS(string msg, byte[] comm, int? cut = null, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
         {
             Init();
-            _loggerCom?.Debug("Caller: " + msg + ": {pkg}", caller, Utility.Stringify(comm, cut));
+            _loggerCom?.Debug("{Caller}: " + msg + ": {pkg}", caller, Utility.Stringify(comm, cut));
         }
         public static void VS(string msg, byte[] comm, int? cut = null, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
         {
             Init();
-            _loggerCom?.Verbose("Caller: " + msg + ": {pkg}", caller, Utility.Stringify(comm, cut));
+            _loggerCom?.Verbose("{Caller}: " + msg + ": {pkg}", caller, Utility.Stringify(comm, cut));
         }
         public static void WS(string msg, byte[] comm, int? cut = null, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
         {
             Init();
-            _loggerCom?.Warning("Caller: " + msg + ": {pkg}", caller, Utility.Stringify(comm, cut));
+            _loggerCom?.Warning("{Caller}: " + msg + ": {pkg}", caller, Utility.Stringify(comm, cut));
         }
         public static void ES(string msg, byte[] comm, Exception ex = null, [System.Runtime.CompilerServices.CallerMemberName] string caller = "")
         {                                                                                                       // inverted order to an unhanded exception
             Init();
             if (_logger == null) { Console.WriteLine("INIT ERROR - " + caller + "Caller: " + msg + ", Ex: " + ex); return; }
-            _loggerCom?.Error(ex, "Caller: " + msg + ": {pkg}", caller, Utility.Stringify(comm));
+            _loggerCom?.Error(ex, "{Caller}: " + msg + ": {pkg}", caller, Utility.Stringify(comm));
         }
 
         public static string TrimToken(string token, int cut = 10)

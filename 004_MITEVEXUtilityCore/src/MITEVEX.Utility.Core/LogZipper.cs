@@ -184,7 +184,7 @@ namespace MITEVEX.Utility.Core
                         if (extensionFile == ".DB")
                         {
                             var path = Path.Combine(Logger.Folder, Path.GetFileName(filePath) + ".m");
-                            File.Copy(filePath, path); // Copy db fata
+                            File.Copy(filePath, path, true); // Copy db fata
                             archive.CreateEntryFromFile(path, Path.GetFileName(path), CompressionLevel.Optimal);
                             Logger.F("File {0} added to archive {1}", path, zipPath);
                             result = true;

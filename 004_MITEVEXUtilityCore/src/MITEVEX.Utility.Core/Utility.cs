@@ -544,10 +544,12 @@ namespace MITEVEX.Utility.Core
                     Logger.D($"LatestProtocolCheck Starting [{proc.StartInfo.FileName} {proc.StartInfo.Arguments}", nameof(LatestProtocolCheck));
                     if (!proc.Start()) throw new Exception("LatestProtocolCheck Process failed");
 
-                    var latestProtocol = proc.StandardOutput.ReadToEnd();
-                    Logger.D(latestProtocol, nameof(LatestProtocolCheck));
-
+                    proc.StandardError.ReadToEndAsync();
+                    var output = proc.StandardOutput.ReadToEndAsync();
                     if (!proc.WaitForExit(3000)) throw new Exception("LatestProtocolCheck Timeout 3 s");
+
+                    var latestProtocol = output.Result;
+                    Logger.D(latestProtocol, nameof(LatestProtocolCheck));
 
                     if (proc.ExitCode != 0) return null;
                     if (string.IsNullOrEmpty(latestProtocol) || currentProtocol == latestProtocol.Trim()) return null;

@@ -121,6 +121,7 @@ namespace MITEVEX.VComSerial
             CurrentDevice = portName;
             if (MITEVEX.Utility.Core.Utility.SafeLocker(mSerialPortLocker, 3000, () =>
             {
+                mSerialPort?.Close();
                 mSerialPort = new SerialPort(portName, mBaudrate, mParity, mByteSize, mStopBits);
 
                 mSerialPort.DtrEnable = true;

@@ -101,6 +101,7 @@ namespace MITEVEX.VComSerial
 		{ 												
 			Status = e_VComStatus.Connecting;
 			CurrentDevice = portName;
+			serialPort?.Close();
 			serialPort = null;
 
 			if (loopTask != null)

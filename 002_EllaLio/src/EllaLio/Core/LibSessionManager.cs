@@ -147,6 +147,7 @@ namespace EllaLio.Core
 
         private ushort? mMemoryIndex;
         private bool stopExecution;
+        private Request stopRequest;
         private byte[] receivedVComVersionSystemT;
 
         bool mExportMemoryIfNotExported;
@@ -384,9 +385,10 @@ namespace EllaLio.Core
                 r.Action = new Request.Callback(CBK_SendStopCommand);
                 r.ActionFail = ProtocolActionFailed;
 
+                stopRequest = r;
                 lcom.AddRequest(r, false);
                 Thread.Sleep(SESSION_START_TIMEOUT);
-                if (stopExecution)
+                if (stopExecution && stopRequest == r && mExitCode == ExitCode.Undefined)
                 {
                     mExitCode = ExitCode.COMPortTimeout;
                 }

@@ -153,7 +153,7 @@ namespace EllaLio.Core.Communication
         /// <returns>Request instance</returns>
         public static Request New(byte[] cmd, e_SessionPath sessionPath)
         {
-            return new Request(cmd, sessionPath);
+            return new Request(cmd, sessionPath) { Responses = new List<byte[]>() };
         }
 
         /// <summary>
@@ -315,7 +315,7 @@ namespace EllaLio.Core.Communication
         /// <param name="response">Response received </param>
         internal void AddResponse(byte[] response)
         {
-            //Async?
+            //Async or made by New?
             if (Responses != null)
             {
                 //Add response to list
@@ -365,7 +365,7 @@ namespace EllaLio.Core.Communication
         }
 
         /// <summary>
-        /// A frame of the answer arrived: asynchronous requests collect it, synchronous ones hand every frame,
+        /// A frame of the answer arrived: asynchronous requests and those made by New collect it, the others hand every frame,
         /// partial ones included, to their Action (the command stays as sent, for a retry)
         /// </summary>
         /// <param name="data">Answer frame without CRC</param>

@@ -204,7 +204,10 @@ namespace EllaLio.Core.Report
 
                                 AddSections(rd, xmlDoc, record, settings);
                                 AddSamples(rd, xmlDoc, record, settings);
-                                XMLReport.Instance.AddPlantMeasures(rd, xmlDoc, record);
+                                if (settings.ReportAnalyzerExportPlantMeasures)
+                                {
+                                    XMLReport.Instance.AddPlantMeasures(rd, xmlDoc, record);
+                                }
 
                                 rootNode.AppendChild(record);
                             }

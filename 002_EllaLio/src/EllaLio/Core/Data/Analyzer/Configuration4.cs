@@ -113,6 +113,7 @@ namespace EllaLio.Core.Data.Analyzer
                     break;
 
                 case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_MANUAL:
+                case DATA_LOGGER_MODE_ENUM.DATA_LOGGER_ATESTATION:
                     this.DataloggerMode = dataLoggerMode;
                     break;
 

@@ -413,7 +413,7 @@ namespace EllaLio.Core.Data.Analyzer
         /// <returns></returns>
         public static DataStructs.M64RAW SetM64RAWStatus(DataStructs.M64RAW m64Value, MEAS_STATUS_ENUM newStatus)
         {
-            m64Value.flags |= (((uint)newStatus) & 0x3F) << 18;
+            m64Value.flags = (m64Value.flags & ~(0x3Fu << 18)) | ((((uint)newStatus) & 0x3F) << 18);
 
             return m64Value;
         }

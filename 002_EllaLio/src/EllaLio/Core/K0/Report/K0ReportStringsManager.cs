@@ -500,7 +500,7 @@ namespace EllaLio.Core.K0.Report
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas2:
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas2_ppm:
                         {
-                            var val = GetGasValue(analysis, calculation, fuel, Configuration5.GAS2_INDEX, cfg5);
+                            var val = (REPORT_LIST_ENUM)measType == REPORT_LIST_ENUM.REPORT_LIST_Gas2_ppm ? new m64(analysis.GetGasValue(Configuration5.GAS2_INDEX)) : GetGasValue(analysis, calculation, fuel, Configuration5.GAS2_INDEX, cfg5);
                             alarmed = val.Alarm;
                             result = val.ToString();
                         }
@@ -508,7 +508,7 @@ namespace EllaLio.Core.K0.Report
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas3:
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas3_ppm:
                         {
-                            var val = GetGasValue(analysis, calculation, fuel, Configuration5.GAS3_INDEX, cfg5);
+                            var val = (REPORT_LIST_ENUM)measType == REPORT_LIST_ENUM.REPORT_LIST_Gas3_ppm ? new m64(analysis.GetGasValue(Configuration5.GAS3_INDEX)) : GetGasValue(analysis, calculation, fuel, Configuration5.GAS3_INDEX, cfg5);
                             alarmed = val.Alarm;
                             result = val.ToString();
                         }
@@ -516,7 +516,7 @@ namespace EllaLio.Core.K0.Report
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas4:
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas4_ppm:
                         {
-                            var val = GetGasValue(analysis, calculation, fuel, Configuration5.GAS4_INDEX, cfg5);
+                            var val = (REPORT_LIST_ENUM)measType == REPORT_LIST_ENUM.REPORT_LIST_Gas4_ppm ? new m64(analysis.GetGasValue(Configuration5.GAS4_INDEX)) : GetGasValue(analysis, calculation, fuel, Configuration5.GAS4_INDEX, cfg5);
                             alarmed = val.Alarm;
                             result = val.ToString();
                         }
@@ -541,7 +541,7 @@ namespace EllaLio.Core.K0.Report
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas2RefO2:
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas2RefO2_ppm:
                         {
-                            var val = GetGasRefO2Value(calculation, fuel, Configuration5.GAS2_INDEX, cfg5);
+                            var val = (REPORT_LIST_ENUM)measType == REPORT_LIST_ENUM.REPORT_LIST_Gas2RefO2_ppm ? calculation.GetM64GasRefO2(Configuration5.GAS2_INDEX) : GetGasRefO2Value(calculation, fuel, Configuration5.GAS2_INDEX, cfg5);
                             alarmed = val.Alarm;
                             result = val.ToString();
                         }
@@ -549,7 +549,7 @@ namespace EllaLio.Core.K0.Report
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas3RefO2:
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas3RefO2_ppm:
                         {
-                            var val = GetGasRefO2Value(calculation, fuel, Configuration5.GAS3_INDEX, cfg5);
+                            var val = (REPORT_LIST_ENUM)measType == REPORT_LIST_ENUM.REPORT_LIST_Gas3RefO2_ppm ? calculation.GetM64GasRefO2(Configuration5.GAS3_INDEX) : GetGasRefO2Value(calculation, fuel, Configuration5.GAS3_INDEX, cfg5);
                             alarmed = val.Alarm;
                             result = val.ToString();
                         }
@@ -557,7 +557,7 @@ namespace EllaLio.Core.K0.Report
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas4RefO2:
                     case REPORT_LIST_ENUM.REPORT_LIST_Gas4RefO2_ppm:
                         {
-                            var val = GetGasRefO2Value(calculation, fuel, Configuration5.GAS4_INDEX, cfg5);
+                            var val = (REPORT_LIST_ENUM)measType == REPORT_LIST_ENUM.REPORT_LIST_Gas4RefO2_ppm ? calculation.GetM64GasRefO2(Configuration5.GAS4_INDEX) : GetGasRefO2Value(calculation, fuel, Configuration5.GAS4_INDEX, cfg5);
                             alarmed = val.Alarm;
                             result = val.ToString();
                         }
@@ -912,7 +912,7 @@ namespace EllaLio.Core.K0.Report
                         arr[cont, ReportData.TAG_COLUMN_INDEX] = "Δ T";
                         arr[cont, ReportData.LABEL_COLUMN_INDEX] = LanguageManager.Instance.GetTranslation("_T_DIFF");
                         arr[cont, ReportData.MU_COLUMN_INDEX] = K0DataStructsFunctions.F24GetMUGas(MEAS_TYPE_ENUM.TYPE_T_TcK, cfg5);
-                        arr[cont, ReportData.MU_COLUMN_INDEX + 1] = DataStructsFunctions.UnitConv_T(dT, cfg5.UnitT).ToString();
+                        arr[cont, ReportData.MU_COLUMN_INDEX + 1] = DataStructsFunctions.UnitConv_dT(dT, cfg5.UnitT).ToString();
                     }
 
                     rd.PlantMeasures.Add(arr);

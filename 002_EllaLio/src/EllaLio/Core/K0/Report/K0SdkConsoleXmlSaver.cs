@@ -17,18 +17,18 @@ namespace EllaLio.Core.K0.Report
             XmlDocument document = new XmlDocument();
             XmlDeclaration declaration = document.CreateXmlDeclaration("1.0", "UTF-8", null);
             document.AppendChild(declaration);
+            XmlNode root = document.CreateElement("C02AnalyzerData");
+            XmlAttribute xmlns = document.CreateAttribute("xmlns");
+            xmlns.Value = "http://www.cydania.com/AA";
+            if (LibConstants.BETA_VERSION)
+            {
+                xmlns.Value += "-BETA";
+            }
+
+            root.Attributes.SetNamedItem(xmlns);
+            document.AppendChild(root);
             if (memorySlots != null && memorySlots.Count > 0)
             {
-                XmlNode root = document.CreateElement("C02AnalyzerData");
-                XmlAttribute xmlns = document.CreateAttribute("xmlns");
-                xmlns.Value = "http://www.cydania.com/AA";
-                if (LibConstants.BETA_VERSION)
-                {
-                    xmlns.Value += "-BETA";
-                }
-
-                root.Attributes.SetNamedItem(xmlns);
-                document.AppendChild(root);
                 foreach (Record record in memorySlots)
                 {
                     XmlNode recordNode = CreateRecordNode(document, root, record, analyzerData);

@@ -727,7 +727,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas1:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas1_ppm:
                         {
-                            var val1 = GetGasValue(analy, calc, fuel, Configuration5.GAS1_INDEX, cfg5);
+                            var val1 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas1_ppm ? new m64(analy.GetGasValue(Configuration5.GAS1_INDEX)) : GetGasValue(analy, calc, fuel, Configuration5.GAS1_INDEX, cfg5);
                             alarmed = val1.Alarm;
                             val = val1.ToString();
                         }
@@ -735,7 +735,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas2:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas2_ppm:
                         {
-                            var val2 = GetGasValue(analy, calc, fuel, Configuration5.GAS2_INDEX, cfg5);
+                            var val2 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas2_ppm ? new m64(analy.GetGasValue(Configuration5.GAS2_INDEX)) : GetGasValue(analy, calc, fuel, Configuration5.GAS2_INDEX, cfg5);
                             alarmed = val2.Alarm;
                             val = val2.ToString();
                         }
@@ -743,7 +743,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas3:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas3_ppm:
                         {
-                            var val3 = GetGasValue(analy, calc, fuel, Configuration5.GAS3_INDEX, cfg5);
+                            var val3 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas3_ppm ? new m64(analy.GetGasValue(Configuration5.GAS3_INDEX)) : GetGasValue(analy, calc, fuel, Configuration5.GAS3_INDEX, cfg5);
                             alarmed = val3.Alarm;
                             val = val3.ToString();
                         }
@@ -751,7 +751,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas4:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas4_ppm:
                         {
-                            var val4 = GetGasValue(analy, calc, fuel, Configuration5.GAS4_INDEX, cfg5);
+                            var val4 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas4_ppm ? new m64(analy.GetGasValue(Configuration5.GAS4_INDEX)) : GetGasValue(analy, calc, fuel, Configuration5.GAS4_INDEX, cfg5);
                             alarmed = val4.Alarm;
                             val = val4.ToString();
                         }
@@ -759,7 +759,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas5:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas5_ppm:
                         {
-                            var val5 = GetGasValue(analy, calc, fuel, Configuration5.GAS5_INDEX, cfg5);
+                            var val5 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas5_ppm ? new m64(analy.GetGasValue(Configuration5.GAS5_INDEX)) : GetGasValue(analy, calc, fuel, Configuration5.GAS5_INDEX, cfg5);
                             alarmed = val5.Alarm;
                             val = val5.ToString();
                         }
@@ -767,7 +767,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas6:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas6_ppm:
                         {
-                            var val6 = GetGasValue(analy, calc, fuel, Configuration5.GAS6_INDEX, cfg5);
+                            var val6 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas6_ppm ? new m64(analy.GetGasValue(Configuration5.GAS6_INDEX)) : GetGasValue(analy, calc, fuel, Configuration5.GAS6_INDEX, cfg5);
                             alarmed = val6.Alarm;
                             val = val6.ToString();
                         }
@@ -793,7 +793,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas1RefO2:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas1RefO2_ppm:
                         {
-                            var val1 = GetGasRefO2Value(calc, fuel, Configuration5.GAS1_INDEX, cfg5);
+                            var val1 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas1RefO2_ppm ? calc.GetM64GasRefO2(Configuration5.GAS1_INDEX) : GetGasRefO2Value(calc, fuel, Configuration5.GAS1_INDEX, cfg5);
                             alarmed = val1.Alarm;
                             val = val1.ToString();
                         }
@@ -801,7 +801,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas2RefO2:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas2RefO2_ppm:
                         {
-                            var val2 = GetGasRefO2Value(calc, fuel, Configuration5.GAS2_INDEX, cfg5);
+                            var val2 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas2RefO2_ppm ? calc.GetM64GasRefO2(Configuration5.GAS2_INDEX) : GetGasRefO2Value(calc, fuel, Configuration5.GAS2_INDEX, cfg5);
                             alarmed = val2.Alarm;
                             val = val2.ToString();
                         }
@@ -809,7 +809,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas3RefO2:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas3RefO2_ppm:
                         {
-                            var val3 = GetGasRefO2Value(calc, fuel, Configuration5.GAS3_INDEX, cfg5);
+                            var val3 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas3RefO2_ppm ? calc.GetM64GasRefO2(Configuration5.GAS3_INDEX) : GetGasRefO2Value(calc, fuel, Configuration5.GAS3_INDEX, cfg5);
                             alarmed = val3.Alarm;
                             val = val3.ToString();
                         }
@@ -817,7 +817,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas4RefO2:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas4RefO2_ppm:
                         {
-                            var val4 = GetGasRefO2Value(calc, fuel, Configuration5.GAS4_INDEX, cfg5);
+                            var val4 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas4RefO2_ppm ? calc.GetM64GasRefO2(Configuration5.GAS4_INDEX) : GetGasRefO2Value(calc, fuel, Configuration5.GAS4_INDEX, cfg5);
                             alarmed = val4.Alarm;
                             val = val4.ToString();
                         }
@@ -825,7 +825,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas5RefO2:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas5RefO2_ppm:
                         {
-                            var val5 = GetGasRefO2Value(calc, fuel, Configuration5.GAS5_INDEX, cfg5);
+                            var val5 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas5RefO2_ppm ? calc.GetM64GasRefO2(Configuration5.GAS5_INDEX) : GetGasRefO2Value(calc, fuel, Configuration5.GAS5_INDEX, cfg5);
                             alarmed = val5.Alarm;
                             val = val5.ToString();
                         }
@@ -833,7 +833,7 @@ namespace EllaLio.Core.K6.Report
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas6RefO2:
                         case REPORT_LIST_ENUM.REPORT_LIST_Gas6RefO2_ppm:
                         {
-                            var val6 = GetGasRefO2Value(calc, fuel, Configuration5.GAS6_INDEX, cfg5);
+                            var val6 = (REPORT_LIST_ENUM) measType == REPORT_LIST_ENUM.REPORT_LIST_Gas6RefO2_ppm ? calc.GetM64GasRefO2(Configuration5.GAS6_INDEX) : GetGasRefO2Value(calc, fuel, Configuration5.GAS6_INDEX, cfg5);
                             alarmed = val6.Alarm;
                             val = val6.ToString();
                         }
@@ -1191,7 +1191,7 @@ namespace EllaLio.Core.K6.Report
                         str[i, ReportData.MU_COLUMN_INDEX] =
                             K6DataStructsFunctions.F24GetMUGas(MEAS_TYPE_ENUM.TYPE_T_TcK, cfg5);
                         str[i, ReportData.MU_COLUMN_INDEX + 1] =
-                            DataStructsFunctions.UnitConv_T(tdiff, cfg5.UnitT).ToString();
+                            DataStructsFunctions.UnitConv_dT(tdiff, cfg5.UnitT).ToString();
                     }
 
                     rd.PlantMeasures.Add(str);

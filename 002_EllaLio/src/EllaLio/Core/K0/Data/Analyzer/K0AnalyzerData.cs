@@ -112,25 +112,25 @@ namespace EllaLio.Core.K0.Data.Analyzer
         {
             var res = new K0AnalyzerData
             {
-                configuration0 = this.configuration0.Copy(),
-                configuration1 = this.configuration1.Copy(),
-                configuration2 = this.configuration2.Copy(),
-                configuration3 = this.configuration3.Copy(),
-                configuration4 = this.configuration4.Copy(),
-                configuration5 = this.configuration5.Copy(),
-                configuration6 = this.configuration6.Copy(),
-                configuration7 = this.configuration7.Copy(),
-                _Alarms = this._Alarms.Copy(),
-                headers = this.headers.Copy(),
-                operators = this.operators.Copy(),
-                infoService = this.infoService.Copy(),
-                maintenance = this.maintenance.Copy()
+                configuration0 = this.configuration0?.Copy(),
+                configuration1 = this.configuration1?.Copy(),
+                configuration2 = this.configuration2?.Copy(),
+                configuration3 = this.configuration3?.Copy(),
+                configuration4 = this.configuration4?.Copy(),
+                configuration5 = this.configuration5?.Copy(),
+                configuration6 = this.configuration6?.Copy(),
+                configuration7 = this.configuration7?.Copy(),
+                _Alarms = this._Alarms?.Copy(),
+                headers = this.headers?.Copy(),
+                operators = this.operators?.Copy(),
+                infoService = this.infoService?.Copy(),
+                maintenance = this.maintenance?.Copy()
             };
             res._Fuels.AddRange(this._Fuels);
             res.sensors = new List<Sensor>();
-            res.sensors.AddRange(this.sensors.ToArray());
+            res.sensors.AddRange(this.sensors?.ToArray() ?? new Sensor[0]);
             res.languages = new List<AnalyzerLanguage>();
-            res.languages.AddRange(this.languages.ToArray());
+            res.languages.AddRange(this.languages?.ToArray() ?? new AnalyzerLanguage[0]);
             return res;
         }
         public override bool SensorEnabled(int id)

@@ -135,7 +135,7 @@ namespace EllaLio.Core.K1.Data.Analyzer
 		{
 			return new K1AnalyzerData()
 			{
-				eeConfiguration = this.eeConfiguration.Copy()
+				eeConfiguration = this.eeConfiguration?.Copy()
 			};
 		}
 		public override bool SensorEnabled(int sensorIndexZeroBased)

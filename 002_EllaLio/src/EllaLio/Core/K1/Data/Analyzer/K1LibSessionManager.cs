@@ -651,6 +651,9 @@ namespace EllaLio.Core.K1.Data.Analyzer
 
                                     StatusChanged(ExitCode.Success, callerRequest, callerRequest.SessionPath);
                                     break;
+                                case Request.e_SessionPath.Bootstrap:
+                                    StatusChanged(ExitCode.Success, callerRequest, callerRequest.SessionPath);
+                                    break;
                             }
                         }
                         lastCopiedBytes = 0;

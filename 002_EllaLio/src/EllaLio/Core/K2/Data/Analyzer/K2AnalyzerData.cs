@@ -155,24 +155,24 @@ namespace EllaLio.Core.K2.Data.Analyzer
         public K2AnalyzerData Copy()
         {
             K2AnalyzerData data = new K2AnalyzerData();
-            data.configuration0 = configuration0.Copy();
-            data.configuration1 = configuration1.Copy();
-            data.configuration2 = configuration2.Copy();
-            data.configuration3 = configuration3.Copy();
-            data.configuration4 = configuration4.Copy();
-            data.configuration5 = configuration5.Copy();
-            data.configuration6 = configuration6.Copy();
-            data.configuration7 = configuration7.Copy();
-            data._Alarms = _Alarms.Copy();
-            data.headers = headers.Copy();
-            data.operators = operators.Copy();
-            data.infoService = infoService.Copy();
+            data.configuration0 = configuration0?.Copy();
+            data.configuration1 = configuration1?.Copy();
+            data.configuration2 = configuration2?.Copy();
+            data.configuration3 = configuration3?.Copy();
+            data.configuration4 = configuration4?.Copy();
+            data.configuration5 = configuration5?.Copy();
+            data.configuration6 = configuration6?.Copy();
+            data.configuration7 = configuration7?.Copy();
+            data._Alarms = _Alarms?.Copy();
+            data.headers = headers?.Copy();
+            data.operators = operators?.Copy();
+            data.infoService = infoService?.Copy();
             data._Fuels.AddRange(_Fuels);
             data.sensors = new List<Sensor>();
-            data.sensors.AddRange(sensors.ToArray());
+            data.sensors.AddRange(sensors?.ToArray() ?? new Sensor[0]);
             data.languages = new List<AnalyzerLanguage>();
-            data.languages.AddRange(languages.ToArray());
-            data.maintenance = maintenance.Copy();
+            data.languages.AddRange(languages?.ToArray() ?? new AnalyzerLanguage[0]);
+            data.maintenance = maintenance?.Copy();
 
             return data;
         }

@@ -321,7 +321,7 @@ namespace EllaLio.Core.K2.Data.Analyzer
         {
             if (obj != null)
             {
-                var isRecord = obj is Record;
+                var isRecord = obj is K2Record;
                 if (isRecord)
                 {
                     K2Record recordInfo = (K2Record)obj;

@@ -133,28 +133,28 @@ namespace EllaLio.Core.K6.Data.Analyzer
 
             K6AnalyzerData ret = new K6AnalyzerData()
             {
-                configuration0 = this.configuration0.Copy(),
-                configuration1 = this.configuration1.Copy(),
-                configuration2 = this.configuration2.Copy(),
-                configuration3 = this.configuration3.Copy(),
-                configuration4 = this.configuration4.Copy(),
-                configuration5 = this.configuration5.Copy(),
-                configuration6 = this.configuration6.Copy(),
-                configuration7 = this.configuration7.Copy(),
-                _Alarms = this._Alarms.Copy(),
-                headers = this.headers.Copy(),
-                operators = this.operators.Copy(),
-                infoService = this.infoService.Copy(),
-                maintenance = this.maintenance.Copy()
+                configuration0 = this.configuration0?.Copy(),
+                configuration1 = this.configuration1?.Copy(),
+                configuration2 = this.configuration2?.Copy(),
+                configuration3 = this.configuration3?.Copy(),
+                configuration4 = this.configuration4?.Copy(),
+                configuration5 = this.configuration5?.Copy(),
+                configuration6 = this.configuration6?.Copy(),
+                configuration7 = this.configuration7?.Copy(),
+                _Alarms = this._Alarms?.Copy(),
+                headers = this.headers?.Copy(),
+                operators = this.operators?.Copy(),
+                infoService = this.infoService?.Copy(),
+                maintenance = this.maintenance?.Copy()
             };
 
             ret._Fuels.AddRange(this._Fuels);
 
             ret.sensors = new List<Sensor>();
-            ret.sensors.AddRange(this.sensors.ToArray());
+            ret.sensors.AddRange(this.sensors?.ToArray() ?? new Sensor[0]);
 
             ret.languages = new List<AnalyzerLanguage>();
-            ret.languages.AddRange(this.languages.ToArray());
+            ret.languages.AddRange(this.languages?.ToArray() ?? new AnalyzerLanguage[0]);
 
             return ret;
         }
