@@ -148,11 +148,16 @@ namespace AASW14.Tests
             using (var dialogs = new DialogCloser())
             using (var form = NewForm())
             {
-                Gui.Set(form, "_writeTask", new TaskCompletionSource<bool>().Task);
-                var busy = new FormClosingEventArgs(CloseReason.UserClosing, false);
-                Call(form, "frmStart_FormClosing", null, busy);
-                Assert.True(busy.Cancel);
-                Assert.Equal(L(2900) + "|" + L(2954), dialogs.Texts.Single());
+                // the write task ends once the first frame is queued; the others are sent from its answers
+                foreach (Task write in new[] { new TaskCompletionSource<bool>().Task, Task.FromResult(true) })
+                {
+                    Gui.Set(form, "_writeTask", write);
+                    var busy = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                    Call(form, "frmStart_FormClosing", null, busy);
+                    Assert.True(busy.Cancel);
+                }
+                Assert.True(dialogs.WaitForDialogs(2, 5000));
+                Assert.All(dialogs.Texts, t => Assert.Equal(L(2900) + "|" + L(2954), t));
 
                 Gui.Set(form, "_writeTask", null);
                 var idle = new FormClosingEventArgs(CloseReason.UserClosing, false);

@@ -94,6 +94,16 @@ namespace AASW14.Tests
             Call(new K0ReportStringsManager(), "bindTemperature", sample, data, cfg5);
             Assert.Equal("18.0", data.PlantMeasures[0][3, ReportData.MU_COLUMN_INDEX + 1]);
             Assert.Equal("100", new K0ReportStringsManager().GetValue((byte)EllaLio.Core.K0.Data.Analyzer.REPORT_LIST_ENUM.REPORT_LIST_Gas2_ppm, sample, Fuel.FromEmpty(0), cfg5, out _));
+
+            var k6cfg5 = new K6Configuration5(new byte[Marshal.SizeOf(typeof(K6DataStructs.CONFIGURATION_5))]) { UnitCOIR = UNIT_GAS_ENUM.UNIT_g_m3 };
+            Assert.Equal(0.125m, K6DataStructsFunctions.UnitConvGas(new m64(100, 0, false, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_COIR), Fuel.FromEmpty(0), k6cfg5).ToDecimal());
+            k6cfg5.UnitCOIR = UNIT_GAS_ENUM.UNIT_mg_kWh;
+            Assert.True(K6DataStructsFunctions.UnitGasEnergy(new m64(100, 0, false, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_COIR), k6cfg5));
+            Assert.Equal(9m, DataStructsFunctions.UnitConv_H2(new m64(100, 0, false, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_H2), Fuel.FromEmpty(0), UNIT_GAS_ENUM.UNIT_mg_m3).ToDecimal());
+
+            var tooLarge = new m64(0, -3, false, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_CO);
+            tooLarge.SetDecimal(3000000m);
+            Assert.Equal(MEAS_STATUS_ENUM.MEAS_ERR_CALC, tooLarge.Status);
         }
 
         [Fact]
@@ -133,6 +143,7 @@ namespace AASW14.Tests
         [Fact]
         public void ReportLabelsNameTheirOwnReading()
         {
+            LanguageManager.Instance.Init("en-US", new List<Language> { new Language(e_Languages.EN) }, "");
             Assert.Equal("``ppm``", K1DataStructsFunctions.MU(MeasUnitType.ppm));
             Assert.Equal("``°C``", K1DataStructsFunctions.MU(MeasUnitType.oC));
             Assert.Equal("{Gas 1 ppm}", new K6ReportStringsManager().GetTag((byte)EllaLio.Core.K6.Data.Analyzer.REPORT_LIST_ENUM.REPORT_LIST_Gas1_ppm));
@@ -145,6 +156,31 @@ namespace AASW14.Tests
             var data = new ReportData("en-US", null);
             Call(new K6ReportStringsManager(), "bindSmoke", sample, data);
             Assert.EndsWith(" 1", data.PlantMeasures[0][1, ReportData.LABEL_COLUMN_INDEX]);
+
+            var temperature = sample.Analysis.Temperature;
+            temperature.Tflow = new m64(70, 0, false, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_T_TcK).ToM64RAW();
+            temperature.Treturn = new m64(50, 0, false, MEAS_STATUS_ENUM.MEAS_OK, MEAS_TYPE_ENUM.TYPE_T_TcK).ToM64RAW();
+            sample.Analysis.Temperature = temperature;
+            Call(new K6ReportStringsManager(), "bindTemperature", sample, data, new K6Configuration5(new byte[Marshal.SizeOf(typeof(K6DataStructs.CONFIGURATION_5))]));
+            var temperatures = data.PlantMeasures[1];
+            Assert.Equal(new[] { ReportStringsManager.TAG_T_FLOW, "70.0", ReportStringsManager.TAG_T_RETURN, "50.0" },
+                new[] { temperatures[1, ReportData.TAG_COLUMN_INDEX], temperatures[1, ReportData.MU_COLUMN_INDEX + 1], temperatures[2, ReportData.TAG_COLUMN_INDEX], temperatures[2, ReportData.MU_COLUMN_INDEX + 1] });
+        }
+
+        [Fact]
+        public void OneRecordIsDownloadedInItsSixFrames()
+        {
+            AnalyzerDataProvider.AnalyzerData = new K1AnalyzerData();
+            var session = new K1LibSessionManager(null);
+            var request = new Request(null, Request.e_SessionPath.DownloadOneRecordMobile);
+            for (int remaining = 5; remaining >= 0; remaining--)
+            {
+                byte[] frame = new byte[Commands.HEADER_LENGTH + Marshal.SizeOf(typeof(K1DataStructs.ANALYSIS))];
+                frame[Commands.FRAMES_COUNT_INDEX] = (byte)remaining;
+                Call(session, "downloadRecordsResponse", frame, request);
+            }
+            Assert.Equal(EllaLio.Core.LibSessionManager.ExitCode.Success, session.Status);
+            Assert.Equal(3, AnalyzerDataProvider.AnalyzerData.MemorySlotForImport.Samples.Count);
         }
 
         [Fact]

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using MITEVEX.Lang;
 using MITEVEX.Lang.Core;
 using Xunit;
 
@@ -33,6 +36,23 @@ namespace AASW14.Tests
             LanguageManager.Instance.Init("en-US", new List<Language> { new Language(e_Languages.EN) }, "");
             Assert.Equal("Not connected", LanguageManager.Instance[2956]);
             Assert.Equal("MITEVEX9999", LanguageManager.Instance[9999]);
+        }
+
+        [Fact]
+        public void DatesAreWrittenInTheChosenLanguage()
+        {
+            var english = new Language(e_Languages.English);
+            LanguageManager.Instance.Init(english.ISOCodeComplete, new List<Language> { english }, "");
+            var threadCulture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("12/17/2026", new DateTime(2026, 12, 17).ToDateString(english.ISOCodeComplete));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = threadCulture;
+            }
         }
     }
 }

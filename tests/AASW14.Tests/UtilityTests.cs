@@ -97,5 +97,12 @@ namespace AASW14.Tests
             Assert.Equal("01 02 FF", Utility.Stringify(data, " "));
             Assert.Equal("", Utility.Stringify((byte[])null));
         }
+
+        [Fact]
+        public void TenthsAreSplitKeepingTheSign()
+        {
+            Assert.Equal("-0.5", Utility.ValueIntegerify(-5) + Utility.ValueDecimalfy(-5, "."));
+            Assert.Equal("-1.5", Utility.ValueIntegerify(-15) + Utility.ValueDecimalfy(-15, "."));
+        }
     }
 }

@@ -794,8 +794,7 @@ static string _getLog() { return MITEVEX.Utility.Core.Utility.Log(new ulong[] { 
         {
             if (_writeTask != null &&
                 _writeTask.Status != TaskStatus.Canceled &&
-                _writeTask.Status != TaskStatus.Faulted &&
-                _writeTask.Status != TaskStatus.RanToCompletion)
+                _writeTask.Status != TaskStatus.Faulted)
             {
                 MessageBox.Show(LanguageManager.Instance[2954], LanguageManager.Instance[2900], MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 e.Cancel = true;

@@ -156,23 +156,23 @@ namespace MITEVEX.Lang
       {
         if (!extendedYear)
         {
-          return date.ToString("MM/dd/yy");
+          return date.ToString("MM/dd/yy", culture);
         }
-        return date.ToString("MM/dd/yyyy");
+        return date.ToString("MM/dd/yyyy", culture);
       }
       if (currentLangId == e_Languages.English)
       {
         if (!extendedYear)
         {
-          return date.ToString("MM/dd/yy");
+          return date.ToString("MM/dd/yy", culture);
         }
-        return date.ToString("MM/dd/yyyy");
+        return date.ToString("MM/dd/yyyy", culture);
       }
       if (!extendedYear)
       {
-        return date.ToString("dd/MM/yy");
+        return date.ToString("dd/MM/yy", culture);
       }
-      return date.ToString("dd/MM/yyyy");
+      return date.ToString("dd/MM/yyyy", culture);
     }
 
     public static String ToLongTimeString(this DateTime time, String isoCodeComplete)

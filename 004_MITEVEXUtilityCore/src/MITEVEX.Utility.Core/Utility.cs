@@ -347,7 +347,7 @@ namespace MITEVEX.Utility.Core
             if (val ==
              Int16.MinValue)
                 return "---";
-            return ((val /
+            return (val < 0 && val / dec == 0 ? "-" : "") + ((val /
                 dec)
         ).ToString();
         }
@@ -360,7 +360,7 @@ namespace MITEVEX.Utility.Core
              Int16.MinValue)
                 return sep + "---";
 
-            return sep + (val % dec).ToString();
+            return sep + Math.Abs(val % dec).ToString();
         }
 
         public static short ValueToShort(ushort value)
@@ -696,10 +696,12 @@ namespace MITEVEX.Utility.Core
             int subarraySize = rawData.Length;
             if (subSize > 0) subarraySize = subSize;
 
-            IntPtr buffer = System.Runtime.InteropServices.Marshal.AllocHGlobal(subarraySize);
+            int size = Math.Max(subarraySize, System.Runtime.InteropServices.Marshal.SizeOf<T>());
+            IntPtr buffer = System.Runtime.InteropServices.Marshal.AllocHGlobal(size);
 
             try
             {
+                System.Runtime.InteropServices.Marshal.Copy(new byte[size], 0, buffer, size);
                 System.Runtime.InteropServices.Marshal.Copy(rawData, (index * subSize), buffer, subarraySize);
                 thestruct = (T)System.Runtime.InteropServices.Marshal.PtrToStructure(buffer, typeof(T));
                 return thestruct;

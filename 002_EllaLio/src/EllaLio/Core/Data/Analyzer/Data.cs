@@ -141,7 +141,7 @@ namespace EllaLio.Core.Data.Analyzer
 
 			static Unit_H2()
 			{
-				conv = new decimal[] { 1M, 0.760046M, 1M, 0.277778M, 0.000760046M, 0.001M, 0.0001M, 0.277778M };
+				conv = new decimal[] { 1M, 0.0892299M, 1M, 0.277778M, 0.0000892299M, 0.001M, 0.0001M, 0.277778M };
 				combDep = new[] { false, false, true, true, false, true, false, true };
 				resolTYPE_H2 = new int[] { 0, 0, 0, -1, -3, -3, -4, -1 };
 				resolTYPE_H2_LOW = new int[] { -1, -1, -1, -2, -4, -4, -5, -2 };

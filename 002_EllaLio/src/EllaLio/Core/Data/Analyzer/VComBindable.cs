@@ -35,9 +35,11 @@ namespace EllaLio.Core.Data.Analyzer
             {
                 num = subSize;
             }
-            IntPtr buffer = Marshal.AllocHGlobal(num);
+            int size = Math.Max(num, Marshal.SizeOf<T>());
+            IntPtr buffer = Marshal.AllocHGlobal(size);
             try
             {
+                Marshal.Copy(new byte[size], 0, buffer, size);
                 Marshal.Copy(rawData, index * subSize, buffer, num);
                 result = Marshal.PtrToStructure<T>(buffer);
                 return result;

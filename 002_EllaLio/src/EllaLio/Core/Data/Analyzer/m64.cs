@@ -291,6 +291,7 @@ namespace EllaLio.Core.Data.Analyzer
                         }
                         catch (Exception)
                         {
+                            Status = MEAS_STATUS_ENUM.MEAS_ERR_CALC;
                             Value = 0;
                         }
                     }

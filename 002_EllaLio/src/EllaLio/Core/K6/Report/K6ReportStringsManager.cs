@@ -1164,8 +1164,8 @@ namespace EllaLio.Core.K6.Report
                     str[i, ReportData.LABEL_COLUMN_INDEX] = LanguageManager.Instance.GetTranslation("Fumi");
                     i++;
 
-                    str[i, ReportData.TAG_COLUMN_INDEX] = ReportStringsManager.TAG_T_RETURN;
-                    str[i, ReportData.LABEL_COLUMN_INDEX] = LanguageManager.Instance.GetTranslation("Ritorno");
+                    str[i, ReportData.TAG_COLUMN_INDEX] = ReportStringsManager.TAG_T_FLOW;
+                    str[i, ReportData.LABEL_COLUMN_INDEX] = LanguageManager.Instance.GetTranslation("Mandata");
                     str[i, ReportData.MU_COLUMN_INDEX] =
                         K6DataStructsFunctions.F24GetMUGas(MEAS_TYPE_ENUM.TYPE_T_TcK, cfg5);
                     str[i, ReportData.MU_COLUMN_INDEX + 1] =
@@ -1174,8 +1174,8 @@ namespace EllaLio.Core.K6.Report
 
                     if (treturn.Status != MEAS_STATUS_ENUM.MEAS_ABSENT)
                     {
-                        str[i, ReportData.TAG_COLUMN_INDEX] = ReportStringsManager.TAG_T_FLOW;
-                        str[i, ReportData.LABEL_COLUMN_INDEX] = LanguageManager.Instance.GetTranslation("Mandata");
+                        str[i, ReportData.TAG_COLUMN_INDEX] = ReportStringsManager.TAG_T_RETURN;
+                        str[i, ReportData.LABEL_COLUMN_INDEX] = LanguageManager.Instance.GetTranslation("Ritorno");
 
                         str[i, ReportData.MU_COLUMN_INDEX] =
                             K6DataStructsFunctions.F24GetMUGas(MEAS_TYPE_ENUM.TYPE_T_TcK, cfg5);

@@ -441,7 +441,7 @@ namespace EllaLio.Core.K1.Data.Analyzer
                 if (this._DownloadRecordsFramesTotal == 0)
                 {
                     //first response frame
-                    _DownloadRecordsFramesTotal = remaining / 6;
+                    _DownloadRecordsFramesTotal = remaining;
                     if (callerRequest.SessionPath == Request.e_SessionPath.DownloadCurrentRecord)
                     {
                         AnalyzerDataProvider.AnalyzerData.MemorySlotCurrent = null;

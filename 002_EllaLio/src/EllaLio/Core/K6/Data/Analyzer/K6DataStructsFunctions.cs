@@ -166,6 +166,7 @@ namespace EllaLio.Core.K6.Data.Analyzer
                 case MEAS_TYPE_ENUM.TYPE_CO_20000_DIL: { return (UNIT_GAS_ENUM)cfg5.UnitCO; }
                 case MEAS_TYPE_ENUM.TYPE_CO_100000: { return (UNIT_GAS_ENUM)cfg5.UnitCO; }
                 case MEAS_TYPE_ENUM.TYPE_CO_AUTO: { return (UNIT_GAS_ENUM)cfg5.UnitCO; }
+                case MEAS_TYPE_ENUM.TYPE_COIR: { return ((K6Configuration5)cfg5).UnitCOIR; }
                 case MEAS_TYPE_ENUM.TYPE_NO: { return (UNIT_GAS_ENUM)cfg5.UnitNOx; }
                 case MEAS_TYPE_ENUM.TYPE_NO_LOW: { return (UNIT_GAS_ENUM)cfg5.UnitNOx; }
                 case MEAS_TYPE_ENUM.TYPE_NO2: { return (UNIT_GAS_ENUM)cfg5.UnitNOx; }
@@ -288,7 +289,7 @@ namespace EllaLio.Core.K6.Data.Analyzer
             {
                 if (fuel is null) break;
                 if (cfg5 is null) break;
-                UNIT_GAS_ENUM unit = cfg5.UnitCO;
+                UNIT_GAS_ENUM unit = meas.Type == MEAS_TYPE_ENUM.TYPE_COIR ? ((K6Configuration5)cfg5).UnitCOIR : cfg5.UnitCO;
                 decimal val = meas.ToDecimal();
                 val *= Conversions.Unit_CO.conv[(byte)unit];
                 if (Conversions.Unit_CO.combDep[(byte)unit])
@@ -302,6 +303,7 @@ namespace EllaLio.Core.K6.Data.Analyzer
                     case MEAS_TYPE_ENUM.TYPE_CO_20000: { meas.Resol = Conversions.Unit_CO.resolTYPE_CO_20000[(byte)unit]; break; }
                     case MEAS_TYPE_ENUM.TYPE_CO_20000_DIL: { meas.Resol = Conversions.Unit_CO.resolTYPE_CO_20000_DIL[(byte)unit]; break; }
                     case MEAS_TYPE_ENUM.TYPE_CO_100000: { meas.Resol = Conversions.Unit_CO.resolTYPE_CO_100000[(byte)unit]; break; }
+                    case MEAS_TYPE_ENUM.TYPE_COIR: { meas.Resol = Conversions.Unit_CO.resolTYPE_COIR[(byte)unit]; break; }
                 }
                 meas.SetDecimal(val);
                 break;
